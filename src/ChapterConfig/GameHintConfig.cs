@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+using PathologicalGames;
+
+namespace ChapterConfig
+{
+    /// <summary>
+    /// 线条引导提示配置
+    /// </summary>
+    public class GameHintConfig : IConfig
+    {
+        public class line
+        {
+            public float timeLine;
+            public Vector2[] points;
+        }
+
+        public List<line> lines;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IGameItem : MonoBehaviour
+{
+    /// <summary>
+    /// An empty constructor; Unity creates MonoBehaviours itself.
+    /// </summary>
+    public IGameItem()
+    {
+    }
+}

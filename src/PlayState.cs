@@ -1,0 +1,9 @@
+/// <summary>
+/// Playing is 0, so a default-initialised state reads as Playing.
+/// </summary>
+public enum PlayState
+{
+    Playing,
+    Victory,
+    Fail
+}

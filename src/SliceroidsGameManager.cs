@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SliceroidsGameManager : MonoBehaviour
+{
+    public SliceroidsGameManager()
+    {
+        
+    }
+
+    private void Start()
+    {
+        // Gravity is global, so this affects every Physics2D body in the scene.
+        Physics2D.gravity = Vector2.zero;
+    }
+}

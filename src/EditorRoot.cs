@@ -1,5 +1,5 @@
 using UnityEngine;
-using ChapterConfig.GameItemConfig;
+using static ChapterConfig.GameItemConfig;
 using ChapterConfig;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.tools;

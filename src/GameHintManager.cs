@@ -1,5 +1,5 @@
-using ChapterConfig.GameHintConfig;
-using ChapterConfig.GameItemConfig;
+using static ChapterConfig.GameHintConfig;
+using static ChapterConfig.GameItemConfig;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.tools;
 

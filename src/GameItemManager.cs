@@ -1,4 +1,4 @@
-using ChapterConfig.GameItemConfig;
+using static ChapterConfig.GameItemConfig;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

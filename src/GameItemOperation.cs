@@ -1,4 +1,4 @@
-using ChapterConfig.GameItemConfig;
+using static ChapterConfig.GameItemConfig;
 using com.puzzle.minigame.bases;
 using System.Linq;
 using UnityEngine;

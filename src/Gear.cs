@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using com.puzzle.minigame.framework.view;
-using com.puzzle.minigame.models;
 using com.puzzle.minigame.views;
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
-using GameLib;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.manager;

@@ -6,7 +6,6 @@ using com.puzzle.minigame.bases;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.framework.models;
 
-using com.puzzle.minigame.config;
 using com.puzzle.minigame.manager;
 using System.Collections;
 

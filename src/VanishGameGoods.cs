@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.manager;
-using com.puzzle.minigame.models;
 using com.puzzle.minigame.views;
 using com.puzzle.minigame.framework.view;
 using com.puzzle.minigame.framework.models;

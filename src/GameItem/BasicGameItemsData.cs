@@ -4,33 +4,6 @@ using UnityEngine;
 namespace GameItem
 {
     /// <summary>
-    /// 可穿戴类型
-    /// </summary>
-    public enum GameItemClassType
-    {
-        None,
-        /// <summary>
-        /// 皮肤穿搭
-        /// </summary>
-        Dress,
-        /// <summary>
-        /// 角色
-        /// </summary>
-        Character,
-        /// <summary>
-        /// 刀光
-        /// </summary>
-        KnifeLight,
-    }
-    /// <summary>
-    /// 物品所属权限
-    /// </summary>
-    public enum ItemJurisdictionBelone
-    {
-        Eternal,                // 永久的
-        TimeRestriction,    // 时间限制
-    }
-    /// <summary>
     /// 获取途径
     /// </summary>
     public enum GetChannel

@@ -1,5 +1,4 @@
 using System;
-using com.puzzle.minigame.data;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.model;
 using UnityEngine;

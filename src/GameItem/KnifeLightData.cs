@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.puzzle.minigame.tools;
-using com.puzzle.minigame.data;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.framework.models;
 

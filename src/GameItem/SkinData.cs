@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.IO;
 using UnityEngine;
-using com.puzzle.minigame.data;
-using com.puzzle.minigame.sdk;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.tools;
 
@@ -53,53 +51,6 @@ namespace GameItem
                 s = Sprite.Create(icon, new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f));
             return s;
         }
-    }
-    public enum SkinSlot
-    {
-        // 高光
-        S_guang,
-        // 帽子底
-        S_maozi_d,
-        // 面部装饰
-        S_mianbushishi,
-        // 眼镜
-        S_movjing,
-        // 派系徽章
-        S_paixihuizhang,
-        // 帽子上
-        S_maozi_s,
-        // 鼻涕泡
-        S_bitipao,
-        // 食物
-        S_shiwu,
-        // 眼睛
-        S_yanjing,
-        // 眼影
-        S_yanying,
-        // 下巴
-        S_xiaba,
-        // 脸部
-        S_lian,
-        // 胡子
-        S_huzi,
-        // 衣服底
-        S_yifu_d,
-        // 背饰后层
-        S_beishi_h,        
-        // 衣服
-        S_yifu_m,
-        // 脖子
-        S_bozi,
-        // 衣服上
-        S_yifu_s,
-        // 翅膀
-        S_chibang,
-        // 背饰前层
-        S_beishi_q,
-        // 脚部装饰
-        S_jiaobushishi,
-        // 武器
-        S_wuqi,
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Assets.script.common;
 using System;
 using UnityEngine;
 

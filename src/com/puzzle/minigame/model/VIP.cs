@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.puzzle.minigame.sdk;
 
 namespace com.puzzle.minigame.model
 {

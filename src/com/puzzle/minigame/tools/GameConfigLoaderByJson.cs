@@ -1,7 +1,6 @@
 namespace com.puzzle.minigame.tools
 {
     using UnityEngine;
-    using com.puzzle.minigame.framework.datas;
     using com.puzzle.minigame.framework.models;
     using com.puzzle.minigame.model;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.puzzle.minigame.framework.datas;
 namespace com.puzzle.minigame.tools
 {
     using com.puzzle.minigame.bases;

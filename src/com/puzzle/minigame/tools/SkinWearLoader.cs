@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.puzzle.minigame.framework.datas;
 namespace com.puzzle.minigame.tools
 {
     using com.puzzle.minigame.framework.models;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 namespace com.puzzle.minigame.tools
 {
-    using com.puzzle.minigame.framework.datas;
     using com.puzzle.minigame.framework.models;
     using com.puzzle.minigame.model;
     /// <summary>

@@ -1,6 +1,5 @@
 namespace com.puzzle.minigame.tools
 {
-    using com.puzzle.minigame.framework.datas;
     using com.puzzle.minigame.framework.models;
     using com.puzzle.minigame.model;
     using UnityEngine;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.framework.models;
-using com.puzzle.minigame.framework.sound;
 using com.puzzle.minigame.framework.view;
 using com.puzzle.minigame.manager;
 using com.puzzle.minigame.model;

@@ -1,0 +1,116 @@
+// Stand-in for UnityEngine's Input: mouse, keys and axes as the host sets them; Down/Up last one frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        private static Vector3 s_MousePosition;
+        private static readonly bool[] s_Buttons = new bool[3];
+        private static readonly bool[] s_ButtonsDown = new bool[3];
+        private static readonly bool[] s_ButtonsUp = new bool[3];
+        private static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+        private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+
+        public static Vector3 mousePosition
+        {
+            get { return s_MousePosition; }
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button >= 0 && button < 3 && s_Buttons[button];
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button >= 0 && button < 3 && s_ButtonsDown[button];
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button >= 0 && button < 3 && s_ButtonsUp[button];
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return s_Keys.Contains(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return s_KeysDown.Contains(key);
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            return s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
+        }
+
+        #region Host setters
+
+        public static void SetMousePosition(Vector3 position)
+        {
+            s_MousePosition = new Vector3(position.x, position.y, 0f);
+        }
+
+        public static void SetMouseButton(int button, bool down)
+        {
+            if (s_Buttons[button] == down)
+            {
+                return;
+            }
+            s_Buttons[button] = down;
+            if (down)
+            {
+                s_ButtonsDown[button] = true;
+            }
+            else
+            {
+                s_ButtonsUp[button] = true;
+            }
+        }
+
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down && s_Keys.Add(key))
+            {
+                s_KeysDown.Add(key);
+            }
+            else if (!down)
+            {
+                s_Keys.Remove(key);
+            }
+        }
+
+        public static void SetAxis(string axisName, float value)
+        {
+            s_Axes[axisName] = value;
+        }
+
+        #endregion
+
+        internal static void EndFrame()
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                s_ButtonsDown[i] = false;
+                s_ButtonsUp[i] = false;
+            }
+            s_KeysDown.Clear();
+        }
+
+        internal static void ResetAll()
+        {
+            EndFrame();
+            for (int i = 0; i < 3; i++)
+            {
+                s_Buttons[i] = false;
+            }
+            s_Keys.Clear();
+            s_Axes.Clear();
+            s_MousePosition = Vector3.zero;
+        }
+    }
+}

@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine's LineRenderer: the world-space points of a line, its widths and texture mode; its
+// bounds are the box around the points widened by half the line width.
+using System;
+
+namespace UnityEngine
+{
+    public enum LineTextureMode
+    {
+        Stretch = 0,
+        Tile = 1
+    }
+
+    public sealed class LineRenderer : Renderer
+    {
+        private Vector3[] m_Positions = new Vector3[0];
+
+        /// <summary>Resizing keeps the points that fit and adds new ones at the origin.</summary>
+        public int positionCount
+        {
+            get { return m_Positions.Length; }
+            set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
+        }
+
+        /// <summary>Copies the first positionCount points of the array.</summary>
+        public void SetPositions(Vector3[] positions)
+        {
+            if (positions == null)
+            {
+                return;
+            }
+            Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
+        }
+
+        public float startWidth { get; set; } = 1f;
+
+        public float endWidth { get; set; } = 1f;
+
+        public LineTextureMode textureMode { get; set; } = LineTextureMode.Stretch;
+
+        internal override bool GetWorldBox(out Vector2 min, out Vector2 max)
+        {
+            min = max = Vector2.zero;
+            if (m_Positions.Length == 0)
+            {
+                return false;
+            }
+            min = new Vector2(float.MaxValue, float.MaxValue);
+            max = new Vector2(float.MinValue, float.MinValue);
+            foreach (Vector3 p in m_Positions)
+            {
+                min = new Vector2(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y));
+                max = new Vector2(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y));
+            }
+            float half = Mathf.Max(startWidth, endWidth) * 0.5f;
+            min -= new Vector2(half, half);
+            max += new Vector2(half, half);
+            return true;
+        }
+    }
+}

@@ -6,7 +6,7 @@ using DG.Tweening;
 public class TweenButton : Button
 {
     public Sequence sequence;
-    public TweenButtonStyle style = TweenButtonStyle.SimpleStyle;
+    public TweenButtonStyle style = TweenButtonStyle.simpleStyle;
 
 
     bool isInClick;
@@ -32,7 +32,7 @@ public class TweenButton : Button
     {
         switch (style)
         {
-            case TweenButtonStyle.SimpleStyle:
+            case TweenButtonStyle.simpleStyle:
                 SimpleStyle(transform, result);
                 break;
         }

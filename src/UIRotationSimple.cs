@@ -42,7 +42,7 @@ public class UIRotationSimple : UITweenBase
         _origin = transform.rotation;
         if (Angle == null || Angle.Length == 0)
         {
-            if (FastSetting == RotationFastSetting.None)
+            if (FastSetting == RotationFastSetting.NULL)
             {
                 FastSetting = RotationFastSetting.ButtonShake;
             }

@@ -210,7 +210,7 @@ public class Cat : MonoBehaviour
         string targetName = "Fish";
         if (Model<MyUserData>.Instance.Character != null)
         {
-            if (BaseView<CuttingGame>.instance.GetTargetType == CuttingGame.TargetType.Link.Cat)
+            if (BaseView<CuttingGame>.instance.GetTargetType == ChapterTargetType.Food)
             {
                 targetName = Model<MyUserData>.Instance.Character.targetResourcesNameList[0];
                 // TrimStart removes any leading run of 'T' and '_' characters, not the exact
@@ -219,7 +219,7 @@ public class Cat : MonoBehaviour
             }
             else
             {
-                targetName = CuttingGame.TargetType.Link.Love.ToString();
+                targetName = "Love";
             }
         }
 

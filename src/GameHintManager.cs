@@ -1,4 +1,5 @@
 using static ChapterConfig.GameHintConfig;
+using ChapterConfig;
 using static ChapterConfig.GameItemConfig;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.tools;

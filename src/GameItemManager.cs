@@ -1,4 +1,5 @@
 using static ChapterConfig.GameItemConfig;
+using ChapterConfig;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +11,7 @@ public class GameItemManager : MonoBehaviour
     public GameObject btnPrefab;
     public static int curSelectIndex = -1;
     public string resourceLoadPath;
-    public ItemType type;
+    public GameItemConfig.ItemType type;
 
     public const int DEFAULT_ORDER_LAYER = -5;
 
@@ -19,13 +20,13 @@ public class GameItemManager : MonoBehaviour
     /// Shared by all managers, with at most one entry per ItemType. Entries are added in Awake and
     /// removed in OnDestroy.
     /// </summary>
-    static Dictionary<ItemType, GameItemManager> allActiveManager;
+    static Dictionary<GameItemConfig.ItemType, GameItemManager> allActiveManager;
 
     /// <summary>
     /// Call only after some manager has woken, because the dictionary is created in Awake. An
     /// unregistered type logs an error and returns null.
     /// </summary>
-    public static GameItemManager Get(ItemType type)
+    public static GameItemManager Get(GameItemConfig.ItemType type)
     {
         if (allActiveManager.ContainsKey(type))
         {
@@ -42,7 +43,7 @@ public class GameItemManager : MonoBehaviour
     {
         if (allActiveManager == null)
         {
-            allActiveManager = new Dictionary<ItemType, GameItemManager>();
+            allActiveManager = new Dictionary<GameItemConfig.ItemType, GameItemManager>();
         }
         Debug.Log("Manager Awake" + type);
         // A second manager of the same type is not registered, and the first keeps the slot.
@@ -65,7 +66,7 @@ public class GameItemManager : MonoBehaviour
     {
         // The Player palette loads only the Cat prefab; every other type loads all prefabs under
         // the path.
-        if (this.type == ItemType.Player)
+        if (this.type == GameItemConfig.ItemType.Player)
         {
             resources = new GameObject[1];
             resources[0] = Resources.Load<GameObject>(resourceLoadPath + "/Cat");
@@ -160,14 +161,14 @@ public class GameItemManager : MonoBehaviour
         operation.itemInfo.layerName = defaultLayerName;
         operation.itemInfo.sortInLayer = DEFAULT_ORDER_LAYER;
 
-        if (type == ItemType.JointParent)
+        if (type == GameItemConfig.ItemType.JointParent)
         {
             // Joint parents go one order above the default (-5 becomes -4), so they draw over
             // other items.
             operation.itemInfo.sortInLayer = operation.itemInfo.sortInLayer + 1;
         }
 
-        if (type == ItemType.Player)
+        if (type == GameItemConfig.ItemType.Player)
         {
             newItem.name = "Cat";
             operation.itemInfo.itemName = "Cat";

@@ -253,6 +253,27 @@ public class GameItemOperation : MonoBehaviour
     }
 
     /// <summary>
+    /// Run by ResourcesConfig once the basic masses are loaded: every item already being edited
+    /// takes its basic mass scaled by its area, and the selected item's mass panel is refreshed.
+    /// </summary>
+    public static System.Collections.IEnumerator InitBasicForce()
+    {
+        foreach (GameItemOperation item in FindObjectsOfType<GameItemOperation>())
+        {
+            Rigidbody2D body = item.GetComponent<Rigidbody2D>();
+            if (null != body)
+            {
+                body.mass = item.GetCurrentMass();
+            }
+        }
+        if (null != select)
+        {
+            LevelEditorManager.UpdateMassInformation(MonoSingleton<ResourcesConfig>.instance.GetBasicMass(select.itemInfo.itemName), select.GetCurrentMass());
+        }
+        yield break;
+    }
+
+    /// <summary>
     /// Writes the transform into itemInfo and returns that same object, not a copy.
     /// </summary>
     public ItemInfo GenerateItemInfo()

@@ -129,7 +129,7 @@ public class GiftButton : MonoBehaviour
 			finalBouns *= 2;
 		}
 		Model<MyUserData>.Instance.AddGold(finalBouns, 
-			new CoinGetArgs(finalBouns, (doubleBonus ? FromType.DoubleBonus : FromType.Free),
+			new CoinGetArgs(finalBouns, (doubleBonus ? FromType.Rewarded : FromType.Free),
 				ViewType.DailyGift));
         if (null != gold_effect)
         {

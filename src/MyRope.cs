@@ -236,9 +236,9 @@ public class MyRope : MonoBehaviour
             return;
         }
 
-        // The rope line is drawn only while the play state is stop.
+        // The rope line is drawn only while the level is playing.
         if (null != CuttingGame.instance
-            && CuttingGame.instance.PlayState != PlayStatus.stop)
+            && CuttingGame.instance.PlayState != PlayState.Playing)
         {
             this.lineRender.enabled = false;
             return;

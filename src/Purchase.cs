@@ -50,7 +50,7 @@ public class Purchase : MonoSingleton<Purchase>
 
         _onPurchase["hc.superbundle"] = (p, a) => {
 
-            CoinGetArgs a1 = new CoinGetArgs(1000, FromType.PaidMoney);
+            CoinGetArgs a1 = new CoinGetArgs(1000, FromType.PaidMoney, ViewType.ShopView);
             StatisticsTools.instance.OnGetCoin(a1);
 
             StatisticsTools.instance.OnPurchaseSuccess(new PurchaseArgs(ButtonType.Shop_Item5_Bundle, 3.99f, a1, p, EventConfigJsonItemType.IAP));
@@ -78,7 +78,7 @@ public class Purchase : MonoSingleton<Purchase>
             }
 
             if (null != basicTemp) {
-                Model<MyUserData>.Instance.AddItem(new ItemGetArgs(1, basicTemp, FromType.PaidMoney));
+                Model<MyUserData>.Instance.AddItem(new ItemGetArgs(1, basicTemp, FromType.PaidMoney, ViewType.ShopView));
             }
 
             //去广告
@@ -97,7 +97,7 @@ public class Purchase : MonoSingleton<Purchase>
 
         _onPurchase["hc.coin900"] = (p, a) => {
 
-            CoinGetArgs a1 = new CoinGetArgs(900, FromType.PaidMoney);
+            CoinGetArgs a1 = new CoinGetArgs(900, FromType.PaidMoney, ViewType.ShopView);
             StatisticsTools.instance.OnGetCoin(a1);
 
             StatisticsTools.instance.OnPurchaseSuccess(new PurchaseArgs(ButtonType.Shop_Item1, 0.99f, a1, p, EventConfigJsonItemType.IAP));
@@ -111,7 +111,7 @@ public class Purchase : MonoSingleton<Purchase>
 
         _onPurchase["hc.coin5000"] = (p, a) => {
 
-            CoinGetArgs a1 = new CoinGetArgs(5000, FromType.PaidMoney);
+            CoinGetArgs a1 = new CoinGetArgs(5000, FromType.PaidMoney, ViewType.ShopView);
             StatisticsTools.instance.OnGetCoin(a1);
 
             StatisticsTools.instance.OnPurchaseSuccess(new PurchaseArgs(ButtonType.Shop_Item2, 4.99f, a1, p, EventConfigJsonItemType.IAP));
@@ -125,7 +125,7 @@ public class Purchase : MonoSingleton<Purchase>
 
         _onPurchase["hc.coin11000"] = (p, a) => {
 
-            CoinGetArgs a1 = new CoinGetArgs(11000, FromType.PaidMoney);
+            CoinGetArgs a1 = new CoinGetArgs(11000, FromType.PaidMoney, ViewType.ShopView);
             StatisticsTools.instance.OnGetCoin(a1);
 
             StatisticsTools.instance.OnPurchaseSuccess(new PurchaseArgs(ButtonType.Shop_Item3, 9.99f, a1, p, EventConfigJsonItemType.IAP));
@@ -139,7 +139,7 @@ public class Purchase : MonoSingleton<Purchase>
 
         _onPurchase["hc.coin24000"] = (p, a) => {
 
-            CoinGetArgs a1 = new CoinGetArgs(24000, FromType.PaidMoney);
+            CoinGetArgs a1 = new CoinGetArgs(24000, FromType.PaidMoney, ViewType.ShopView);
             StatisticsTools.instance.OnGetCoin(a1);
 
             StatisticsTools.instance.OnPurchaseSuccess(new PurchaseArgs(ButtonType.Shop_Item4, 19.99f, a1, p, EventConfigJsonItemType.IAP));

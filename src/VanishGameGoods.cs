@@ -111,7 +111,7 @@ public class VanishGameGoods : IGameItem
                     gameObject.GetComponent<VanishGameGoods>().Invoke("DestroyFunction", vanishTime);
                 }
 
-                if (type == GoodsType.Main)
+                if (type == GoodsType.NoVanish)
                 {
                     playAudio = true;
                 }

@@ -14,10 +14,10 @@ public class CharacterData : BasicGameItemsData
     // 默认皮肤
     public static string DefaultPlayerResourcesName = "Cat";
     // 切换物体
-    private GameObject ToggleTarget(com.puzzle.minigame.data.ChapterTargetType type)
+    private GameObject ToggleTarget(ChapterTargetType type)
     {
         // 生成角色
-        var fish = UnityEngine.Object.FindObjectOfType<com.puzzle.minigame.views.cuttingGame.unusual.Fish>();
+        var fish = UnityEngine.Object.FindObjectOfType<Fish>();
         var isFishtarget = fish != null;
         var fishObj = isFishtarget ? fish.gameObject : null;
         var pos = Vector2.zero;
@@ -41,10 +41,10 @@ public class CharacterData : BasicGameItemsData
         // "prefabs/goods/Enemy/" itself.
         switch (type)
         {
-            case com.puzzle.minigame.data.ChapterTargetType.Food:
+            case ChapterTargetType.Food:
                 typePath = "fish";
                 break;
-            case com.puzzle.minigame.data.ChapterTargetType.Character:
+            case ChapterTargetType.Character:
                 typePath = "character";
                 break;
         }
@@ -70,7 +70,7 @@ public class CharacterData : BasicGameItemsData
     /// The target type's enum value indexes targetResourcesNameList, so the list order must follow
     /// ChapterTargetType; an out-of-range type returns null before the scene is touched.
     /// </summary>
-    public GameObject ChangeTarget(com.puzzle.minigame.data.ChapterTargetType type)
+    public GameObject ChangeTarget(ChapterTargetType type)
     {
         var assetName = string.Empty;
         var targetIndex = (int)type;
@@ -90,7 +90,7 @@ public class CharacterData : BasicGameItemsData
         // 修改显示
         switch (type)
         {
-            case com.puzzle.minigame.data.ChapterTargetType.Food:
+            case ChapterTargetType.Food:
                 var textFood = (Texture2D)Resources.Load("goods/" + assetName);
                 if (null != textFood)
                 {
@@ -98,7 +98,7 @@ public class CharacterData : BasicGameItemsData
                     go.GetComponent<SpriteRenderer>().sprite = sprite;
                 }
                 break;
-            case com.puzzle.minigame.data.ChapterTargetType.Character:
+            case ChapterTargetType.Character:
                 var prefabCharacter = Resources.Load<GameObject>("prefabs/character/" + assetName);
                 if (null != prefabCharacter)
                 {

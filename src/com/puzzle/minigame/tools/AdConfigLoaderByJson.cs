@@ -31,7 +31,7 @@ namespace com.puzzle.minigame.tools
         {
             adConfig = JsonTools.Deserialize<AdConfig>(jsonText);
             // Kept in two places: the static field here and the shared Configs.
-            Configs.adConfig = adConfig;
+            com.privacy.sdk.Configs.adConfig = adConfig;
         }
 
         protected override string Object2JsonData()

@@ -167,7 +167,7 @@ namespace com.puzzle.minigame.views
 
         private void ClickBuyBtn()
         {
-            int price = Configs.instance.shopSetting.UnlockChapterCoin;
+            int price = ConfigSettings.Configs.instance.shopSetting.UnlockChapterCoin;
             if (Model<MyUserData>.Instance.Gold >= price)
             {
                 Debug.LogError("花金币解锁，章节 = " + nextPageIndex);
@@ -227,7 +227,7 @@ namespace com.puzzle.minigame.views
         private void EnterGame()
         {
             CloseView();
-            EventManager.Instance.TriggerMiniGameEvent(nameof(EnterGameCut));
+            EventManager.Instance.TriggerMiniGameEvent("EnterGameCut");
         }
 
         private float dragDistance
@@ -474,7 +474,7 @@ namespace com.puzzle.minigame.views
             // This reads UserNowPageIndex, not the page in view.
             string s = Model<MyUserData>.Instance.GetUserStarsInPage(Model<MyUserData>.Instance.UserNowPageIndex) + "/20";
             viewRoot.Find("unclock_win/Topic").GetComponent<Text>().text = "Collect " + s + " Stars to Unlock";
-            viewRoot.Find("unclock_win/Buy/Text").GetComponent<Text>().text = Configs.instance.shopSetting.UnlockChapterCoin.ToString();
+            viewRoot.Find("unclock_win/Buy/Text").GetComponent<Text>().text = ConfigSettings.Configs.instance.shopSetting.UnlockChapterCoin.ToString();
             GoldBtn.UpdateTexts();
             var temp = GameObject.Find("Choose_page");
             if (null != temp)

@@ -567,7 +567,7 @@ namespace com.puzzle.minigame.views
 
                 // 显示提示
                 HintTools.ShowHint(lines[i]);
-                HintTools.AnimFollowHint(lines[i].points);
+                HintTools.AnimFollowHint(lines[i].points, "views/UI_GAME_01", "UI_game_finger@3x");
 
                 // Physics is frozen while the player traces the shown line; the wait below uses
                 // WaitUntil, which still polls at timeScale 0.
@@ -885,7 +885,7 @@ namespace com.puzzle.minigame.views
             }
             // The count is kept per chapter for this view instance; the pre-increment sends 1 on
             // the first fail.
-            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Fail, _failTimes[currnet] += 1);
+            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Reset, _failTimes[currnet] += 1);
         }
 
 

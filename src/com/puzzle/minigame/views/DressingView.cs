@@ -96,7 +96,7 @@ namespace com.puzzle.minigame.views
             _mainSr = _viewRoot.Find("Page/AllSkinRect").GetComponent<ScrollRect>();
 
             _viewRoot.Find("Stage/Buy").GetComponent<Button>().onClick.AddListener(ClickBuyBtn);
-            _viewRoot.Find("Stage/Reward/Gold/Text").GetComponent<Text>().text = Configs.instance.shopSetting.DressingViewFreeCoin.ToString();
+            _viewRoot.Find("Stage/Reward/Gold/Text").GetComponent<Text>().text = ConfigSettings.Configs.instance.shopSetting.DressingViewFreeCoin.ToString();
             RewardButton rButton = _viewRoot.Find("Stage/Reward").GetComponent<RewardButton>();
             if (null != rButton)
             {
@@ -160,7 +160,7 @@ namespace com.puzzle.minigame.views
             // Gold before the grant, kept so the effect can count up from the old total to the new
             // one.
             float previousMoney = Model<MyUserData>.Instance.Gold;
-            int getMoney = Configs.instance.shopSetting.DressingViewFreeCoin;
+            int getMoney = ConfigSettings.Configs.instance.shopSetting.DressingViewFreeCoin;
             Model<MyUserData>.Instance.AddGold(getMoney,new CoinGetArgs(getMoney,FromType.Rewarded,ViewType.ShopView));
             CSVTools.instance.WriteFile();
             _viewRoot.Find("Stage/Reward").GetComponent<GoldAddEffect>().ShowEffect(previousMoney, Model<MyUserData>.Instance.Gold, GoldBtn.GetInstanceInScene().textCompoent);

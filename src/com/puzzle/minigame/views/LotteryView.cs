@@ -489,7 +489,7 @@ namespace com.puzzle.minigame.views
 
                     foreach (CharacterData item in itemDatasList)
                     {
-                        if (item.itemJurisdiction == ItemJurisdiction.Paid)
+                        if (item.itemJurisdiction == ItemJurisdictionBelone.Simple)
                         {
                             err.Add((Sprite)CharacterData.LoadIcon(item));
                             _bonusDatasList.Add(item);

@@ -245,12 +245,12 @@ namespace com.puzzle.minigame.views
         }
 
         /// <summary>
-        /// A Present result plays the character's own node; a name not listed plays nothing. Other
-        /// results pick one of two nodes depending on whether the name contains "Dog".
+        /// A Food target plays the character's own node; a name not listed plays nothing. Other
+        /// targets pick one of two nodes depending on whether the name contains "Dog".
         /// </summary>
         private void ChangeUserPets()
         {
-            if (BaseView<CuttingGame>.instance.GetTargetType == Cardiology.Game.Result.Present)
+            if (BaseView<CuttingGame>.instance.GetTargetType == ChapterTargetType.Food)
             {
                 switch (Model<MyUserData>.Instance.Character.resourcesName)
                 {
@@ -569,7 +569,7 @@ namespace com.puzzle.minigame.views
             if (this.GetGold(-1) == 0)
             {
                 str = " skin " + this.skinBonus.resourcesName;
-                Model<MyUserData>.Instance.AddItem(new ItemGetArgs(1, this.skinBonus, this.showVideo ? FromType.Rewarded : FromType.Success, ViewType.Spin, this.skinCountDown));
+                Model<MyUserData>.Instance.AddItem(new ItemGetArgs(1, this.skinBonus, this.showVideo ? FromType.Rewarded : FromType.Free, ViewType.Spin, this.skinCountDown));
                 this.ToggleWinPopUpView(true);
             }
             else

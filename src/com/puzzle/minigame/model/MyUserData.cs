@@ -1,0 +1,535 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using GameItem;
+
+namespace com.puzzle.minigame.model
+{
+    using com.puzzle.minigame.framework.models;
+    using com.puzzle.minigame.manager;
+    using com.puzzle.minigame.tools;
+
+    /// <summary>
+    /// 用户数据
+    /// Gold, chapter progress, the pet, skins and knife light worn, VIP and no-ads flags and the
+    /// daily gift time. Saved as MyUserDataBasic by UserDataLoaderByJson and, for chapter progress,
+    /// as UserChapterData by UserChapterDataLoaderByJson (CSVTools.WriteFile writes both).
+    /// Worn items are kept by ID and looked up in the item catalogue on each read, so they always
+    /// are the catalogue's own objects.
+    /// </summary>
+    public class MyUserData : Model<MyUserData>
+    {
+        /// <summary>
+        /// 每关最多星数
+        /// </summary>
+        public const int MAX_STAR_PER_CHAPTER = 3;
+
+        private const int NONE_ID = -1;
+
+        #region 数据
+
+        private int m_Gold;
+        private int m_UserNowChapterIndex;
+        private int m_UserGoChapterIndex = -1;
+        private int m_CharacterID = NONE_ID;
+        private int m_KnifeLightID = NONE_ID;
+        /// <summary>
+        /// Null until user data is loaded (or a skin is first equipped).
+        /// </summary>
+        private List<int> m_EquippingSkinIDs;
+        private UserChapterData m_UserChapterData;
+
+        #endregion
+
+        #region 金币
+
+        /// <summary>
+        /// 金币数量; changed only through AddGold and ReleaseGold.
+        /// </summary>
+        public int Gold
+        {
+            get { return m_Gold; }
+        }
+
+        /// <summary>
+        /// 增加金币. The gain is reported to statistics only when args are given (IAP coins are
+        /// reported by Purchase itself), and text, when given, shows the new balance.
+        /// </summary>
+        public void AddGold(int value, CoinGetArgs args = null, Text text = null)
+        {
+            if (value <= 0)
+            {
+                return;
+            }
+            m_Gold = (int)Math.Min(int.MaxValue, (long)m_Gold + value);
+            if (args != null)
+            {
+                StatisticsTools.instance.OnGetCoin(args);
+            }
+            if (text != null)
+            {
+                text.text = m_Gold.ToString();
+            }
+        }
+
+        /// <summary>
+        /// 消费金币. Spends only what the balance covers: with too little gold nothing changes and
+        /// false is returned.
+        /// </summary>
+        public bool ReleaseGold(int cost, CoinPainForArgs args, Text text)
+        {
+            if (cost < 0 || cost > m_Gold)
+            {
+                return false;
+            }
+            m_Gold -= cost;
+            if (args != null)
+            {
+                Debug.Log("[MyUserData] spent " + args.cost + " gold for " + args.painFor + " " + args.painForParam);
+            }
+            if (text != null)
+            {
+                text.text = m_Gold.ToString();
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region 关卡
+
+        /// <summary>
+        /// 当前游戏关卡索引 (0 based)
+        /// </summary>
+        public int UserNowChapterIndex
+        {
+            get { return m_UserNowChapterIndex; }
+            set { m_UserNowChapterIndex = Mathf.Max(0, value); }
+        }
+
+        /// <summary>
+        /// 通关的最远关卡索引, -1 before any win.
+        /// </summary>
+        public int UserGoChapterIndex
+        {
+            get { return m_UserGoChapterIndex; }
+            set { m_UserGoChapterIndex = Mathf.Max(-1, value); }
+        }
+
+        /// <summary>
+        /// 当前关卡所在页
+        /// </summary>
+        public int UserNowPageIndex
+        {
+            get { return Utils.ChapterIndex2PageIndex(m_UserNowChapterIndex); }
+        }
+
+        /// <summary>
+        /// 一页的最多星数
+        /// </summary>
+        public int GetPageMaxStar
+        {
+            get { return CSVTools.CHAPTER_PER_PAGE * MAX_STAR_PER_CHAPTER; }
+        }
+
+        /// <summary>
+        /// 关卡的最佳星数
+        /// </summary>
+        public int GetUserStars(int chapterIndex)
+        {
+            return GetUserChapterData().GetStars(chapterIndex);
+        }
+
+        /// <summary>
+        /// 一页所有关卡的最佳星数之和
+        /// </summary>
+        public int GetUserStarsInPage(int pageIndex)
+        {
+            int sum = 0;
+            for (int i = 0; i < CSVTools.CHAPTER_PER_PAGE; i++)
+            {
+                sum += GetUserStars(Utils.PageIndex2Chapter(pageIndex, i));
+            }
+            return sum;
+        }
+
+        /// <summary>
+        /// 记录当前关卡的星数，保留最好成绩，返回保存的星数
+        /// </summary>
+        public int UpdateStar(int stars)
+        {
+            stars = Mathf.Clamp(stars, 0, MAX_STAR_PER_CHAPTER);
+            return GetUserChapterData().UpdateStars(m_UserNowChapterIndex, stars);
+        }
+
+        public UserChapterData GetUserChapterData()
+        {
+            if (m_UserChapterData == null)
+            {
+                m_UserChapterData = new UserChapterData();
+            }
+            return m_UserChapterData;
+        }
+
+        /// <summary>
+        /// 使用读取的关卡数据, null builds fresh progress.
+        /// </summary>
+        public void UserChapterDataInit(UserChapterData data)
+        {
+            m_UserChapterData = data ?? new UserChapterData();
+            m_UserChapterData.Repair();
+        }
+
+        #endregion
+
+        #region 角色 皮肤 刀光
+
+        /// <summary>
+        /// 当前宠物; the catalogue's default pet when none is chosen or the chosen one is gone.
+        /// </summary>
+        public CharacterData Character
+        {
+            get
+            {
+                var data = FindItem(m_CharacterID) as CharacterData;
+                if (data == null)
+                {
+                    data = BasicGameItemsData.GetDefault<CharacterData>(GameItemClassType.Character);
+                }
+                return data;
+            }
+            set { m_CharacterID = value == null ? NONE_ID : value.ID; }
+        }
+
+        /// <summary>
+        /// 当前刀光; the catalogue's default knife light when none is chosen, null when the
+        /// catalogue has none (the knife effect then uses its built-in default).
+        /// </summary>
+        public KnifeLightData KnifeLight
+        {
+            get
+            {
+                var data = FindItem(m_KnifeLightID) as KnifeLightData;
+                if (data == null)
+                {
+                    data = BasicGameItemsData.GetDefault<KnifeLightData>(GameItemClassType.KnifeLight);
+                }
+                return data;
+            }
+            set { m_KnifeLightID = value == null ? NONE_ID : value.ID; }
+        }
+
+        /// <summary>
+        /// 穿戴中的皮肤 (slot -> skin), null before user data is loaded. A fresh dictionary is built
+        /// on each read, so callers may equip while walking it.
+        /// </summary>
+        public Dictionary<SkinSlot, SkinData> EquippingSkins
+        {
+            get
+            {
+                if (m_EquippingSkinIDs == null)
+                {
+                    return null;
+                }
+                var skins = new Dictionary<SkinSlot, SkinData>();
+                foreach (var id in m_EquippingSkinIDs)
+                {
+                    var skin = FindItem(id) as SkinData;
+                    if (skin != null && skin.wear != null)
+                    {
+                        skins[skin.wear.slot] = skin;
+                    }
+                }
+                return skins;
+            }
+        }
+
+        /// <summary>
+        /// 切换宠物; IDs that are not owned pets are ignored.
+        /// </summary>
+        public void ChangeCharacter(int id)
+        {
+            var data = GetBag(id) as CharacterData;
+            if (data != null)
+            {
+                Character = data;
+            }
+        }
+
+        /// <summary>
+        /// 穿戴皮肤, replacing the skin worn in the same slot. IDs that are not owned skins with a
+        /// slot are ignored.
+        /// </summary>
+        public void EquipSkin(int id)
+        {
+            if (m_EquippingSkinIDs == null)
+            {
+                m_EquippingSkinIDs = new List<int>();
+            }
+            var skin = GetBag(id) as SkinData;
+            if (skin == null || skin.wear == null)
+            {
+                return;
+            }
+            SkinSlot slot = skin.wear.slot;
+            m_EquippingSkinIDs.RemoveAll(x =>
+            {
+                var worn = FindItem(x) as SkinData;
+                return worn == null || worn.wear == null || worn.wear.slot == slot;
+            });
+            m_EquippingSkinIDs.Add(id);
+        }
+
+        /// <summary>
+        /// 脱下皮肤
+        /// </summary>
+        public void UnEquipSkin(int id)
+        {
+            if (m_EquippingSkinIDs == null)
+            {
+                return;
+            }
+            m_EquippingSkinIDs.RemoveAll(x => x == id);
+        }
+
+        /// <summary>
+        /// 是否正在使用: the current pet, the current knife light or a worn skin.
+        /// </summary>
+        public bool IsEquipping(BasicGameItemsData data)
+        {
+            if (data == null)
+            {
+                return false;
+            }
+            switch (data.Type)
+            {
+                case GameItemClassType.Character:
+                    return Character == data;
+                case GameItemClassType.KnifeLight:
+                    return KnifeLight == data;
+                case GameItemClassType.Dress:
+                    return m_EquippingSkinIDs != null && m_EquippingSkinIDs.Contains(data.ID);
+            }
+            return false;
+        }
+
+        #endregion
+
+        #region 物品
+
+        /// <summary>
+        /// 背包中的物品, null when the item is not owned.
+        /// </summary>
+        public BasicGameItemsData GetBag(int id)
+        {
+            var data = FindItem(id);
+            return InBag(data) ? data : null;
+        }
+
+        /// <summary>
+        /// 是否拥有
+        /// </summary>
+        public bool InBag(BasicGameItemsData data)
+        {
+            return data != null && data.state != null && data.state.itemNumber > 0;
+        }
+
+        /// <summary>
+        /// 获得物品. countDown -1 gives the item for good; a time limit never shortens what is
+        /// already held: a permanent item stays permanent and a running limit is kept if it ends
+        /// later.
+        /// </summary>
+        public void AddItem(ItemGetArgs args)
+        {
+            if (args == null || args.itemData == null || args.number <= 0)
+            {
+                return;
+            }
+            var data = args.itemData;
+            if (data.state == null)
+            {
+                data.state = new PlayerGameItemState();
+            }
+            var state = data.state;
+            int now = Utils.GetNowTimeStamp();
+            bool owned = state.itemNumber > 0;
+            int countDown = args.countDown < 0 ? -1 : args.countDown;
+            if (owned && state.countDown == -1)
+            {
+                countDown = -1;
+            }
+            else if (owned && countDown != -1)
+            {
+                int left = state.countDown - (now - state.getTime);
+                countDown = Mathf.Max(left, countDown);
+            }
+            state.itemID = data.ID;
+            state.itemNumber += args.number;
+            state.getTime = now;
+            state.countDown = countDown;
+            Debug.Log("[MyUserData] got item " + data.ID + " x" + args.number + " (" + args.itemType + ") from "
+                      + args.fromType + " in " + args.getView + (countDown == -1 ? string.Empty : " for " + countDown + "s"));
+        }
+
+        /// <summary>
+        /// 检查限时物品: an owned item whose time limit has run out is taken away and, if in use,
+        /// taken off (the pet and knife light fall back to the defaults).
+        /// </summary>
+        public void CheckItemsVisible()
+        {
+            int now = Utils.GetNowTimeStamp();
+            foreach (var item in Utils.GetItems())
+            {
+                var state = item.state;
+                if (state == null || state.itemNumber <= 0 || state.countDown == -1)
+                {
+                    continue;
+                }
+                if (now - state.getTime < state.countDown)
+                {
+                    continue;
+                }
+                TakeAway(item);
+            }
+        }
+
+        #endregion
+
+        #region VIP 去广告 每日礼物
+
+        /// <summary>
+        /// 是否为订阅VIP
+        /// </summary>
+        public bool IsVip { get; private set; }
+
+        /// <summary>
+        /// 改变VIP状态: subscribing grants every VIP item for as long as it lasts, and ending it
+        /// takes them away.
+        /// </summary>
+        public void ChangeVipState(bool vip)
+        {
+            IsVip = vip;
+            foreach (var item in Utils.GetItems())
+            {
+                if (item.itemJurisdiction != ItemJurisdictionBelone.VIP)
+                {
+                    continue;
+                }
+                if (vip)
+                {
+                    if (item.state == null)
+                    {
+                        item.state = new PlayerGameItemState();
+                    }
+                    item.state.itemID = item.ID;
+                    item.state.itemNumber = Mathf.Max(1, item.state.itemNumber);
+                    item.state.getTime = Utils.GetNowTimeStamp();
+                    item.state.countDown = -1;
+                }
+                else if (InBag(item))
+                {
+                    TakeAway(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 是否购买了去广告
+        /// </summary>
+        public bool IsRemoveAD { get; set; }
+
+        /// <summary>
+        /// 上次领取每日金币的时间戳 (Unix seconds)
+        /// </summary>
+        public int LastGetDailyGiftCoinTimeStamp { get; set; }
+
+        #endregion
+
+        #region 存档
+
+        /// <summary>
+        /// 没有可读存档时的默认值
+        /// </summary>
+        public void InitByDefault()
+        {
+            Init(new MyUserDataBasic());
+        }
+
+        /// <summary>
+        /// 从存档数据恢复, null gives the defaults.
+        /// </summary>
+        public void Init(MyUserDataBasic data)
+        {
+            if (data == null)
+            {
+                data = new MyUserDataBasic();
+            }
+            m_Gold = Mathf.Max(0, data.gold);
+            UserNowChapterIndex = data.userNowChapterIndex;
+            UserGoChapterIndex = data.userGoChapterIndex;
+            m_CharacterID = data.characterID;
+            m_KnifeLightID = data.knifeLightID;
+            m_EquippingSkinIDs = data.equippingSkinIDs == null ? new List<int>() : data.equippingSkinIDs.Distinct().ToList();
+            IsVip = data.isVip;
+            IsRemoveAD = data.isRemoveAD;
+            LastGetDailyGiftCoinTimeStamp = data.lastGetDailyGiftCoinTimeStamp;
+        }
+
+        /// <summary>
+        /// 存档数据
+        /// </summary>
+        public MyUserDataBasic GetData()
+        {
+            return new MyUserDataBasic
+            {
+                gold = m_Gold,
+                userNowChapterIndex = m_UserNowChapterIndex,
+                userGoChapterIndex = m_UserGoChapterIndex,
+                characterID = m_CharacterID,
+                knifeLightID = m_KnifeLightID,
+                equippingSkinIDs = m_EquippingSkinIDs == null ? new List<int>() : new List<int>(m_EquippingSkinIDs),
+                isVip = IsVip,
+                isRemoveAD = IsRemoveAD,
+                lastGetDailyGiftCoinTimeStamp = LastGetDailyGiftCoinTimeStamp,
+            };
+        }
+
+        #endregion
+
+        private static BasicGameItemsData FindItem(int id)
+        {
+            if (id == NONE_ID)
+            {
+                return null;
+            }
+            return Utils.GetItems().FirstOrDefault(x => x.ID == id);
+        }
+
+        /// <summary>
+        /// Clears an item's ownership and takes it off if it is in use.
+        /// </summary>
+        private void TakeAway(BasicGameItemsData item)
+        {
+            // Changed in place: the saved item list holds these same state objects.
+            if (item.state == null)
+            {
+                item.state = new PlayerGameItemState();
+            }
+            item.state.itemID = item.ID;
+            item.state.itemNumber = 0;
+            item.state.getTime = 0;
+            item.state.countDown = -1;
+            if (item.ID == m_CharacterID)
+            {
+                m_CharacterID = NONE_ID;
+            }
+            if (item.ID == m_KnifeLightID)
+            {
+                m_KnifeLightID = NONE_ID;
+            }
+            UnEquipSkin(item.ID);
+        }
+    }
+}

@@ -7,7 +7,6 @@ public class ImageAnimatorTests
     [Fact]
     public void CyclesItsSpritesAsTimePasses()
     {
-        EngineLoop.Reset();
         var go = new GameObject("anim");
         var image = go.AddComponent<Image>();
         var animator = go.AddComponent<ImageAnimator>();
@@ -22,5 +21,6 @@ public class ImageAnimatorTests
             Assert.Equal(animator.Sprites[(int)(Time.time * 2f) % 3], image.sprite);
         }
         Assert.Equal(3, seen.Count);
+        Object.Destroy(go);
     }
 }

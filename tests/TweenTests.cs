@@ -6,7 +6,6 @@ public class TweenTests
     [Fact]
     public void TweenButtonRunsItsClickOnlyAfterItsTween()
     {
-        EngineLoop.Reset();
         var go = new GameObject("button", typeof(RectTransform));
         ((RectTransform)go.transform).sizeDelta = new Vector2(100, 100);
         var button = go.AddComponent<TweenButton>();
@@ -20,6 +19,7 @@ public class TweenTests
         EngineLoop.Run(0.5f);
         Assert.Equal(1, clicks);
         Assert.Equal(Vector3.one, go.transform.localScale);
+        Object.Destroy(go);
     }
 
     private static UIScaleSimple NewScaleTween(UITweenBase.LoopType loop)
@@ -35,7 +35,6 @@ public class TweenTests
     [Fact]
     public void ScaleTweenWaitsPlaysAndEndsOnce()
     {
-        EngineLoop.Reset();
         var tween = NewScaleTween(UITweenBase.LoopType.NoLoop);
         int finished = 0;
         tween.ResetPlayState();
@@ -48,12 +47,12 @@ public class TweenTests
         EngineLoop.Run(1f);
         Assert.Equal(new Vector3(2, 2, 2), tween.transform.localScale);
         Assert.Equal(1, finished);
+        Object.Destroy(tween.gameObject);
     }
 
     [Fact]
     public void PingPongScaleTweenComesBackAndResetsWhenDisabled()
     {
-        EngineLoop.Reset();
         var tween = NewScaleTween(UITweenBase.LoopType.PingPong);
 
         EngineLoop.Run(0.75f);
@@ -63,5 +62,6 @@ public class TweenTests
 
         tween.gameObject.SetActive(false);
         Assert.Equal(Vector3.one, tween.transform.localScale);
+        Object.Destroy(tween.gameObject);
     }
 }

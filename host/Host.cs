@@ -1,0 +1,143 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part: loads a scene (the prefabs under Assets/Resources/scenes/&lt;mode&gt;, in
+/// file-name order, as its root objects) and runs the frame loop on typed commands, one a line:
+/// click PATH, wait SECONDS, drag X1 Y1 X2 Y2, key NAME, contact A B, show, quit.
+/// </summary>
+public static class Host
+{
+    public static int Main(string[] args)
+    {
+        LoadScene(args.Length > 0 ? args[0] : "game");
+        string line;
+        while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() == "quit")
+            {
+                break;
+            }
+            string output = Execute(line);
+            if (!string.IsNullOrEmpty(output))
+            {
+                Console.WriteLine(output);
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>"game" or "editor"; the editor's scene is also what LoadScene("EditorDraw") brings back.</summary>
+    public static void LoadScene(string mode)
+    {
+        Application.platform = mode == "editor" ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android;
+        SceneManager.SceneLoader = scene => Instantiate(scene == "EditorDraw" ? "editor" : "game");
+        Instantiate(mode);
+        EngineLoop.Frame();
+    }
+
+    private static void Instantiate(string mode)
+    {
+        foreach (GameObject prefab in Resources.LoadAll<GameObject>("scenes/" + mode))
+        {
+            UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+        }
+    }
+
+    public static string Execute(string commandLine)
+    {
+        string[] words = commandLine.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return null;
+        }
+        string rest = commandLine.Trim().Substring(words[0].Length).Trim();
+        switch (words[0])
+        {
+            case "click":
+                GameObject target = GameObject.Find(rest);
+                return null != target && EngineLoop.Click(target) ? null : "no active object " + rest;
+            case "wait":
+                EngineLoop.Run(Number(words[1]));
+                return null;
+            case "drag":
+                Drag(new Vector3(Number(words[1]), Number(words[2])), new Vector3(Number(words[3]), Number(words[4])));
+                return null;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                Input.SetKey(key, true);
+                EngineLoop.Frame();
+                Input.SetKey(key, false);
+                EngineLoop.Frame();
+                return null;
+            case "contact":
+                GameObject a = GameObject.Find(words[1]), b = GameObject.Find(words[2]);
+                if (null == a || null == b)
+                {
+                    return "no active object " + (null == a ? words[1] : words[2]);
+                }
+                EngineLoop.Contact(a, b);
+                EngineLoop.Frame();
+                return null;
+            case "show":
+                return Show();
+            default:
+                return "unknown command " + words[0];
+        }
+    }
+
+    private static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>A mouse line: press at the start, move in steps, release at the end.</summary>
+    public static void Drag(Vector3 from, Vector3 to)
+    {
+        const int steps = 10;
+        Input.SetMousePosition(from);
+        Input.SetMouseButton(0, true);
+        EngineLoop.Frame();
+        for (int i = 1; i <= steps; i++)
+        {
+            Input.SetMousePosition(Vector3.Lerp(from, to, (float)i / steps));
+            EngineLoop.Frame();
+        }
+        Input.SetMouseButton(0, false);
+        EngineLoop.Frame();
+    }
+
+    /// <summary>The screen, as text: the active objects under the roots, with their Text contents.</summary>
+    public static string Show()
+    {
+        var text = new StringBuilder();
+        foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => null == t.parent))
+        {
+            Show(root, 0, text);
+        }
+        return text.ToString().TrimEnd();
+    }
+
+    private static void Show(Transform node, int depth, StringBuilder text)
+    {
+        text.Append(' ', depth * 2).Append(node.name);
+        Text label = node.GetComponent<Text>();
+        if (null != label && !string.IsNullOrEmpty(label.text))
+        {
+            text.Append(": \"").Append(label.text).Append('"');
+        }
+        text.AppendLine();
+        foreach (Transform child in node)
+        {
+            if (child.gameObject.activeSelf)
+            {
+                Show(child, depth + 1, text);
+            }
+        }
+    }
+}

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Does the engine's part: loads a scene (the prefabs under Assets/Resources/scenes/&lt;mode&gt;, in
 /// file-name order, as its root objects) and runs the frame loop on typed commands, one a line:
-/// click PATH, wait SECONDS, drag X1 Y1 X2 Y2, key NAME, contact A B, show, quit.
+/// click PATH (PATH#N: the N-th of several buttons of one name), wait SECONDS, drag X1 Y1 X2 Y2, key NAME [SECONDS], type PATH VALUE, contact A B, show, quit.
 /// </summary>
 public static class Host
 {
@@ -60,7 +60,7 @@ public static class Host
         switch (words[0])
         {
             case "click":
-                GameObject target = GameObject.Find(rest);
+                GameObject target = Find(rest);
                 return null != target && EngineLoop.Click(target) ? null : "no active object " + rest;
             case "wait":
                 EngineLoop.Run(Number(words[1]));
@@ -71,8 +71,33 @@ public static class Host
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
                 Input.SetKey(key, true);
-                EngineLoop.Frame();
+                EngineLoop.Run(words.Length > 2 ? Number(words[2]) : 1f / 60f);
                 Input.SetKey(key, false);
+                EngineLoop.Frame();
+                return null;
+            case "type":
+                GameObject field = GameObject.Find(words[1]);
+                string value = rest.Substring(words[1].Length).Trim();
+                if (null == field)
+                {
+                    return "no active object " + words[1];
+                }
+                if (null != field.GetComponent<InputField>())
+                {
+                    field.GetComponent<InputField>().text = value;
+                }
+                else if (null != field.GetComponent<Dropdown>())
+                {
+                    field.GetComponent<Dropdown>().value = (int)Number(value);
+                }
+                else if (null != field.GetComponent<Slider>())
+                {
+                    field.GetComponent<Slider>().value = Number(value);
+                }
+                else
+                {
+                    return "no input field, dropdown or slider at " + words[1];
+                }
                 EngineLoop.Frame();
                 return null;
             case "contact":
@@ -89,6 +114,22 @@ public static class Host
             default:
                 return "unknown command " + words[0];
         }
+    }
+
+    /// <summary>GameObject.Find, where "PATH#N" is the N-th (from 0) active child of that name, as `show` numbers them.</summary>
+    private static GameObject Find(string path)
+    {
+        int hash = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+        if (hash < 0 || slash < 0)
+        {
+            return GameObject.Find(path);
+        }
+        GameObject parent = GameObject.Find(path.Substring(0, slash));
+        string name = path.Substring(slash + 1, hash - slash - 1);
+        int index = int.Parse(path.Substring(hash + 1), CultureInfo.InvariantCulture);
+        Transform[] same = null == parent ? new Transform[0]
+            : parent.transform.Cast<Transform>().Where(c => c.name == name && c.gameObject.activeSelf).ToArray();
+        return index < same.Length ? same[index].gameObject : null;
     }
 
     private static float Number(string word)
@@ -126,6 +167,20 @@ public static class Host
     private static void Show(Transform node, int depth, StringBuilder text)
     {
         text.Append(' ', depth * 2).Append(node.name);
+        // Buttons of one name are told apart by their number and their picture.
+        if (null != node.parent && null != node.GetComponent<Button>())
+        {
+            int same = node.parent.Cast<Transform>().Count(c => c.name == node.name && c.gameObject.activeSelf);
+            if (same > 1)
+            {
+                text.Append('#').Append(node.parent.Cast<Transform>().Where(c => c.name == node.name && c.gameObject.activeSelf).ToList().IndexOf(node));
+            }
+            Image picture = node.GetComponent<Image>();
+            if (null != picture && null != picture.sprite)
+            {
+                text.Append(" [").Append(picture.sprite.name).Append(']');
+            }
+        }
         Text label = node.GetComponent<Text>();
         if (null != label && !string.IsNullOrEmpty(label.text))
         {

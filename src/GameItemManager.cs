@@ -76,9 +76,6 @@ public class GameItemManager : MonoBehaviour
             resources = Resources.LoadAll<GameObject>(resourceLoadPath);
         }
         this.CreateBtn();
-        // Hidden once its buttons exist. It was registered in Awake, so Get still finds it while
-        // inactive.
-        gameObject.SetActive(false);
     }
     /// <summary>
     /// Cycles the selection through every GameItemOperation in the scene and wraps at both ends.

@@ -4,6 +4,8 @@ using ChapterConfig;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.tools;
 using com.puzzle.minigame.manager;
+using com.puzzle.minigame.model;
+using com.puzzle.minigame.framework.models;
 
 /// <summary>
 /// The game's root (the editor's is EditorRoot): it sets up configs, managers and data as EditorRoot
@@ -46,12 +48,18 @@ public class GameRoot : MonoBehaviour
         MonoSingleton<AudioManager>.instance.InitAudio();
         MonoSingleton<PoolManager>.instance.PoolInit();
         CSharpSingletion<EventManager>.Instance.InitEventCenter();
-        com.puzzle.minigame.framework.models.Model<LayerManager>.Instance.Init();
+        Model<LayerManager>.Instance.Init();
     }
 
     private IEnumerator EnterMainView()
     {
         yield return new WaitUntil(() => CSVTools.isReady);
+        // The VIP state follows the store's subscription.
+        bool vip;
+        if (VIP.SyncVip(out vip))
+        {
+            Model<MyUserData>.Instance.ChangeVipState(vip);
+        }
         LoadingView.DestroyLoadingView();
         CSharpSingletion<EventManager>.Instance.TriggerMiniGameEvent("MainView");
     }

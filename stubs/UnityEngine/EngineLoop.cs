@@ -35,6 +35,9 @@ namespace UnityEngine
                 Time.s_Delta = deltaTime * Time.timeScale;
                 Time.s_Time += Time.s_Delta;
 
+                // Destroys asked between frames (host input, as Unity's event system does inside a frame) are done
+                // before this frame's Start, so a component destroyed where it was made never starts.
+                RunDestroys();
                 s_Objects.RemoveAll(go => go.m_Destroyed);
                 s_FrameComponents.RemoveAll(c => c.m_Destroyed);
                 RunStarts();
@@ -44,6 +47,7 @@ namespace UnityEngine
                 RunInvokes();
                 RaiseUpdating();
                 RunMessage(m => m.LateUpdate);
+                RunGUI();
                 RunEndOfFrame();
                 RunDestroys();
                 if (s_PendingScene != null)
@@ -137,6 +141,7 @@ namespace UnityEngine
                 try
                 {
                     RunMessage(m => m.FixedUpdate);
+                    RunContactStays();
                 }
                 finally
                 {

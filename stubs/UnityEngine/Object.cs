@@ -272,9 +272,13 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != null && !IsCoreType(t); t = t.BaseType)
             {
+                // A script's private fields are copied only when serialized ([SerializeField]), as Unity's clone
+                // does; the stand-in's own components copy all their state.
+                bool script = t.Assembly != typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false))
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false)
+                        || (script && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)))
                     {
                         continue;
                     }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's WWW: reads local paths and file:// URLs at once; other URLs fail offline.
+// Stand-in for UnityEngine's WWW: reads local paths and file:// URLs, done from the next frame on (as a real read,
+// it never completes within the frame that starts it); other URLs fail offline.
 using System;
 using System.IO;
 using System.Text;
@@ -9,10 +10,12 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes = new byte[0];
         private readonly string m_Path;
+        private readonly int m_StartFrame;
 
         public WWW(string url)
         {
             this.url = url;
+            m_StartFrame = Time.frameCount;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 m_Path = Uri.UnescapeDataString(url.Substring("file://".Length));
@@ -42,12 +45,12 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return true; }
+            get { return Time.frameCount > m_StartFrame; }
         }
 
         public override bool keepWaiting
         {
-            get { return false; }
+            get { return !isDone; }
         }
 
         public byte[] bytes

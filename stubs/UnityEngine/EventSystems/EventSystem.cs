@@ -33,6 +33,78 @@ namespace UnityEngine.EventSystems
             base.OnDisable();
         }
 
+        // The drag part of the input module Unity keeps beside the event system: a left press on the UI picks the
+        // nearest drag handler up from the topmost object hit; once the pointer moves it gets OnBeginDrag (at the
+        // press point) and OnDrag each frame, and OnEndDrag on release. Presses and clicks are left to EngineLoop.Click.
+        private GameObject m_DragTarget;
+        private Vector2 m_PressPosition;
+        private bool m_Dragging;
+
+        private void Update()
+        {
+            Vector2 position = Input.mousePosition;
+            if (Input.GetMouseButtonDown(0))
+            {
+                PointerEventData press = NewPointer(position);
+                List<RaycastResult> results = new List<RaycastResult>();
+                RaycastAll(press, results);
+                m_DragTarget = results.Count > 0 ? FindHandler<IDragHandler>(results[0].gameObject) : null;
+                m_PressPosition = position;
+                m_Dragging = false;
+            }
+            if (m_DragTarget == null)
+            {
+                return;
+            }
+            if (Input.GetMouseButton(0) && (m_Dragging || position != m_PressPosition))
+            {
+                if (!m_Dragging)
+                {
+                    m_Dragging = true;
+                    PointerEventData begin = NewPointer(m_PressPosition);
+                    Send<IBeginDragHandler>(m_DragTarget, h => h.OnBeginDrag(begin));
+                }
+                PointerEventData drag = NewPointer(position);
+                Send<IDragHandler>(m_DragTarget, h => h.OnDrag(drag));
+            }
+            else if (!Input.GetMouseButton(0))
+            {
+                if (m_Dragging)
+                {
+                    PointerEventData end = NewPointer(position);
+                    Send<IEndDragHandler>(m_DragTarget, h => h.OnEndDrag(end));
+                }
+                m_DragTarget = null;
+                m_Dragging = false;
+            }
+        }
+
+        private PointerEventData NewPointer(Vector2 position)
+        {
+            return new PointerEventData(this) { position = position, button = PointerEventData.InputButton.Left };
+        }
+
+        private static GameObject FindHandler<T>(GameObject from) where T : class, IEventSystemHandler
+        {
+            for (Transform t = from.transform; t != null; t = t.parent)
+            {
+                if (t.GetComponent<T>() is MonoBehaviour handler && handler.enabled)
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        private static void Send<T>(GameObject target, System.Action<T> call) where T : class, IEventSystemHandler
+        {
+            T handler = target.GetComponent<T>();
+            if (handler != null)
+            {
+                call(handler);
+            }
+        }
+
         // Reports the active UI objects whose screen rectangle holds eventData.position, topmost first. A UI object is
         // an active RectTransform under an enabled Canvas that has an enabled Graphic with raycastTarget or an enabled
         // Selectable. Canvases stack by sortingOrder (a nested canvas keeps its parent's unless overrideSorting); inside

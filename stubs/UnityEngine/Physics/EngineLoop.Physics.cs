@@ -1,40 +1,83 @@
 // Stand-in for UnityEngine's 2D contact callbacks: the host reports that two objects touch (or part) and both
-// sides get OnCollisionEnter2D/Exit2D, or OnTriggerEnter2D/Exit2D when either collider is a trigger.
+// sides get OnCollisionEnter2D/Exit2D, or OnTriggerEnter2D/Exit2D when either collider is a trigger; while they
+// touch, both get OnCollisionStay2D/OnTriggerStay2D after every physics step. As in Unity, a collider's messages
+// also go to the object of the Rigidbody2D it belongs to when that is another object (a parent).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static partial class EngineLoop
     {
+        private static readonly List<KeyValuePair<GameObject, GameObject>> s_Touching =
+            new List<KeyValuePair<GameObject, GameObject>>();
+
         /// <summary>A contact begins between a and b: both sides get their enter callback.</summary>
         public static void Contact(GameObject a, GameObject b)
         {
-            SendContact(a, b, "OnCollisionEnter2D", "OnTriggerEnter2D");
+            if (SendContact(a, b, "OnCollisionEnter2D", "OnTriggerEnter2D") && TouchingIndex(a, b) < 0)
+            {
+                s_Touching.Add(new KeyValuePair<GameObject, GameObject>(a, b));
+            }
         }
 
         /// <summary>A contact between a and b ends: both sides get their exit callback.</summary>
         public static void ContactExit(GameObject a, GameObject b)
         {
+            int i = TouchingIndex(a, b);
+            if (i >= 0)
+            {
+                s_Touching.RemoveAt(i);
+            }
             SendContact(a, b, "OnCollisionExit2D", "OnTriggerExit2D");
         }
 
-        private static void SendContact(GameObject a, GameObject b, string collisionMessage, string triggerMessage)
+        // After a physics step: the stay callbacks of the pairs still touching (a pair ends when a side goes).
+        private static void RunContactStays()
+        {
+            s_Touching.RemoveAll(p => p.Key == null || p.Value == null || !p.Key.activeInHierarchy
+                || !p.Value.activeInHierarchy);
+            foreach (KeyValuePair<GameObject, GameObject> pair in s_Touching.ToArray())
+            {
+                SendContact(pair.Key, pair.Value, "OnCollisionStay2D", "OnTriggerStay2D");
+            }
+        }
+
+        private static int TouchingIndex(GameObject a, GameObject b)
+        {
+            return s_Touching.FindIndex(p => (p.Key == a && p.Value == b) || (p.Key == b && p.Value == a));
+        }
+
+        private static bool SendContact(GameObject a, GameObject b, string collisionMessage, string triggerMessage)
         {
             // Destroyed or inactive objects take no part in physics.
             if (a == null || b == null || !a.activeInHierarchy || !b.activeInHierarchy)
             {
-                return;
+                return false;
             }
             Collider2D colA = a.GetComponent<Collider2D>();
             Collider2D colB = b.GetComponent<Collider2D>();
             if (colA != null && colB != null && (colA.isTrigger || colB.isTrigger))
             {
-                a.SendMessage(triggerMessage, colB, SendMessageOptions.DontRequireReceiver);
-                b.SendMessage(triggerMessage, colA, SendMessageOptions.DontRequireReceiver);
-                return;
+                Send(a, colA, triggerMessage, colB);
+                Send(b, colB, triggerMessage, colA);
+                return true;
             }
             Collision2D forA = MakeCollision(a, colA, b, colB);
             Collision2D forB = MakeCollision(b, colB, a, colA);
-            a.SendMessage(collisionMessage, forA, SendMessageOptions.DontRequireReceiver);
-            b.SendMessage(collisionMessage, forB, SendMessageOptions.DontRequireReceiver);
+            Send(a, colA, collisionMessage, forA);
+            Send(b, colB, collisionMessage, forB);
+            return true;
+        }
+
+        // To the collider's object, then to its body's object when that is another one.
+        private static void Send(GameObject self, Collider2D selfCol, string message, object value)
+        {
+            self.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+            Rigidbody2D body = selfCol != null ? selfCol.attachedRigidbody : null;
+            if (body != null && body.gameObject != self && body.gameObject.activeInHierarchy)
+            {
+                body.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         /// <summary>The collision as seen from self: the other's parts, and one contact between the two.</summary>

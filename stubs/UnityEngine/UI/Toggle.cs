@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI's Toggle: an on/off switch; a change of isOn (set or clicked) fires onValueChanged.
+// Stand-in for UnityEngine.UI's Toggle: an on/off switch; a change of isOn (set or clicked) fires onValueChanged. In a
+// ToggleGroup, turning one on turns the others off.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -14,6 +15,25 @@ namespace UnityEngine.UI
 
         private bool m_IsOn;
 
+        private ToggleGroup m_Group;
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null)
+                {
+                    m_Group.m_Toggles.Remove(this);
+                }
+                m_Group = value;
+                if (m_Group != null)
+                {
+                    m_Group.m_Toggles.Add(this);
+                }
+            }
+        }
+
         public bool isOn
         {
             get { return m_IsOn; }
@@ -24,6 +44,10 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (m_IsOn && m_Group != null)
+                {
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }
@@ -35,6 +59,10 @@ namespace UnityEngine.UI
                 return;
             }
             if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            if (isOn && m_Group != null && !m_Group.allowSwitchOff)
             {
                 return;
             }

@@ -496,9 +496,14 @@ namespace com.puzzle.minigame.views
 
         void StartWatchAd()
         {
-            if (null != _reward)
+            // Below FreeHintLevel the reward button has no callback: the hint is free, as on HintAd.
+            if (null != _reward && null != _reward.callBackReward)
             {
                 _reward.OnClickRewardButton();
+            }
+            else
+            {
+                StartHintHelper();
             }
         }
 

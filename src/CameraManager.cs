@@ -14,7 +14,7 @@ public class CameraManager : MonoSingleton<CameraManager>
     /// <summary>
     /// Name of the scene object that carries the UI camera.
     /// </summary>
-    public const string UICameraName = "UICamera";
+    private const string UICameraName = "UICamera";
 
     /// <summary>
     /// Layer of the goods in play, which the main camera draws.

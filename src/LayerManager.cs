@@ -15,7 +15,6 @@ public class LayerManager : Model<LayerManager>
     /// </summary>
     public class LayerGroupInfo
     {
-        public LayerGroup group;
         public string sortingLayerName;
         /// <summary>
         /// The highest sorting order held by a canvas of the group; 0 when it holds none.
@@ -23,9 +22,8 @@ public class LayerManager : Model<LayerManager>
         public int maxOrder;
         public List<Canvas> canvases = new List<Canvas>();
 
-        public LayerGroupInfo(LayerGroup group, string sortingLayerName)
+        public LayerGroupInfo(string sortingLayerName)
         {
-            this.group = group;
             this.sortingLayerName = sortingLayerName;
         }
 
@@ -46,7 +44,7 @@ public class LayerManager : Model<LayerManager>
     /// <summary>
     /// The views open in the Default group; PopView moves a popup to UILayer.
     /// </summary>
-    public const LayerGroup ViewGroup = LayerGroup.Default;
+    private const LayerGroup ViewGroup = LayerGroup.Default;
 
     public Dictionary<LayerGroup, LayerGroupInfo> layerGroup;
 
@@ -64,7 +62,7 @@ public class LayerManager : Model<LayerManager>
         layerGroup = new Dictionary<LayerGroup, LayerGroupInfo>();
         foreach (LayerGroup group in Enum.GetValues(typeof(LayerGroup)))
         {
-            layerGroup.Add(group, new LayerGroupInfo(group, SortingLayerName(group)));
+            layerGroup.Add(group, new LayerGroupInfo(SortingLayerName(group)));
         }
     }
 

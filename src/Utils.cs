@@ -166,12 +166,7 @@ public static class Utils
         {
             return maxStar;
         }
-        float used = slicer.getDrawingLimitPercent;
-        if (float.IsNaN(used) || used < 0f)
-        {
-            used = 0f;
-        }
-        float left = 1f - Math.Min(1f, used);
+        float left = 1f - Mathf.Clamp01(slicer.getDrawingLimitPercent);
         return Mathf.Clamp(Mathf.CeilToInt(left * maxStar - 0.0001f), 0, maxStar);
     }
 
@@ -316,29 +311,11 @@ public static class Utils
     }
 
     /// <summary>
-    /// 去掉空元素 (and destroyed engine objects), as a new list.
+    /// 去掉空元素, as a new list.
     /// </summary>
     public static List<T> RemoveNull<T>(List<T> list)
     {
-        var result = new List<T>();
-        if (list == null)
-        {
-            return result;
-        }
-        foreach (var item in list)
-        {
-            if (item == null)
-            {
-                continue;
-            }
-            var unityObject = item as UnityEngine.Object;
-            if (!ReferenceEquals(unityObject, null) && unityObject == null)
-            {
-                continue;
-            }
-            result.Add(item);
-        }
-        return result;
+        return list.Where(x => x != null).ToList();
     }
 
     /// <summary>
@@ -366,14 +343,7 @@ public static class Utils
     /// </summary>
     public static void ClearAllDelegates<T>(ref T handler) where T : Delegate
     {
-        if (handler == null)
-        {
-            return;
-        }
-        foreach (var callback in handler.GetInvocationList())
-        {
-            handler = (T)Delegate.Remove(handler, callback);
-        }
+        handler = null;
     }
 
     /// <summary>

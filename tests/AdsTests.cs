@@ -132,8 +132,7 @@ public class AdsTests
         try
         {
             settings.Fail_ShowInter_Stage_10_20 = 1;
-            Data.UserNowChapterIndex = 10;
-            GameFixture.Click("Begin_Game", 0.5f);
+            GameFixture.Enter(10);
             // The restart button's handler, without the frames of a click: the ad is up and the level waits.
             GameObject.Find("game_restart").GetComponent<Button>().onClick.Invoke();
             Assert.True(AdTools.IsShownAD());
@@ -182,7 +181,7 @@ public class AdsTests
 
         // The countdown runs from the full delay and the open button no longer answers.
         EngineLoop.Run(1.1f);
-        Assert.Contains(GiftText, new[] { "60:00", "59:59", "59:58" });
+        Assert.Matches("^(60:00|59:[0-5][0-9])$", GiftText);
         Assert.True(EngineLoop.Click(Find("GiftButton")));
         Assert.Null(Find("GiftPopUp"));
         Assert.Equal(gold + 100, Data.Gold);

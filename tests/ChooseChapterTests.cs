@@ -15,18 +15,6 @@ public class ChooseChapterTests
 
     private static bool UnlockWindowOpen => null != GameObject.Find("ChooseChapter_ui/unclock_win");
 
-    /// <summary>Back on the main menu with the furthest chapter won, that gold, no stars and no page bought.</summary>
-    private static void Reset(int goChapterIndex, int gold)
-    {
-        GameFixture.BackToMainMenu();
-        MyUserDataBasic data = Data.GetData();
-        data.userGoChapterIndex = goChapterIndex;
-        data.userNowChapterIndex = 0;
-        data.gold = gold;
-        Data.Init(data);
-        Data.UserChapterDataInit(null);
-    }
-
     /// <summary>The menu's Chapter button, then the right arrow to page 2 (its tween takes 0.5 s).</summary>
     private static void OpenSecondPage()
     {
@@ -43,7 +31,7 @@ public class ChooseChapterTests
     [Fact]
     public void ChapterListShowsPageOneAndPlaysAnUnlockedChapter()
     {
-        Reset(1, 0);
+        GameFixture.ResetProgress(1, 0);
         Data.GetUserChapterData().UpdateStars(1, 2);
         GameFixture.Click("Chapter");
 
@@ -69,7 +57,7 @@ public class ChooseChapterTests
     [Fact]
     public void BuyUnlocksTheLockedPageOnlyWithEnoughGoldAndSavesIt()
     {
-        Reset(9, Price - 1);
+        GameFixture.ResetProgress(9, Price - 1);
         OpenSecondPage();
         Assert.True(UnlockWindowOpen);
         Assert.Equal(Price.ToString(), GameObject.Find("unclock_win/Buy/Text").GetComponent<Text>().text);
@@ -97,7 +85,7 @@ public class ChooseChapterTests
     [Fact]
     public void WatchingTheVideoUnlocksTheLockedPageForFree()
     {
-        Reset(9, 0);
+        GameFixture.ResetProgress(9, 0);
         AdsTests.RewindAdClocks();
         OpenSecondPage();
         EngineLoop.Run(1.5f); // the reward button re-checks the ads once a second
@@ -114,7 +102,7 @@ public class ChooseChapterTests
     [Fact]
     public void TwentyStarsOnAPageOpenTheNextWithoutTheWindow()
     {
-        Reset(9, 0);
+        GameFixture.ResetProgress(9, 0);
         for (int i = 0; i < 6; i++)
         {
             Data.GetUserChapterData().UpdateStars(i, 3);

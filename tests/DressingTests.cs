@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.framework.view;
@@ -8,7 +7,6 @@ using com.puzzle.minigame.manager;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.views;
 using GameItem;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -108,7 +106,7 @@ public class DressingTests : IDisposable
 
         GameFixture.Click("DressingView_ui/Back");
         Assert.True(GameFixture.MainMenuOpen);
-        MyUserDataBasic saved = SavedUserData();
+        MyUserDataBasic saved = GameFixture.Saved<MyUserDataBasic>("UserDataJson.json");
         Assert.Equal(20001, saved.characterID);
         Assert.Equal(30001, saved.knifeLightID);
         Assert.Empty(saved.equippingSkinIDs);
@@ -132,7 +130,7 @@ public class DressingTests : IDisposable
         Assert.Equal(100, Data.Gold);
         BasicGameItemsData won = Assert.Single(locked.Select(Item), Data.InBag);
         Assert.Equal(ItemJurisdictionBelone.Simple, won.itemJurisdiction);
-        Assert.Contains("{\"itemID\":" + won.ID + ",\"itemNumber\":1,", File.ReadAllText(SavedFile("PlayerGameItemData.json")));
+        Assert.Contains(GameFixture.Saved<PlayerGameItemStateDataBase>("PlayerGameItemData.json").state, x => x.itemID == won.ID && x.itemNumber == 1);
 
         // A second later the room gives way to the reel, which stops on the prize and shows it.
         GameFixture.RunUntil(() => null != GameObject.Find("LotteryView_ui/PopupView"), 15f);
@@ -201,7 +199,7 @@ public class DressingTests : IDisposable
         Assert.Equal("locked 1500", State(Card(1)));
 
         GameFixture.Click("DressingView_ui/Back");
-        Assert.Equal(-1, SavedUserData().knifeLightID);
+        Assert.Equal(-1, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").knifeLightID);
     }
 
     [Fact]
@@ -215,7 +213,7 @@ public class DressingTests : IDisposable
         GameFixture.RunUntil(() => Room.Find("Stage/Reward").GetComponent<Button>().enabled, 5f);
         GameFixture.Click("Stage/Reward", 4f);
         Assert.Equal(gold + 100, Data.Gold);
-        Assert.Equal(gold + 100, SavedUserData().gold);
+        Assert.Equal(gold + 100, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
         Assert.Equal((gold + 100).ToString(), Room.Find("GoldBtn/GoldText").GetComponent<Text>().text);
     }
 
@@ -299,16 +297,6 @@ public class DressingTests : IDisposable
     {
         Data.ReleaseGold(Data.Gold, null, null);
         Data.AddGold(gold);
-    }
-
-    private static string SavedFile(string name)
-    {
-        return Path.Combine(Application.persistentDataPath, name);
-    }
-
-    private static MyUserDataBasic SavedUserData()
-    {
-        return JsonConvert.DeserializeObject<MyUserDataBasic>(File.ReadAllText(SavedFile("UserDataJson.json")));
     }
 
     private static void Restore()

@@ -1,10 +1,13 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using com.puzzle.minigame.bases;
+using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.framework.view;
 using com.puzzle.minigame.manager;
+using com.puzzle.minigame.model;
 using com.puzzle.minigame.tools;
 using com.puzzle.minigame.views;
 using UnityEngine;
@@ -102,6 +105,74 @@ internal static class GameFixture
     private static string CheckoutFolder([CallerFilePath] string thisFile = "")
     {
         return Path.GetDirectoryName(Path.GetDirectoryName(thisFile));
+    }
+
+    /// <summary>Back on the main menu with the furthest chapter won, that gold, no stars and no page bought.</summary>
+    public static void ResetProgress(int goChapterIndex, int gold)
+    {
+        BackToMainMenu();
+        MyUserDataBasic data = Model<MyUserData>.Instance.GetData();
+        data.userGoChapterIndex = goChapterIndex;
+        data.userNowChapterIndex = 0;
+        data.gold = gold;
+        Model<MyUserData>.Instance.Init(data);
+        Model<MyUserData>.Instance.UserChapterDataInit(null);
+    }
+
+    /// <summary>From the main menu, Begin_Game on that chapter (0-based). Chapter 0 starts the novice hint.</summary>
+    public static void Enter(int chapterIndex)
+    {
+        BackToMainMenu();
+        Model<MyUserData>.Instance.UserNowChapterIndex = chapterIndex;
+        Click("Begin_Game", 0.5f);
+        Assert.True(CuttingGame.instance.isOpenView);
+    }
+
+    /// <summary>The level's items of that name under SceneGoods, nested ones too.</summary>
+    public static Transform[] Goods(string name)
+    {
+        return GameObject.Find("SceneGoods").GetComponentsInChildren<Transform>().Where(t => t.name == name).ToArray();
+    }
+
+    public static int RopeSegments
+    {
+        get { return UnityEngine.Object.FindObjectsOfType<DistanceJoint2D>().Select(j => j.gameObject).Distinct().Count(); }
+    }
+
+    /// <summary>A mouse line between two world points: the main camera shows 10 units on 1920 pixels, centred on
+    /// the origin.</summary>
+    public static void Cut(float x1, float y1, float x2, float y2)
+    {
+        Host.Drag(ToScreen(x1, y1), ToScreen(x2, y2));
+        EngineLoop.Run(0.1f);
+    }
+
+    public static Vector3 ToScreen(float x, float y)
+    {
+        return new Vector3(540 + x * 192f, 960 + y * 192f);
+    }
+
+    /// <summary>A saved player file, read back.</summary>
+    public static T Saved<T>(string file)
+    {
+        return JsonTools.Deserialize<T>(File.ReadAllText(Path.Combine(Application.persistentDataPath, file)));
+    }
+
+    /// <summary>What the console shows while the action runs (Debug.Log and the stand-ins print there).</summary>
+    public static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     /// <summary>Runs a loader of CSVTools (as the start does) until it is ready.</summary>

@@ -2,17 +2,13 @@ using System.Linq;
 using System.Reflection;
 using ChapterConfig;
 using com.puzzle.minigame.bases;
-using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.manager;
-using com.puzzle.minigame.model;
 using com.puzzle.minigame.views;
 using UnityEngine;
 using Xunit;
 
 public class HintTests
 {
-    private static MyUserData Data => Model<MyUserData>.Instance;
-
     private static int FreeHintLevel
     {
         get
@@ -22,18 +18,14 @@ public class HintTests
         }
     }
 
-    private static Transform SceneGoods => GameObject.Find("SceneGoods").transform;
-
-    private static int Goods(string name) => SceneGoods.Cast<Transform>().Count(t => t.name == name);
-
-    private static int RopeSegments => Object.FindObjectsOfType<DistanceJoint2D>().Select(j => j.gameObject).Distinct().Count();
+    private static int Goods(string name) => GameFixture.Goods(name).Length;
 
     /// <summary>The rope segment at that world point, if any.</summary>
     private static bool SegmentAt(float x, float y) => Object.FindObjectsOfType<DistanceJoint2D>().Any(j => Vector2.Distance(j.transform.position, new Vector2(x, y)) < 0.01f);
 
     /// <summary>The stroke the hint shows now (its line under SceneGoods), or null.</summary>
     private static LineRenderer ShownStroke => null == GameObject.Find("SceneGoods") ? null
-        : SceneGoods.Cast<Transform>().Where(t => t.name == "lineObj(Clone)").Select(t => t.GetComponent<LineRenderer>()).SingleOrDefault();
+        : GameFixture.Goods("lineObj(Clone)").Select(t => t.GetComponent<LineRenderer>()).SingleOrDefault();
 
     private static int s_Rewarded;
     private static bool s_Counting;
@@ -57,9 +49,7 @@ public class HintTests
             };
         }
         s_Rewarded = 0;
-        Data.UserNowChapterIndex = chapterIndex;
-        GameFixture.Click("Begin_Game", 0.5f);
-        Assert.True(CuttingGame.instance.isOpenView);
+        GameFixture.Enter(chapterIndex);
     }
 
     /// <summary>Back on the main menu, with no chapter remembered for a hint after a restart.</summary>
@@ -93,7 +83,7 @@ public class HintTests
         Assert.Equal(hint.lines[0].points.Length, ShownStroke.positionCount);
         Assert.Equal(1, Goods("New Game Object"));
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(7, RopeSegments);
+        Assert.Equal(7, GameFixture.RopeSegments);
         Assert.True(SegmentAt(0, 2.5f));
 
         // A press on a button is not the player's line.

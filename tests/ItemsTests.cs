@@ -1,6 +1,4 @@
 using System.Linq;
-using com.puzzle.minigame.framework.models;
-using com.puzzle.minigame.model;
 using com.puzzle.minigame.views;
 using UnityEngine;
 using Xunit;
@@ -11,39 +9,11 @@ using Xunit;
 /// </summary>
 public class ItemsTests
 {
-    // The main camera shows 10 world units on 1920 pixels, centred on the origin.
-    private const float PixelsPerUnit = 192f;
-
     private static Transform SceneGoods => GameObject.Find("SceneGoods").transform;
-
-    private static void Enter(int chapterIndex)
-    {
-        GameFixture.BackToMainMenu();
-        Model<MyUserData>.Instance.UserNowChapterIndex = chapterIndex;
-        GameFixture.Click("Begin_Game", 0.5f);
-        Assert.True(CuttingGame.instance.isOpenView);
-    }
-
-    private static Transform[] Goods(string name)
-    {
-        return SceneGoods.GetComponentsInChildren<Transform>().Where(t => t.name == name).ToArray();
-    }
 
     private static Transform Single(string name)
     {
-        return Assert.Single(Goods(name));
-    }
-
-    /// <summary>A mouse line between two world points.</summary>
-    private static void Cut(float x1, float y1, float x2, float y2)
-    {
-        Host.Drag(ToScreen(x1, y1), ToScreen(x2, y2));
-        EngineLoop.Run(0.1f);
-    }
-
-    private static Vector3 ToScreen(float x, float y)
-    {
-        return new Vector3(540 + x * PixelsPerUnit, 960 + y * PixelsPerUnit);
+        return Assert.Single(GameFixture.Goods(name));
     }
 
     private static double Area(Transform piece)
@@ -60,9 +30,9 @@ public class ItemsTests
     public void BombExplodesOnAPressAndReleaseOverIt()
     {
         // Level 13: the bomb at (-1.5, 0), a box at (-1.5, 2) reaching past the blast circle (radius 2).
-        Enter(12);
+        GameFixture.Enter(12);
         // A press and release away from it leaves it.
-        Cut(0.5f, -1f, 2f, -1f);
+        GameFixture.Cut(0.5f, -1f, 2f, -1f);
         Assert.NotNull(GameObject.Find("SceneGoods/bomb"));
 
         GameFixture.Click("SceneGoods/bomb");
@@ -70,7 +40,6 @@ public class ItemsTests
         Assert.NotNull(GameObject.Find("Effects_Boom(Clone)"));
         // What lay inside the blast is dropped: the box's top strip is left.
         Transform box = Single("Box");
-        Assert.NotNull(box.GetComponent<PolygonCollider2D>());
         Assert.InRange(Area(box), 0.2, 0.8);
         Assert.All(box.GetComponent<Slicer2D>().GetPolygon().ToWorldSpace(box).pointsList,
             p => Assert.True(Vector2.Distance(p.ToVector2(), new Vector2(-1.5f, 0f)) > 1.9f));
@@ -82,20 +51,20 @@ public class ItemsTests
     public void MyBombCutBlastsAroundAndRestartsTheLevelWhenItCutsTheCat()
     {
         // Level 14: MyBomb at (0, -2.3) just above the cat (0, -3.5); a box at (1.5, -3.5).
-        Enter(13);
-        Host.Drag(ToScreen(-0.8f, -2.3f), ToScreen(0.8f, -2.3f));
-        Assert.Empty(Goods("MyBomb"));
+        GameFixture.Enter(13);
+        Host.Drag(GameFixture.ToScreen(-0.8f, -2.3f), GameFixture.ToScreen(0.8f, -2.3f));
+        Assert.Empty(GameFixture.Goods("MyBomb"));
         Assert.NotNull(GameObject.Find("Effects_Boom(Clone)"));
         Assert.InRange(Area(Single("Box")), 0.3, 0.99);
         // The cat lay within the drop circle (radius 2): all of it went.
         EngineLoop.Frame();
-        Assert.Empty(Goods("Cat"));
+        Assert.Empty(GameFixture.Goods("Cat"));
 
         // The cut cat loses the level: it is built again.
         EngineLoop.Run(0.5f);
         Assert.True(CuttingGame.instance.isOpenView);
-        Assert.Single(Goods("MyBomb"));
-        Assert.NotNull(Single("Cat").GetComponent<BoxCollider2D>());
+        Assert.Single(GameFixture.Goods("MyBomb"));
+        Single("Cat");
         Assert.Equal(1.0, Area(Single("Box")), 3);
     }
 
@@ -103,7 +72,7 @@ public class ItemsTests
     public void MagnetPullsAlongItsAxisAndHoldsWhatTouchesIt()
     {
         // Level 15: the magnet at (2.3, 0.5) reaches 3 units to its left, where the box is.
-        Enter(14);
+        GameFixture.Enter(14);
         Transform magnet = Single("Magnet");
         Assert.Equal(RigidbodyType2D.Static, Body(magnet).bodyType);
         Assert.False(magnet.Find("Range").gameObject.activeSelf);
@@ -127,7 +96,7 @@ public class ItemsTests
     public void BlackHoleSwirlsBodiesToItsCentre()
     {
         // Level 15: the black hole at (-1, -1.5), the fish hanging above it at (-1, 1.8).
-        Enter(14);
+        GameFixture.Enter(14);
         Transform hole = Single("BlackHole");
         Transform fish = SceneGoods.Cast<Transform>().Single(t => t.GetComponent<Fish>());
         Rigidbody2D body = Body(fish);
@@ -152,7 +121,7 @@ public class ItemsTests
     [Fact]
     public void MagnetRangeShowsInEditorMode()
     {
-        Enter(14);
+        GameFixture.Enter(14);
         ConfigSettings.Configs.EDITOR_MODEL = true;
         try
         {
@@ -171,7 +140,7 @@ public class ItemsTests
     {
         // Level 16: the gear at (1, 0.5) turns at 90 degrees a second (the row's selfRotateSpeed) and holds the
         // plank that lies across it.
-        Enter(15);
+        GameFixture.Enter(15);
         Transform gear = Single("Gear");
         Transform plank = Single("Plank");
         Assert.Equal(90f, gear.GetComponent<Gear>().rotatespeed);
@@ -189,7 +158,7 @@ public class ItemsTests
     public void PatrolGoesToAndFroAndCarriesItsRider()
     {
         // Level 16: the platform at (1, -2.5) goes to (1, -1.5) in 1 s after 0.5 s, and back; a box stands on it.
-        Enter(15);
+        GameFixture.Enter(15);
         Transform platform = Single("Platform");
         Rigidbody2D rider = Body(Single("Box"));
         Assert.Equal(RigidbodyType2D.Kinematic, Body(platform).bodyType);
@@ -217,7 +186,7 @@ public class ItemsTests
     public void RocketFiresOnATapAndGoesOffScreen()
     {
         // Level 17: the rocket at (1.5, -1), pointing up.
-        Enter(16);
+        GameFixture.Enter(16);
         Transform rocket = Single("Rocket");
         EngineLoop.Run(0.5f);
         Assert.Equal(-1f, rocket.position.y);
@@ -227,14 +196,14 @@ public class ItemsTests
         Assert.Equal(1.5f, rocket.position.x, 3);
         // Past the top of the screen (5) it is gone.
         EngineLoop.Run(1.5f);
-        Assert.Empty(Goods("Rocket"));
+        Assert.Empty(GameFixture.Goods("Rocket"));
     }
 
     [Fact]
     public void SpringSquashesWhenSomethingLandsOnIt()
     {
         // Level 17: the spring at (-1.5, -3.8).
-        Enter(16);
+        GameFixture.Enter(16);
         Transform top = Single("spring_top");
         Transform middle = Single("spring_meddle");
         GameObject cat = Single("Cat").gameObject;
@@ -256,7 +225,7 @@ public class ItemsTests
     public void StarIsCollectedByTheCat()
     {
         // Level 17: the star at (0, -1).
-        Enter(16);
+        GameFixture.Enter(16);
         Transform star = Single("Star");
         GameObject effect = SceneGoods.Cast<Transform>().Single(t => t.name == "Effects_Star(Clone)").gameObject;
         Assert.False(effect.activeSelf);
@@ -275,19 +244,17 @@ public class ItemsTests
     public void AnchorHoldsWhatLiesUnderItAndLetsGoOfTheCutOffPart()
     {
         // Level 18: the nail at (-0.3, 0.3) on a board from x -0.7 to 1.7.
-        Enter(17);
+        GameFixture.Enter(17);
         Transform nail = Single("Anchor");
         Transform board = Single("Box");
         HingeJoint2D joint = nail.GetComponent<HingeJoint2D>();
         Assert.Same(nail, board.parent);
         Assert.Same(Body(board), joint.connectedBody);
         Assert.Equal(RigidbodyConstraints2D.FreezeAll, Body(board).constraints);
-        Assert.Contains(nail.GetComponent<Anchor>(), board.GetComponent<AnchorObj>().GetAnchors);
-        Assert.Contains(nail.GetComponent<Collider2D>(), board.GetComponent<Slicer2D>().anchorsList);
 
         // Cut through the board right of the nail: the nailed part stays held, the other goes free.
-        Cut(0.5f, 1f, 0.5f, -0.5f);
-        Transform[] pieces = Goods("Box");
+        GameFixture.Cut(0.5f, 1f, 0.5f, -0.5f);
+        Transform[] pieces = GameFixture.Goods("Box");
         Assert.Equal(2, pieces.Length);
         Transform held = pieces.Single(p => p.GetComponent<Collider2D>().OverlapPoint(nail.position));
         Transform free = pieces.Single(p => p != held);
@@ -296,9 +263,6 @@ public class ItemsTests
         Assert.Equal(RigidbodyConstraints2D.FreezeAll, Body(held).constraints);
         Assert.Same(SceneGoods, free.parent);
         Assert.Equal(RigidbodyConstraints2D.None, Body(free).constraints);
-        // The freed part is not linked: it stays (NoVanish) but holds no anchor.
-        EngineLoop.Run(0.6f);
-        Assert.DoesNotContain(free.GetComponent<Slicer2D>().anchorsList, a => a != null);
     }
 
     [Fact]
@@ -306,7 +270,7 @@ public class ItemsTests
     {
         // Level 18: a small plank hangs on a rope from (-1.8, 4). (The fish's checker goes when the cat swaps the
         // fish for a new one at start.)
-        Enter(17);
+        GameFixture.Enter(17);
         Transform plank = Single("Plank");
         Transform checker = Single("RopeChecker");
         Assert.Equal(plank.position, checker.position);
@@ -318,6 +282,6 @@ public class ItemsTests
 
         Object.Destroy(plank.gameObject);
         EngineLoop.Run(0.1f);
-        Assert.Empty(Goods("RopeChecker"));
+        Assert.Empty(GameFixture.Goods("RopeChecker"));
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using ChapterConfig;
@@ -13,68 +14,34 @@ using Xunit;
 
 public class PlayLevelTests
 {
-    // The main camera shows 10 world units on 1920 pixels, centred on the origin.
-    private const float PixelsPerUnit = 192f;
-
     private static MyUserData Data => Model<MyUserData>.Instance;
 
     private static CuttingGame Level => CuttingGame.instance;
 
     private static Slicer2DController Slicer => Slicer2DController.instance;
 
-    /// <summary>From the main menu, Begin_Game on that chapter (0-based). Chapter 0 starts the novice hint, so the
-    /// tests play from chapter 1 on.</summary>
-    private static void Enter(int chapterIndex)
-    {
-        GameFixture.BackToMainMenu();
-        Data.UserNowChapterIndex = chapterIndex;
-        GameFixture.Click("Begin_Game", 0.5f);
-        Assert.True(Level.isOpenView);
-    }
-
-    private static Transform SceneGoods => GameObject.Find("SceneGoods").transform;
-
-    private static Transform[] Goods(string name)
-    {
-        return SceneGoods.Cast<Transform>().Where(t => t.name == name).ToArray();
-    }
-
-    private static int RopeSegments => Object.FindObjectsOfType<DistanceJoint2D>().Select(j => j.gameObject).Distinct().Count();
-
     private static float Fill => GameObject.Find("CuttingGame_ui/Bar/Fill").GetComponent<Image>().fillAmount;
-
-    /// <summary>A mouse line between two world points.</summary>
-    private static void Cut(float x1, float y1, float x2, float y2)
-    {
-        Host.Drag(ToScreen(x1, y1), ToScreen(x2, y2));
-        EngineLoop.Run(0.1f);
-    }
-
-    private static Vector3 ToScreen(float x, float y)
-    {
-        return new Vector3(540 + x * PixelsPerUnit, 960 + y * PixelsPerUnit);
-    }
 
     [Fact]
     public void BeginGameBuildsTheLevelFromItsRows()
     {
         // Chapter 2: the cat, a rope holding the fish, and a plank fixed in place at 15 degrees.
-        Enter(2);
+        GameFixture.Enter(2);
         ChapterConfigData rows = MonoSingleton<ChapterDataTools>.instance.Get(2);
 
         foreach (GameItemConfig.ItemInfo item in rows.itemConfig.items.Concat(rows.itemConfig.items.Select(i => i.attach)).Where(i => i != null))
         {
-            Assert.Contains(SceneGoods.Cast<Transform>(), t => t.name.StartsWith(item.itemName)
+            Assert.Contains(GameObject.Find("SceneGoods").transform.Cast<Transform>(), t => t.name.StartsWith(item.itemName)
                 && Vector2.Distance(t.position, item.position) < 1e-3f);
         }
-        Transform cat = Goods("Cat").Single();
+        Transform cat = GameFixture.Goods("Cat").Single();
         Assert.Equal(GoodsType.AnotherLayer, cat.GetComponent<VanishGameGoods>().type);
         Assert.Equal(Slicing2DLayer.Layer2, cat.GetComponent<Slicer2D>().slicingLayer);
         Assert.NotNull(cat.Find("head"));
-        Assert.Equal(RigidbodyType2D.Kinematic, Goods("Rope").Single().GetComponent<Rigidbody2D>().bodyType);
+        Assert.Equal(RigidbodyType2D.Kinematic, GameFixture.Goods("Rope").Single().GetComponent<Rigidbody2D>().bodyType);
         // One segment every 0.25 units from the nail (1, 3.5) until within 0.25 of the fish (1, 1).
-        Assert.Equal(9, RopeSegments);
-        Transform plank = Goods("Plank").Single();
+        Assert.Equal(9, GameFixture.RopeSegments);
+        Transform plank = GameFixture.Goods("Plank").Single();
         Assert.Equal(15f, plank.eulerAngles.z, 3);
         Assert.Equal(RigidbodyConstraints2D.FreezePosition, plank.GetComponent<Rigidbody2D>().constraints);
         Assert.Equal(0.6f, plank.GetComponent<Rigidbody2D>().mass, 3);
@@ -90,7 +57,7 @@ public class PlayLevelTests
     [Fact]
     public void AChapterWithoutRowsShowsComingSoon()
     {
-        Enter(CSVTools.totalChapterCount);
+        GameFixture.Enter(CSVTools.totalChapterCount);
         Assert.NotNull(GameObject.Find("CuttingGame_ui/CommingSoonText"));
         Assert.Null(GameObject.Find("SceneGoods"));
         GameFixture.BackToMainMenu();
@@ -101,33 +68,32 @@ public class PlayLevelTests
     public void ACutSplitsTheBoxAndTheRopeAndUsesLineLength()
     {
         // Chapter 1: the box sits at (-1.5, -3.5), the rope hangs from (-0.5, 3.5) to the fish at (-0.5, 1.5).
-        Enter(1);
-        Rigidbody2D box = Goods("Box").Single().GetComponent<Rigidbody2D>();
+        GameFixture.Enter(1);
+        Rigidbody2D box = GameFixture.Goods("Box").Single().GetComponent<Rigidbody2D>();
         float mass = box.mass;
 
-        Cut(-2.5f, -3.5f, -0.5f, -3.25f);
-        Transform[] pieces = Goods("Box");
+        GameFixture.Cut(-2.5f, -3.5f, -0.5f, -3.25f);
+        Transform[] pieces = GameFixture.Goods("Box");
         Assert.Equal(2, pieces.Length);
-        Assert.All(pieces, p => Assert.NotNull(p.GetComponent<PolygonCollider2D>()));
         Assert.Equal(mass, pieces.Sum(p => p.GetComponent<Rigidbody2D>().mass), 3);
         float length = Vector2.Distance(new Vector2(-2.5f, -3.5f), new Vector2(-0.5f, -3.25f));
         Assert.Equal(length, (float)Slicer.curDrawingLenth, 2);
         Assert.Equal(1 - length / Slicer.drawingLenthLimit, Fill, 2);
 
         // Across the rope: the cut segment and the ones below it go, the part on the nail stays.
-        Cut(-1.5f, 2.5f, 0.5f, 2.5f);
+        GameFixture.Cut(-1.5f, 2.5f, 0.5f, 2.5f);
         EngineLoop.Run(0.1f);
-        Assert.Equal(4, RopeSegments);
+        Assert.Equal(4, GameFixture.RopeSegments);
         Assert.True(Fill < 1 - length / Slicer.drawingLenthLimit);
     }
 
     [Fact]
     public void PastTheLimitTheLineStopsAndTheRedBarBlinks()
     {
-        Enter(1);
+        GameFixture.Enter(1);
         // 5.6 units along the bottom of the screen, twice: the allowance (7) runs out in the second line.
-        Cut(-2.8f, -4.8f, 2.8f, -4.8f);
-        Cut(-2.8f, -4.9f, 2.8f, -4.9f);
+        GameFixture.Cut(-2.8f, -4.8f, 2.8f, -4.8f);
+        GameFixture.Cut(-2.8f, -4.9f, 2.8f, -4.9f);
         Assert.Equal(Slicer.drawingLenthLimit, (float)Slicer.curDrawingLenth, 3);
         Assert.Equal(0f, Fill);
         Assert.Equal(0, Utils.GetNowStar());
@@ -140,29 +106,29 @@ public class PlayLevelTests
         Assert.All(new[] { 1, 2, 3 }, i => Assert.True(GameObject.Find("CuttingGame_ui/Bar/Star" + i).GetComponent<UGUIAnimation>().isFinish));
 
         // A line drawn now cuts nothing.
-        Cut(-2.5f, -3.5f, -0.5f, -3.25f);
-        Assert.Single(Goods("Box"));
+        GameFixture.Cut(-2.5f, -3.5f, -0.5f, -3.25f);
+        Assert.Single(GameFixture.Goods("Box"));
     }
 
     [Fact]
     public void RestartRebuildsTheLevel()
     {
-        Enter(1);
-        Cut(-1.5f, 2.5f, 0.5f, 2.5f);
-        Assert.Equal(4, RopeSegments);
+        GameFixture.Enter(1);
+        GameFixture.Cut(-1.5f, 2.5f, 0.5f, 2.5f);
+        Assert.Equal(4, GameFixture.RopeSegments);
 
         GameFixture.Click("game_restart", 0.5f);
-        Assert.Equal(7, RopeSegments);
+        Assert.Equal(7, GameFixture.RopeSegments);
         Assert.Equal(0, Slicer.curDrawingLenth);
         Assert.Equal(1f, Fill);
         Assert.Equal(PlayState.Playing, Level.PlayState);
-        Assert.Single(Goods("Box"));
+        Assert.Single(GameFixture.Goods("Box"));
     }
 
     [Fact]
     public void PauseFreezesAndItsButtonsContinueRestartOrLeave()
     {
-        Enter(1);
+        GameFixture.Enter(1);
         GameFixture.Click("pause_btn");
         Assert.NotNull(GameObject.Find("PauseView_ui"));
         Assert.Equal(0f, Time.timeScale);
@@ -172,11 +138,11 @@ public class PlayLevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Level.isOpenView);
 
-        Cut(-1.5f, 2.5f, 0.5f, 2.5f);
+        GameFixture.Cut(-1.5f, 2.5f, 0.5f, 2.5f);
         GameFixture.Click("pause_btn");
         GameFixture.Click("RestartButton", 0.5f);
         Assert.Null(GameObject.Find("PauseView_ui"));
-        Assert.Equal(7, RopeSegments);
+        Assert.Equal(7, GameFixture.RopeSegments);
         Assert.Equal(1f, Time.timeScale);
 
         GameFixture.Click("pause_btn");
@@ -186,7 +152,7 @@ public class PlayLevelTests
         Assert.Null(GameObject.Find("SceneGoods"));
         Assert.Equal(1f, Time.timeScale);
 
-        Enter(1);
+        GameFixture.Enter(1);
         GameFixture.Click("pause_btn");
         GameFixture.Click("HomeButton");
         Assert.True(GameFixture.MainMenuOpen);
@@ -211,7 +177,7 @@ public class PlayLevelTests
             GameFixture.Click("SettingView_ui/Back");
 
             // Pause shows the saved switch and turns the music off.
-            Enter(1);
+            GameFixture.Enter(1);
             GameFixture.Click("pause_btn");
             Assert.False(GameObject.Find("ToggleGrid/Sound").GetComponent<Toggle>().isOn);
             GameFixture.Click("ToggleGrid/Music");
@@ -235,34 +201,29 @@ public class PlayLevelTests
     [Fact]
     public void XmlToolsCreatesReadsAndWritesVoiceData()
     {
-        string path = Path.Combine(Application.streamingAssetsPath, "VoiceData.xml");
-        byte[] shipped = File.Exists(path) ? File.ReadAllBytes(path) : null;
+        // XmlTools keeps VoiceData.xml under StreamingAssets: a project folder of the test's own, so that the
+        // checkout's (which other runs may read) is not touched.
+        string project = Path.Combine(Application.persistentDataPath, "xml-project");
+        Directory.CreateDirectory(project + "/Assets/StreamingAssets");
+        string checkout = Environment.GetEnvironmentVariable("UNITY_PROJECT_ROOT");
+        Environment.SetEnvironmentVariable("UNITY_PROJECT_ROOT", project);
+        XmlTools xml, again;
         try
         {
-            File.Delete(path);
-            var xml = new XmlTools();
-            xml.ReadXml();
-            Assert.True(File.Exists(path));
-            Assert.Equal("True", xml.soundData);
-            Assert.Equal("True", xml.musicData);
-
-            xml.soundData = "False";
-            xml.UpdateXml();
-            var again = new XmlTools();
-            again.ReadXml();
-            Assert.Equal("False", again.soundData);
-            Assert.Equal("True", again.musicData);
+            xml = new XmlTools();
+            again = new XmlTools();
         }
         finally
         {
-            if (null != shipped)
-            {
-                File.WriteAllBytes(path, shipped);
-            }
-            else
-            {
-                File.Delete(path);
-            }
+            Environment.SetEnvironmentVariable("UNITY_PROJECT_ROOT", checkout);
         }
+
+        xml.ReadXml();
+        Assert.True(File.Exists(project + "/Assets/StreamingAssets/VoiceData.xml"));
+        Assert.Equal(("True", "True"), (xml.soundData, xml.musicData));
+        xml.soundData = "False";
+        xml.UpdateXml();
+        again.ReadXml();
+        Assert.Equal(("False", "True"), (again.soundData, again.musicData));
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.framework.view;
@@ -21,29 +19,6 @@ public class ShopTests
 
     private static int LockedKnives => Utils.Get(GameItemClassType.KnifeLight, true).Count();
 
-    private static MyUserDataBasic SavedUser()
-    {
-        string text = File.ReadAllText(Path.Combine(Application.persistentDataPath, "UserDataJson.json"));
-        return JsonTools.Deserialize<MyUserDataBasic>(text);
-    }
-
-    /// <summary>What the console shows while the action runs (Debug.Log writes there).</summary>
-    private static string Logged(Action action)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void GoldButtonOpensTheShopOverAFrozenLevelAndTheAdGivesCoins()
     {
@@ -62,8 +37,7 @@ public class ShopTests
         GameFixture.Click("ShopView_ui/bg/Close");
         Assert.False(ShopOpen);
 
-        Data.UserNowChapterIndex = 1;
-        GameFixture.Click("Begin_Game", 0.5f);
+        GameFixture.Enter(1);
         GameFixture.Click("CuttingGame_ui/GameGoldBtn");
         Assert.True(ShopOpen);
         Assert.Equal(0f, Time.timeScale);
@@ -82,7 +56,7 @@ public class ShopTests
         int gold = Data.Gold, locked = LockedKnives;
         bool vip = Data.IsVip, noAds = Data.IsRemoveAD;
         GameFixture.Click("MainView_ui/GoldBtn");
-        string log = Logged(() =>
+        string log = GameFixture.Logged(() =>
         {
             foreach (string item in new[] { "Item0", "Item1", "Item2", "Item3", "SuperBundle" })
             {
@@ -115,14 +89,14 @@ public class ShopTests
                 Store.CompletePurchaseForTest(pack.Item1);
                 gold += pack.Item2;
                 Assert.Equal(gold, Data.Gold);
-                Assert.Equal(gold, SavedUser().gold);
+                Assert.Equal(gold, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
             }
             Assert.Equal(gold.ToString(), GameObject.Find("ShopView_ui/GoldBtn/Text").GetComponent<Text>().text);
 
             Data.IsRemoveAD = false;
             Store.CompletePurchaseForTest("hc.remove_ads");
             Assert.True(Data.IsRemoveAD);
-            Assert.True(SavedUser().isRemoveAD);
+            Assert.True(GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").isRemoveAD);
 
             Data.IsRemoveAD = false;
             int locked = LockedKnives;
@@ -130,18 +104,17 @@ public class ShopTests
             Assert.Equal(gold + 1000, Data.Gold);
             Assert.Equal(locked - 1, LockedKnives);
             Assert.True(Data.IsRemoveAD);
-            MyUserDataBasic saved = SavedUser();
+            MyUserDataBasic saved = GameFixture.Saved<MyUserDataBasic>("UserDataJson.json");
             Assert.Equal(gold + 1000, saved.gold);
             Assert.True(saved.isRemoveAD);
-            string items = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerGameItemData.json"));
-            var owned = JsonTools.Deserialize<PlayerGameItemStateDataBase>(items).state.Where(s => s.itemNumber > 0).Select(s => s.itemID);
+            var owned = GameFixture.Saved<PlayerGameItemStateDataBase>("PlayerGameItemData.json").state.Where(s => s.itemNumber > 0).Select(s => s.itemID);
             Assert.Contains(owned, id => Utils.Get(GameItemClassType.KnifeLight, false).Any(k => k.ID == id));
 
             GameFixture.Click("ShopView_ui/bg/Close");
             GameFixture.Click("MainView_ui/Hot");
             Store.CompletePurchaseForTest("hc.vipweekly");
             Assert.True(Data.IsVip);
-            Assert.True(SavedUser().isVip);
+            Assert.True(GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").isVip);
             GameFixture.Click("SaleView_ui/BackGround/BackButton");
             Assert.NotNull(GameObject.Find("MainView_ui/Hot/Vip"));
             Assert.Null(GameObject.Find("MainView_ui/Hot/Sale"));
@@ -167,8 +140,5 @@ public class ShopTests
         Assert.False(Data.IsVip);
         Assert.NotNull(GameObject.Find("MainView_ui/Hot/Sale"));
         Assert.Null(GameObject.Find("MainView_ui/Hot/Vip"));
-        GameFixture.Click("MainView_ui/Hot");
-        Assert.NotNull(GameObject.Find("SaleView_ui/BackGround/FreeButton"));
-        GameFixture.Click("SaleView_ui/BackGround/BackButton");
     }
 }

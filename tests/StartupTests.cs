@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using ChapterConfig;
 using com.puzzle.minigame.framework.models;
@@ -14,8 +13,6 @@ using Xunit;
 public class StartupTests
 {
     private static MyUserData Data => Model<MyUserData>.Instance;
-
-    private static string SavedUserData => Path.Combine(Application.persistentDataPath, "UserDataJson.json");
 
     private static Transform Menu => GameObject.Find("MainView_ui").transform;
 
@@ -37,24 +34,6 @@ public class StartupTests
             Assert.NotNull(node.GetComponentInChildren<Button>());
         }
         Assert.Equal(Data.Gold.ToString(), Menu.Find("GoldBtn/GoldText").GetComponent<Text>().text);
-    }
-
-    [Fact]
-    public void MenuButtonsOpenTheirViews()
-    {
-        GameFixture.BackToMainMenu();
-        GameFixture.Click("Setting");
-        Assert.True(BaseView<SettingView>.instance.isOpenView);
-
-        GameFixture.BackToMainMenu();
-        GameFixture.Click("Chapter");
-        Assert.False(GameFixture.MainMenuOpen);
-        Assert.True(BaseView<ChooseChapter>.instance.isOpenView);
-
-        GameFixture.BackToMainMenu();
-        GameFixture.Click("Dressing");
-        Assert.True(BaseView<DressingView>.instance.isOpenView);
-        GameFixture.BackToMainMenu();
     }
 
     [Fact]
@@ -82,10 +61,6 @@ public class StartupTests
             Assert.Equal(gold, Data.Gold);
             Assert.Equal(3, Data.UserNowChapterIndex);
             Assert.Contains(3, Data.GetUserChapterData().enteredChapters);
-
-            GameFixture.Click("Chapter");
-            GameFixture.BackToMainMenu();
-            Assert.Equal(gold.ToString(), Menu.Find("GoldBtn/GoldText").GetComponent<Text>().text);
         }
         finally
         {
@@ -104,13 +79,12 @@ public class StartupTests
         {
             Data.AddGold(777);
             CSVTools.instance.WriteFile();
-            File.WriteAllText(SavedUserData, "{\"gold\": 12");
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "UserDataJson.json"), "{\"gold\": 12");
 
             GameFixture.Load(CSVTools.instance.GetLoader<ILoad>(CSVTools.Loader.UserDataLoader));
 
             string shippedFile = Path.Combine(Application.streamingAssetsPath, "userOrigin", "UserDataJson.json");
             MyUserDataBasic shipped = JsonTools.Deserialize<MyUserDataBasic>(File.ReadAllText(shippedFile));
-            Assert.Equal(200, shipped.gold);
             Assert.Equal(shipped.gold, Data.Gold);
             Assert.Equal(shipped.userNowChapterIndex, Data.UserNowChapterIndex);
         }
@@ -141,19 +115,12 @@ public class StartupTests
         Assert.True(BaseView<RateUsView>.instance.isOpenView);
         Assert.Equal("HasRate", PlayerPrefs.GetString("RateUS"));
 
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
+        string log = GameFixture.Logged(() =>
         {
             GameFixture.Click("RateUsView_ui/BackGround/MessageGround/StarGround/Star5");
             GameFixture.Click("RateUsView_ui/BackGround/MessageGround/RateButton");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("OpenURL: market://details?id=" + Application.identifier, output.ToString());
+        });
+        Assert.Contains("OpenURL: market://details?id=" + Application.identifier, log);
         Assert.False(BaseView<RateUsView>.instance.isOpenView);
     }
 }

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Reflection;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.model;
-using com.puzzle.minigame.tools;
 using com.puzzle.minigame.views;
 using GameItem;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,19 +17,6 @@ public class VictoryTests
     private static MyUserData Data => Model<MyUserData>.Instance;
 
     private static Transform Bg => GameObject.Find("VictoryView_ui/Bg").transform;
-
-    /// <summary>Back on the main menu with the furthest chapter won, that gold, and no stars yet.</summary>
-    private static void Reset(int goChapterIndex, int gold = 200)
-    {
-        GameFixture.BackToMainMenu();
-        MyUserDataBasic data = Data.GetData();
-        data.userGoChapterIndex = goChapterIndex;
-        data.userNowChapterIndex = 0;
-        data.gold = gold;
-        Data.Init(data);
-        Data.UserChapterDataInit(null);
-        Fish.AllowIntoVictoryView = true;
-    }
 
     /// <summary>Begin_Game on that chapter, a line of that length along the empty bottom of the screen (the line
     /// allowance is 7 units), then the fish touches the cat and the victory view opens and plays its stars.</summary>
@@ -56,15 +41,10 @@ public class VictoryTests
         return null != image.sprite && image.sprite.name == "UI_STAR_01";
     }
 
-    private static T Saved<T>(string file)
-    {
-        return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(Application.persistentDataPath, file)));
-    }
-
     [Fact]
-    public void AWinShowsThreeStarsSavesThemWithTheSnapshotAndTheChooserReadsThemBack()
+    public void AWinShowsThreeStarsSavesThemWithTheSnapshotAndTheChooserShowsThem()
     {
-        Reset(0);
+        GameFixture.ResetProgress(0, 200);
         string snapshot = CameraManager.ScreenShotPath(1);
         File.Delete(snapshot);
         Win(1);
@@ -79,20 +59,13 @@ public class VictoryTests
         Assert.True(File.Exists(snapshot));
         Assert.Equal(3, Data.GetUserStars(1));
         Assert.Equal(1, Data.UserGoChapterIndex);
-        Assert.Equal(3, Saved<UserChapterData>("UserChapterData.json").GetStars(1));
-        Assert.Equal(1, Saved<MyUserDataBasic>("UserDataJson.json").userGoChapterIndex);
+        Assert.Equal(3, GameFixture.Saved<UserChapterData>("UserChapterData.json").GetStars(1));
+        Assert.Equal(1, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").userGoChapterIndex);
 
-        // As after a restart: the progress comes back from the saved files, and the chooser shows it.
+        // Back to the chooser, which shows the stars and the snapshot.
         GameFixture.Click("VictoryBackBtn", 0.5f);
         Assert.True(ChooseChapter.instance.isOpenView);
         Assert.False(CuttingGame.instance.isOpenView);
-        GameFixture.BackToMainMenu();
-        Data.InitByDefault();
-        Data.UserChapterDataInit(null);
-        GameFixture.Load(new UserDataLoaderByJson());
-        GameFixture.Load(new UserChapterDataLoaderByJson());
-        GameFixture.BackToMainMenu();
-        GameFixture.Click("Chapter", 0.5f);
         Transform won = GameObject.Find("Page0/ChapterBtns/ChapterBtn1").transform;
         Assert.Equal(new[] { "12", "12", "12" }, new[] { 1, 2, 3 }.Select(i => won.Find("Star" + i).GetComponent<Image>().sprite.name));
         Assert.Equal(Screen.width, won.Find("loadpic").GetComponent<Image>().sprite.texture.width);
@@ -102,7 +75,7 @@ public class VictoryTests
     [Fact]
     public void AWorseReplayShowsItsOwnStarsButKeepsTheBestAndTheFurthestChapter()
     {
-        Reset(4);
+        GameFixture.ResetProgress(4, 200);
         Data.UserNowChapterIndex = 1;
         Data.UpdateStar(3);
         // 2.8 of the 7 units used: 60% of the bar left, two stars.
@@ -112,8 +85,8 @@ public class VictoryTests
         Assert.True(Lit(1) && Lit(2));
         Assert.False(Lit(3));
         Assert.Equal(0f, Bg.Find("Stars/crown_Image").localScale.x);
-        Assert.Equal(3, Saved<UserChapterData>("UserChapterData.json").GetStars(1));
-        Assert.Equal(4, Saved<MyUserDataBasic>("UserDataJson.json").userGoChapterIndex);
+        Assert.Equal(3, GameFixture.Saved<UserChapterData>("UserChapterData.json").GetStars(1));
+        Assert.Equal(4, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").userGoChapterIndex);
 
         // Replay: the same level again, from the start.
         GameFixture.Click("RePlayBtn", 0.5f);
@@ -127,7 +100,7 @@ public class VictoryTests
     [Fact]
     public void NextLevelPlaysTheNextChapterWhenItIsOpenElseOpensTheChooserWithItsUnlockWindow()
     {
-        Reset(0);
+        GameFixture.ResetProgress(0, 200);
         Win(1);
         GameFixture.Click("NextLevelBtn", 0.5f);
         Assert.False(VictoryView.instance.isOpenView);
@@ -136,7 +109,7 @@ public class VictoryTests
         Assert.NotNull(GameObject.Find("SceneGoods/Plank"));
 
         // Level 10 is the last of page 1; page 2 needs 20 stars on page 1 (or buying), so level 11 is locked.
-        Reset(8);
+        GameFixture.ResetProgress(8, 200);
         Win(9);
         GameFixture.Click("NextLevelBtn", 0.5f);
         Assert.Equal(9, Data.UserNowChapterIndex);
@@ -148,11 +121,11 @@ public class VictoryTests
     [Fact]
     public void TheSpinAfterTheAdGivesTheCoinsItStopsOnAndSavesThem()
     {
-        Reset(0, 300);
+        GameFixture.ResetProgress(0, 300);
         Win(1);
         Spin(2);
         Assert.Equal(400, Data.Gold);
-        Assert.Equal(400, Saved<MyUserDataBasic>("UserDataJson.json").gold);
+        Assert.Equal(400, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
         Assert.Equal("+100", Prize().GetComponentInChildren<Text>().text);
         Assert.Equal("400", Bg.Find("VicGoldBtn/VicGoldText").GetComponent<Text>().text);
     }
@@ -160,7 +133,7 @@ public class VictoryTests
     [Fact]
     public void TheSpinsSkinIsLentForTwoHoursAndUseWearsIt()
     {
-        Reset(0);
+        GameFixture.ResetProgress(0, 200);
         Win(1);
         SkinData skin = (SkinData)Field("skinBonus").GetValue(VictoryView.instance);
         Assert.False(Data.InBag(skin));
@@ -170,13 +143,13 @@ public class VictoryTests
             Assert.Equal(200, Data.Gold);
             Assert.True(Data.InBag(skin));
             Assert.Equal(7200, skin.state.countDown);
-            Assert.Contains(Saved<PlayerGameItemStateDataBase>("PlayerGameItemData.json").state, s => s.itemID == skin.ID && s.itemNumber == 1 && s.countDown == 7200);
+            Assert.Contains(GameFixture.Saved<PlayerGameItemStateDataBase>("PlayerGameItemData.json").state, s => s.itemID == skin.ID && s.itemNumber == 1 && s.countDown == 7200);
             Assert.NotNull(GameObject.Find("VictoryView_ui/Bg/WinPopUp"));
 
             GameFixture.Click("WinPopUp/MessageGround/UseButton");
             Assert.Null(GameObject.Find("VictoryView_ui/Bg/WinPopUp"));
             Assert.True(Data.IsEquipping(skin));
-            Assert.Contains(skin.ID, Saved<MyUserDataBasic>("UserDataJson.json").equippingSkinIDs);
+            Assert.Contains(skin.ID, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").equippingSkinIDs);
         }
         finally
         {

@@ -50,7 +50,7 @@ public class Loom : MonoBehaviour
         {
             s_Queue.Add(new Delayed { time = Time.time + delaySec, action = action });
         }
-        // Re-subscribing keeps exactly one subscription, also after the loop was reset.
+        // Re-subscribing keeps exactly one subscription.
         EngineLoop.Updating -= RunDue;
         EngineLoop.Updating += RunDue;
     }

@@ -10,7 +10,6 @@ namespace DG.Tweening
     public static class DOTween
     {
         private static readonly List<Tween> s_tweens = new List<Tween>();
-        private static int s_lastFrame;
 
         /// <summary>An empty sequence, to fill with Append, Join, Prepend and AppendCallback.</summary>
         public static Sequence Sequence()
@@ -50,9 +49,8 @@ namespace DG.Tweening
         internal static void Register(Tween tween)
         {
             tween.bornFrame = Time.frameCount;
-            CheckClock(tween.bornFrame);
             s_tweens.Add(tween);
-            // Removing first keeps exactly one subscription, even after the loop was reset.
+            // Removing first keeps exactly one subscription.
             EngineLoop.Updating -= OnUpdating;
             EngineLoop.Updating += OnUpdating;
         }
@@ -77,26 +75,9 @@ namespace DG.Tweening
             return count;
         }
 
-        private static void CheckClock(int frame)
-        {
-            if (frame < s_lastFrame)
-            {
-                // The frame count went back: the engine loop was reset, and the old tweens belong to a
-                // world that is gone.
-                foreach (Tween tween in s_tweens)
-                {
-                    tween.isActive = false;
-                    tween.isPlaying = false;
-                }
-                s_tweens.Clear();
-            }
-            s_lastFrame = frame;
-        }
-
         private static void OnUpdating()
         {
             int frame = Time.frameCount;
-            CheckClock(frame);
 
             ExceptionDispatchInfo error = null;
             foreach (Tween tween in s_tweens.ToArray())

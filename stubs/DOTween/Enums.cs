@@ -3,25 +3,16 @@
 namespace DG.Tweening
 {
     /// <summary>
-    /// Easing curves. Unset means the default: OutQuad for a tweener, Linear for a sequence.
-    /// Curves not listed here are not used by the game.
+    /// The easing curves src names. Unset means the default: OutQuad for a tweener, Linear for a sequence.
     /// </summary>
     public enum Ease
     {
         Unset,
         Linear,
-        InSine,
-        OutSine,
         InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
         InBack,
         OutBack,
-        InOutBack,
     }
 
     public enum LoopType
@@ -54,7 +45,6 @@ namespace DG.Tweening
 
     public enum ScrambleMode
     {
-        None,
         Numerals,
     }
 }

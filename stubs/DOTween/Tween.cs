@@ -95,11 +95,6 @@ namespace DG.Tweening
             }
         }
 
-        internal bool IsAtEnd
-        {
-            get { return _atEnd; }
-        }
-
         #region Control
 
         /// <summary>Stops the tween for good. Tweens nested in a sequence are controlled by it.</summary>

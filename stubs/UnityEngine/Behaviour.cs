@@ -29,11 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
-        }
-
         internal override bool IsEnabledForMessages
         {
             get { return m_Enabled; }

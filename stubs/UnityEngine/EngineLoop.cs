@@ -74,27 +74,6 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every object at once and clears the loop (for tests). Time keeps running; timeScale goes back to 1.
-        public static void Reset()
-        {
-            foreach (GameObject go in s_Objects.ToArray())
-            {
-                if (!go.m_Destroyed && go.transform.parent == null)
-                {
-                    DestroyNow(go);
-                }
-            }
-            s_Objects.Clear();
-            s_FrameComponents.Clear();
-            s_Coroutines.Clear();
-            s_Invokes.Clear();
-            s_PendingDestroys.Clear();
-            s_PendingScene = null;
-            Time.timeScale = 1f;
-            s_FixedTime = Time.s_Time;
-            Input.ResetAll();
-        }
-
         private static void RunStarts()
         {
             for (int pass = 0; pass < 10; pass++)
@@ -392,7 +371,7 @@ namespace UnityEngine
                 c.m_Dying = true;
                 Disable(c);
                 StopCoroutines(c, null);
-                CancelInvokes(c, null);
+                CancelInvokes(c);
                 CallOnDestroy(c);
                 c.gameObject.m_Components.Remove(c);
                 c.m_Destroyed = true;
@@ -450,7 +429,7 @@ namespace UnityEngine
             foreach (Component c in go.m_Components)
             {
                 StopCoroutines(c, null);
-                CancelInvokes(c, null);
+                CancelInvokes(c);
                 c.m_Destroyed = true;
             }
             foreach (Transform child in go.transform.m_Children)
@@ -649,14 +628,14 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Host = host, Method = method, Due = Time.s_Time + delay, Rate = repeatRate });
         }
 
-        internal static void CancelInvokes(Component host, string method)
+        internal static void CancelInvokes(Component host)
         {
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.Host, host) && (method == null || e.Method == method));
+            s_Invokes.RemoveAll(e => ReferenceEquals(e.Host, host));
         }
 
         internal static bool IsInvoking(MonoBehaviour host, string method)
         {
-            return s_Invokes.Exists(e => ReferenceEquals(e.Host, host) && (method == null || e.Method == method));
+            return s_Invokes.Exists(e => ReferenceEquals(e.Host, host) && e.Method == method);
         }
 
         private static void RunInvokes()

@@ -100,17 +100,5 @@ namespace UnityEngine
             }
             s_KeysDown.Clear();
         }
-
-        internal static void ResetAll()
-        {
-            EndFrame();
-            for (int i = 0; i < 3; i++)
-            {
-                s_Buttons[i] = false;
-            }
-            s_Keys.Clear();
-            s_Axes.Clear();
-            s_MousePosition = Vector3.zero;
-        }
     }
 }

@@ -20,17 +20,7 @@ namespace UnityEngine
 
         public void CancelInvoke()
         {
-            EngineLoop.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            EngineLoop.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.IsInvoking(this, null);
+            EngineLoop.CancelInvokes(this);
         }
 
         public bool IsInvoking(string methodName)

@@ -9,8 +9,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static int s_NextId;
-        private int m_InstanceId = ++s_NextId;
         private string m_Name = "";
         internal bool m_Destroyed;
         internal bool m_Dying;
@@ -19,11 +17,6 @@ namespace UnityEngine
         {
             get { return m_Name; }
             set { m_Name = value; }
-        }
-
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
         }
 
         private static bool IsNull(Object o)
@@ -60,11 +53,6 @@ namespace UnityEngine
             }
             Object o = other as Object;
             return !ReferenceEquals(o, null) && this == o;
-        }
-
-        public override int GetHashCode()
-        {
-            return m_InstanceId;
         }
 
         public override string ToString()
@@ -189,7 +177,6 @@ namespace UnityEngine
             {
                 // A plain asset (texture, material...): a shallow copy with its own identity.
                 Object copy = (Object)original.MemberwiseClone();
-                copy.m_InstanceId = ++s_NextId;
                 copy.m_Name = original.name + "(Clone)";
                 return copy;
             }

@@ -3,11 +3,6 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        private Vector2 m_SizeDelta = new Vector2(100f, 100f);
-        private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
-
         internal RectTransform()
         {
         }
@@ -18,34 +13,18 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
-        public Vector2 sizeDelta
-        {
-            get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
-        }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin
-        {
-            get { return m_AnchorMin; }
-            set { m_AnchorMin = value; }
-        }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 anchorMax
-        {
-            get { return m_AnchorMax; }
-            set { m_AnchorMax = value; }
-        }
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         // The rectangle in local space: sizeDelta wide and high, placed so that the pivot is at the origin.
         public Rect rect
         {
-            get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
+            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
         }
 
         internal override void CopyLocalTo(Transform other)
@@ -53,10 +32,10 @@ namespace UnityEngine
             base.CopyLocalTo(other);
             if (other is RectTransform rt)
             {
-                rt.m_SizeDelta = m_SizeDelta;
-                rt.m_AnchorMin = m_AnchorMin;
-                rt.m_AnchorMax = m_AnchorMax;
-                rt.m_Pivot = m_Pivot;
+                rt.sizeDelta = sizeDelta;
+                rt.anchorMin = anchorMin;
+                rt.anchorMax = anchorMax;
+                rt.pivot = pivot;
             }
         }
     }

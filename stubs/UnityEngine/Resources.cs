@@ -16,7 +16,7 @@
 //     "layer": 5,                      optional, a number or a layer name ("UI")
 //     "rect": true,                    optional: the node's Transform is a RectTransform
 //     "components": {                  type name (simple or full) -> member values; "Name#2" adds a second one
-//       "Transform": { "localPosition": [0, 1, 0], "localEulerAngles": [0, 0, 90], "localScale": [1, 1, 1] },
+//       "Transform": { "localPosition": [0, 1, 0], "localScale": [1, 1, 1] },
 //       "RectTransform": { "anchoredPosition": [0, 0], "sizeDelta": [200, 80], "pivot": [0.5, 0.5] },
 //       "SomeScript": { "speed": 2.5, "mode": "Fast", "target": "Body/Head", "icon": "goods/fish" }
 //     },
@@ -44,15 +44,6 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
     }
 
     public class ResourceRequest : AsyncOperation

@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public enum FullScreenMode
     {
-        ExclusiveFullScreen = 0,
         FullScreenWindow = 1,
-        MaximizedWindow = 2,
-        Windowed = 3
+        MaximizedWindow = 2
     }
 
     public static class Screen

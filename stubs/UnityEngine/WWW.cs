@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             m_StartFrame = Time.frameCount;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
@@ -39,8 +38,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; }
-
         public string error { get; }
 
         public bool isDone
@@ -51,11 +48,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !isDone; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
         }
 
         public string text

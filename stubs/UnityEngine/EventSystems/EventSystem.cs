@@ -81,7 +81,7 @@ namespace UnityEngine.EventSystems
 
         private PointerEventData NewPointer(Vector2 position)
         {
-            return new PointerEventData(this) { position = position, button = PointerEventData.InputButton.Left };
+            return new PointerEventData(this) { position = position };
         }
 
         private static GameObject FindHandler<T>(GameObject from) where T : class, IEventSystemHandler

@@ -1,21 +1,12 @@
-// Stand-in for UnityEngine.EventSystems' PointerEventData: where the pointer is (screen pixels) and which button.
+// Stand-in for UnityEngine.EventSystems' PointerEventData: where the pointer is (screen pixels).
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
-        public enum InputButton
-        {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 
         public Vector2 position { get; set; }
-
-        public InputButton button { get; set; }
     }
 }

@@ -26,11 +26,6 @@ namespace UnityEngine
             return (point - WorldCenter).sqrMagnitude <= r * r;
         }
 
-        internal override bool IntersectSegment(Vector2 a, Vector2 b, out float fraction)
-        {
-            return Shape2D.IntersectCircle(WorldCenter, WorldRadius, a, b, out fraction);
-        }
-
         internal override void GetWorldBox(out Vector2 min, out Vector2 max)
         {
             Vector2 c = WorldCenter;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Collider2D: holds isTrigger and offset, finds its body up the hierarchy and answers
-// point and segment queries against its shape in world space (subclasses give the shape).
+// point queries against its shape in world space (subclasses give the shape).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,20 +27,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The world axis-aligned box of the shape.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 min;
-                Vector2 max;
-                GetWorldBox(out min, out max);
-                Vector2 center = (min + max) * 0.5f;
-                return new Bounds(new Vector3(center.x, center.y, transform.position.z),
-                    new Vector3(max.x - min.x, max.y - min.y, 0f));
-            }
-        }
-
         /// <summary>True when the world point lies inside the shape (a disabled collider contains nothing).</summary>
         public bool OverlapPoint(Vector2 point)
         {
@@ -60,11 +46,6 @@ namespace UnityEngine
         internal virtual bool ContainsWorld(Vector2 point)
         {
             return Shape2D.ContainsPoint(WorldPaths(), point);
-        }
-
-        internal virtual bool IntersectSegment(Vector2 a, Vector2 b, out float fraction)
-        {
-            return Shape2D.IntersectSegment(WorldPaths(), a, b, out fraction);
         }
 
         internal virtual void GetWorldBox(out Vector2 min, out Vector2 max)

@@ -1,17 +1,14 @@
 // Stand-in for UnityEngine's Collision2D: what OnCollisionEnter2D/Exit2D receive, seen from one side: the other
-// object, its collider and body, the relative velocity and the contact points.
+// object, the relative velocity and the contact points.
 namespace UnityEngine
 {
     public class Collision2D
     {
         private readonly ContactPoint2D[] m_Contacts;
 
-        internal Collision2D(GameObject other, Collider2D collider, Rigidbody2D rigidbody, Vector2 relativeVelocity,
-            ContactPoint2D[] contacts)
+        internal Collision2D(GameObject other, Vector2 relativeVelocity, ContactPoint2D[] contacts)
         {
             gameObject = other;
-            this.collider = collider;
-            this.rigidbody = rigidbody;
             this.relativeVelocity = relativeVelocity;
             m_Contacts = contacts;
         }
@@ -23,12 +20,6 @@ namespace UnityEngine
         {
             get { return gameObject != null ? gameObject.transform : null; }
         }
-
-        /// <summary>The other object's collider.</summary>
-        public Collider2D collider { get; private set; }
-
-        /// <summary>The other object's body.</summary>
-        public Rigidbody2D rigidbody { get; private set; }
 
         /// <summary>The other body's velocity relative to this one's.</summary>
         public Vector2 relativeVelocity { get; private set; }

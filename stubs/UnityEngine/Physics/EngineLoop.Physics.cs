@@ -92,7 +92,7 @@ namespace UnityEngine
             Vector2 point;
             Vector2 normal;
             ContactBetween(self, selfCol, other, otherCol, out point, out normal);
-            return new Collision2D(other, otherCol, otherBody, otherVelocity - selfVelocity,
+            return new Collision2D(other, otherVelocity - selfVelocity,
                 new[] { new ContactPoint2D(point, normal) });
         }
 

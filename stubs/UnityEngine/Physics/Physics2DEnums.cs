@@ -29,7 +29,6 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force = 0,
-        Impulse = 1
+        Force = 0
     }
 }

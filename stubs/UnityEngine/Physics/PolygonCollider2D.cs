@@ -56,19 +56,6 @@ namespace UnityEngine
             return (Vector2[])m_Paths[index].Clone();
         }
 
-        public void SetPath(int index, Vector2[] points)
-        {
-            if (index < 0)
-            {
-                throw new ArgumentOutOfRangeException(nameof(index));
-            }
-            if (index >= m_Paths.Count)
-            {
-                pathCount = index + 1;
-            }
-            m_Paths[index] = points == null ? new Vector2[0] : (Vector2[])points.Clone();
-        }
-
         internal override List<Vector2[]> WorldPaths()
         {
             List<Vector2[]> world = new List<Vector2[]>(m_Paths.Count);

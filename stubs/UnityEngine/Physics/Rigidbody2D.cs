@@ -73,12 +73,6 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
-        /// <summary>Moves the body to the position (at once: there is no physics step).</summary>
-        public void MovePosition(Vector2 target)
-        {
-            position = target;
-        }
-
         /// <summary>Sum of the forces added so far (stand-in only; Unity applies and clears them each step).</summary>
         public Vector2 addedForce { get; private set; }
 

@@ -25,18 +25,11 @@ namespace UnityEngine.Purchasing
     /// </summary>
     internal class StandInExtensionProvider : IExtensionProvider
     {
-        private readonly List<IStoreExtension> m_Extensions = new List<IStoreExtension> { new StandInAppleExtensions() };
+        private readonly IAppleExtensions m_Apple = new StandInAppleExtensions();
 
         public T GetExtension<T>() where T : IStoreExtension
         {
-            foreach (var extension in m_Extensions)
-            {
-                if (extension is T found)
-                {
-                    return found;
-                }
-            }
-            return default(T);
+            return m_Apple is T found ? found : default(T);
         }
     }
 

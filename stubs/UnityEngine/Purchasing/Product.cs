@@ -37,13 +37,5 @@ namespace UnityEngine.Purchasing
         /// Null until a purchase of this product completes (only CompletePurchaseForTest does that).
         /// </summary>
         public string receipt { get; internal set; }
-
-        public bool hasReceipt
-        {
-            get
-            {
-                return !string.IsNullOrEmpty(receipt);
-            }
-        }
     }
 }

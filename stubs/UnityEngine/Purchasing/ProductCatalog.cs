@@ -34,8 +34,8 @@ namespace UnityEngine.Purchasing
         public static ProductCatalog LoadDefaultCatalog()
         {
             var catalog = new ProductCatalog();
-            string path = FindCatalogPath();
-            if (path == null)
+            string path = Path.Combine(Application.ProjectRoot, k_CatalogRelativePath);
+            if (!File.Exists(path))
             {
                 Debug.LogWarning("[IAP] no " + k_CatalogRelativePath + " found: the catalogue is empty");
                 return catalog;
@@ -75,39 +75,6 @@ namespace UnityEngine.Purchasing
         {
             object value;
             return fields.TryGetValue(key, out value) ? value as string : null;
-        }
-
-        /// <summary>
-        /// Assets/Resources beside the engine's Assets/StreamingAssets; else the first folder with Assets/
-        /// walking up from the current directory.
-        /// </summary>
-        private static string FindCatalogPath()
-        {
-            string streaming = Application.streamingAssetsPath;
-            if (!string.IsNullOrEmpty(streaming))
-            {
-                string assets = Path.GetDirectoryName(Path.GetFullPath(streaming).TrimEnd('/', '\\'));
-                string root = Path.GetDirectoryName(assets);
-                if (root != null)
-                {
-                    string path = Path.Combine(root, k_CatalogRelativePath);
-                    if (File.Exists(path))
-                    {
-                        return path;
-                    }
-                }
-            }
-            var dir = new DirectoryInfo(Directory.GetCurrentDirectory());
-            while (dir != null)
-            {
-                if (Directory.Exists(Path.Combine(dir.FullName, "Assets")))
-                {
-                    string path = Path.Combine(dir.FullName, k_CatalogRelativePath);
-                    return File.Exists(path) ? path : null;
-                }
-                dir = dir.Parent;
-            }
-            return null;
         }
     }
 }

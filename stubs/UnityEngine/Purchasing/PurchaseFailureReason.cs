@@ -4,8 +4,6 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason
     {
         ProductUnavailable,
-        UserCancelled,
-        PaymentDeclined,
-        Unknown
+        PaymentDeclined
     }
 }

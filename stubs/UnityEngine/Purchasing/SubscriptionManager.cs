@@ -10,32 +10,18 @@ namespace UnityEngine.Purchasing
 
     public class SubscriptionManager
     {
-        private readonly Product m_Product;
         public SubscriptionManager(Product product, string introJson)
         {
-            m_Product = product;
         }
 
         public SubscriptionInfo getSubscriptionInfo()
         {
-            return new SubscriptionInfo(m_Product.definition.storeSpecificId);
+            return new SubscriptionInfo();
         }
     }
 
     public class SubscriptionInfo
     {
-        private readonly string m_ProductId;
-
-        public SubscriptionInfo(string productId)
-        {
-            m_ProductId = productId;
-        }
-
-        public string getProductId()
-        {
-            return m_ProductId;
-        }
-
         /// <summary>
         /// The stand-in store answers unpaid: no subscription is ever active.
         /// </summary>

@@ -4,17 +4,7 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        private float m_Volume = 1f;
-
         public AudioClip clip { get; set; }
-
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
-        public bool mute { get; set; }
 
         public bool loop { get; set; }
 

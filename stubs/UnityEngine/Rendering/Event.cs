@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's IMGUI Event: the GUI event being handled (mouse events, positions in GUI space
-// with y pointing down). The host sets Event.current before it calls OnGUI.
+// with y pointing down). The frame loop sets Event.current before it calls OnGUI.
 namespace UnityEngine
 {
     public enum EventType

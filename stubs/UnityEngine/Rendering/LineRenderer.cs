@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine's LineRenderer: the world-space points of a line, its widths and texture mode; its
-// bounds are the box around the points widened by half the line width.
+// Stand-in for UnityEngine's LineRenderer: the world-space points of a line, its widths and texture mode.
 using System;
 
 namespace UnityEngine
@@ -36,25 +35,5 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
 
         public LineTextureMode textureMode { get; set; } = LineTextureMode.Stretch;
-
-        internal override bool GetWorldBox(out Vector2 min, out Vector2 max)
-        {
-            min = max = Vector2.zero;
-            if (m_Positions.Length == 0)
-            {
-                return false;
-            }
-            min = new Vector2(float.MaxValue, float.MaxValue);
-            max = new Vector2(float.MinValue, float.MinValue);
-            foreach (Vector3 p in m_Positions)
-            {
-                min = new Vector2(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y));
-                max = new Vector2(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y));
-            }
-            float half = Mathf.Max(startWidth, endWidth) * 0.5f;
-            min -= new Vector2(half, half);
-            max += new Vector2(half, half);
-            return true;
-        }
     }
 }

@@ -1,13 +1,9 @@
-// Stand-in for UnityEngine's Material: a shader with the settings src gives it (main texture, colour and
-// texture scales); copying a material copies them.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine's Material: a shader with the settings src gives it (main texture, colour); copying a
+// material copies them.
 namespace UnityEngine
 {
     public class Material : Object
     {
-        private readonly Dictionary<string, Vector2> m_TextureScales = new Dictionary<string, Vector2>();
-
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -28,10 +24,6 @@ namespace UnityEngine
             shader = source.shader;
             mainTexture = source.mainTexture;
             color = source.color;
-            foreach (KeyValuePair<string, Vector2> pair in source.m_TextureScales)
-            {
-                m_TextureScales[pair.Key] = pair.Value;
-            }
         }
 
         public Shader shader { get; set; }
@@ -40,16 +32,9 @@ namespace UnityEngine
 
         public Color color { get; set; }
 
+        // Nothing is drawn and nothing reads the scale back, so it is not kept.
         public void SetTextureScale(string name, Vector2 value)
         {
-            m_TextureScales[name] = value;
-        }
-
-        /// <summary>The scale set for the texture property, (1, 1) when none was set.</summary>
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 scale;
-            return m_TextureScales.TryGetValue(name, out scale) ? scale : Vector2.one;
         }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     internal static class PngWriter
     {
         private static readonly byte[] Signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
-        private static uint[] s_CrcTable;
 
         public static byte[] Blank(int width, int height)
         {
@@ -54,33 +53,18 @@ namespace UnityEngine
             s.Write(crcBytes, 0, 4);
         }
 
+        // The PNG (zlib) CRC-32, bit by bit.
         private static uint Crc(uint crc, byte[] data)
         {
-            uint[] table = CrcTable();
             foreach (byte b in data)
             {
-                crc = table[(crc ^ b) & 0xFF] ^ (crc >> 8);
+                crc ^= b;
+                for (int k = 0; k < 8; k++)
+                {
+                    crc = (crc & 1) != 0 ? 0xEDB88320u ^ (crc >> 1) : crc >> 1;
+                }
             }
             return crc;
-        }
-
-        private static uint[] CrcTable()
-        {
-            if (s_CrcTable == null)
-            {
-                uint[] table = new uint[256];
-                for (uint n = 0; n < 256; n++)
-                {
-                    uint c = n;
-                    for (int k = 0; k < 8; k++)
-                    {
-                        c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                    }
-                    table[n] = c;
-                }
-                s_CrcTable = table;
-            }
-            return s_CrcTable;
         }
 
         private static void PutUInt32(byte[] buffer, int at, uint value)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Button: a click while active and interactable invokes onClick.
+// Stand-in for UnityEngine.UI's Button: a click while active invokes onClick.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -20,11 +20,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive())
             {
                 return;
             }

@@ -36,7 +36,6 @@ namespace UnityEngine
 
             PointerEventData eventData = new PointerEventData(EventSystem.current);
             eventData.position = screenPoint;
-            eventData.button = PointerEventData.InputButton.Left;
 
             Input.SetMousePosition(screenPoint);
             Input.SetMouseButton(0, true);

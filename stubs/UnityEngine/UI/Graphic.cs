@@ -5,19 +5,8 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        private Color m_Color = Color.white;
-        private bool m_RaycastTarget = true;
+        public Color color { get; set; } = Color.white;
 
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
-        }
+        public bool raycastTarget { get; set; } = true;
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI's Image: shows a sprite, with a fill amount and an optional material.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float m_FillAmount = 1f;
 

@@ -15,7 +15,7 @@ namespace UnityEngine.UI
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || content == null)
+            if (!IsActive() || content == null)
             {
                 return;
             }
@@ -27,7 +27,7 @@ namespace UnityEngine.UI
         // The content moves by the pointer's travel since the drag began, in the content's own units.
         public virtual void OnDrag(PointerEventData eventData)
         {
-            if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive() || content == null)
+            if (!m_Dragging || !IsActive() || content == null)
             {
                 return;
             }
@@ -46,10 +46,6 @@ namespace UnityEngine.UI
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
             m_Dragging = false;
         }
     }

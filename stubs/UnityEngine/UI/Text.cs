@@ -1,11 +1,11 @@
 // Stand-in for UnityEngine.UI's Text: a label's string and font size (colour from Graphic).
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string m_Text = "";
 
-        public virtual string text
+        public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; }

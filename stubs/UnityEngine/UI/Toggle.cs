@@ -54,15 +54,11 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
+            if (!IsActive())
             {
                 return;
             }
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-            if (isOn && m_Group != null && !m_Group.allowSwitchOff)
+            if (isOn && m_Group != null)
             {
                 return;
             }

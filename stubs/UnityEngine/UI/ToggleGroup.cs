@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI's ToggleGroup: of the toggles that name it as their group at most one is on; unless
-// switching off is allowed, the one that is on stays on when clicked.
+// Stand-in for UnityEngine.UI's ToggleGroup: of the toggles that name it as their group at most one is on, and the
+// one that is on stays on when clicked.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -8,8 +8,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
 
         // Turns every other toggle of the group off (their change events fire) before the one turned on reports it.
         internal void NotifyToggleOn(Toggle toggle)

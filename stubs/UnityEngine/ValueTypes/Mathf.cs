@@ -6,17 +6,10 @@ namespace UnityEngine
     public struct Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f)
         {
             return Math.Abs(f);
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
         }
 
         public static float Sin(float f)
@@ -27,11 +20,6 @@ namespace UnityEngine
         public static float Cos(float f)
         {
             return (float)Math.Cos(f);
-        }
-
-        public static float Atan2(float y, float x)
-        {
-            return (float)Math.Atan2(y, x);
         }
 
         public static float Max(float a, float b)
@@ -104,35 +92,9 @@ namespace UnityEngine
             return (int)Math.Floor(f);
         }
 
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
-        }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
-
         public static float LerpUnclamped(float a, float b, float t)
         {
             return a + (b - a) * t;
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Math.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
-        // True when a and b differ by no more than float rounding would explain.
-        public static bool Approximately(float a, float b)
-        {
-            float scale = Math.Max(Math.Abs(a), Math.Abs(b));
-            return Math.Abs(b - a) < Math.Max(1e-6f * scale, float.Epsilon * 8f);
         }
     }
 }

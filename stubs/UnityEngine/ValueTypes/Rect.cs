@@ -16,18 +16,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public float x
-        {
-            get { return m_X; }
-            set { m_X = value; }
-        }
-
-        public float y
-        {
-            get { return m_Y; }
-            set { m_Y = value; }
-        }
-
         public float width
         {
             get { return m_Width; }
@@ -58,16 +46,6 @@ namespace UnityEngine
         public float yMax
         {
             get { return m_Y + m_Height; }
-        }
-
-        public Vector2 min
-        {
-            get { return new Vector2(xMin, yMin); }
-        }
-
-        public Vector2 max
-        {
-            get { return new Vector2(xMax, yMax); }
         }
 
         public Vector2 center

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -78,11 +78,6 @@ namespace UnityEngine
             }
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
         {
             return new Vector3(
@@ -131,11 +126,6 @@ namespace UnityEngine
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
 
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
         public static Vector3 operator /(Vector3 a, float d)
         {
             return new Vector3(a.x / d, a.y / d, a.z / d);
@@ -151,14 +141,9 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public bool Equals(Vector3 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
-        }
-
         public override bool Equals(object other)
         {
-            return other is Vector3 v && Equals(v);
+            return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
         }
 
         public override int GetHashCode()

@@ -5,18 +5,12 @@ namespace com.puzzle.minigame.bases
     /// <summary>
     /// 组件单例基类
     /// The first read of instance finds the live component of type T, or makes a GameObject named
-    /// after T that carries one, keeps it across scene loads and runs Init() on it once. Init runs
-    /// from here and not from a base Awake, because some subclasses declare their own Awake.
+    /// after T that carries one, keeps it across scene loads and runs Init() on it. Init runs from
+    /// here and not from a base Awake, because some subclasses declare their own Awake.
     /// </summary>
     public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
     {
         private static T m_Instance;
-
-        /// <summary>
-        /// Set once Init has run on this component, so a component found again after the cached
-        /// one was destroyed is initialised exactly once.
-        /// </summary>
-        private bool m_IsInit;
 
         public static T instance
         {
@@ -38,11 +32,7 @@ namespace com.puzzle.minigame.bases
                     {
                         DontDestroyOnLoad(target.gameObject);
                     }
-                    if (!target.m_IsInit)
-                    {
-                        target.m_IsInit = true;
-                        target.Init();
-                    }
+                    target.Init();
                 }
                 return m_Instance;
             }
@@ -59,21 +49,16 @@ namespace com.puzzle.minigame.bases
         protected abstract void DisInit();
 
         /// <summary>
-        /// Subclasses that declare their own OnDestroy hide this one and release their resources
-        /// there.
+        /// Only the live singleton releases; subclasses that declare their own OnDestroy hide this
+        /// one and release their resources there.
         /// </summary>
         private void OnDestroy()
         {
-            if (!m_IsInit)
-            {
-                return;
-            }
-            m_IsInit = false;
-            if (m_Instance == this)
+            if (ReferenceEquals(m_Instance, this))
             {
                 m_Instance = null;
+                DisInit();
             }
-            DisInit();
         }
     }
 }

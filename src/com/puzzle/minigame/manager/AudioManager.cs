@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using com.puzzle.minigame.bases;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.tools;
@@ -23,7 +22,6 @@ namespace com.puzzle.minigame.manager
 
         private AudioSource _effectSource;
         private AudioSource _musicSource;
-        private Dictionary<string, AudioClip> _clips = new Dictionary<string, AudioClip>();
 
         /// <summary>
         /// Sound effect switch.
@@ -68,7 +66,6 @@ namespace com.puzzle.minigame.manager
 
         protected override void DisInit()
         {
-            _clips.Clear();
         }
 
         /// <summary>
@@ -148,22 +145,9 @@ namespace com.puzzle.minigame.manager
             }
         }
 
-        /// <summary>
-        /// Clips are loaded once and kept; a missing clip is looked up again next time.
-        /// </summary>
-        private AudioClip LoadClip(string clipName)
+        private static AudioClip LoadClip(string clipName)
         {
-            AudioClip clip;
-            if (_clips.TryGetValue(clipName, out clip) && null != clip)
-            {
-                return clip;
-            }
-            clip = Resources.Load<AudioClip>(SoundsPath + clipName);
-            if (null != clip)
-            {
-                _clips[clipName] = clip;
-            }
-            return clip;
+            return Resources.Load<AudioClip>(SoundsPath + clipName);
         }
 
         private static void SaveSetting()

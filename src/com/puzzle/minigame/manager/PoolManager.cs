@@ -16,29 +16,30 @@ namespace com.puzzle.minigame.manager
         public const string MaterialsPath = "materials/";
 
         /// <summary>
-        /// True once PoolInit has set up the caches; GoldAddEffect waits for it.
+        /// True once PoolInit has run; GoldAddEffect waits for it.
         /// </summary>
         public static bool IsReady { get; private set; }
 
         // folder -> sprite name -> sprite
-        private Dictionary<string, Dictionary<string, Sprite>> _spriteFolders;
-        private Dictionary<string, Material> _materials;
+        private readonly Dictionary<string, Dictionary<string, Sprite>> _spriteFolders = new Dictionary<string, Dictionary<string, Sprite>>();
+        private readonly Dictionary<string, Material> _materials = new Dictionary<string, Material>();
 
         protected override void Init()
         {
-            CreateCaches();
         }
 
         protected override void DisInit()
         {
             IsReady = false;
-            _spriteFolders = null;
-            _materials = null;
         }
 
+        /// <summary>
+        /// Empties the caches, so the pool starts from what Resources holds now.
+        /// </summary>
         public void PoolInit()
         {
-            CreateCaches();
+            _spriteFolders.Clear();
+            _materials.Clear();
             IsReady = true;
         }
 
@@ -47,12 +48,6 @@ namespace com.puzzle.minigame.manager
         /// </summary>
         public Sprite LoadSprite(string folder, string name)
         {
-            if (null == folder || null == name)
-            {
-                return null;
-            }
-            CreateCaches();
-
             Dictionary<string, Sprite> sprites;
             if (!_spriteFolders.TryGetValue(folder, out sprites))
             {
@@ -60,7 +55,7 @@ namespace com.puzzle.minigame.manager
                 foreach (Sprite sprite in Resources.LoadAll<Sprite>(folder))
                 {
                     // When two sprites share a name, the first one loaded is kept.
-                    if (null != sprite && !sprites.ContainsKey(sprite.name))
+                    if (!sprites.ContainsKey(sprite.name))
                     {
                         sprites.Add(sprite.name, sprite);
                     }
@@ -72,7 +67,6 @@ namespace com.puzzle.minigame.manager
             if (!sprites.TryGetValue(name, out result))
             {
                 Debug.Log("[PoolManager] no sprite " + name + " in " + folder);
-                return null;
             }
             return result;
         }
@@ -82,37 +76,18 @@ namespace com.puzzle.minigame.manager
         /// </summary>
         public Material LoadMaterial(string name)
         {
-            if (null == name)
-            {
-                return null;
-            }
-            CreateCaches();
-
             Material material;
-            if (_materials.TryGetValue(name, out material) && null != material)
+            if (!_materials.TryGetValue(name, out material))
             {
-                return material;
+                material = Resources.Load<Material>(MaterialsPath + name);
+                if (null == material)
+                {
+                    Debug.Log("[PoolManager] no material " + MaterialsPath + name);
+                    return null;
+                }
+                _materials.Add(name, material);
             }
-            material = Resources.Load<Material>(MaterialsPath + name);
-            if (null == material)
-            {
-                Debug.Log("[PoolManager] no material " + MaterialsPath + name);
-                return null;
-            }
-            _materials[name] = material;
             return material;
-        }
-
-        private void CreateCaches()
-        {
-            if (null == _spriteFolders)
-            {
-                _spriteFolders = new Dictionary<string, Dictionary<string, Sprite>>();
-            }
-            if (null == _materials)
-            {
-                _materials = new Dictionary<string, Material>();
-            }
         }
     }
 }

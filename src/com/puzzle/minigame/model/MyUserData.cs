@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -31,8 +30,6 @@ namespace com.puzzle.minigame.model
         #region 数据
 
         private int m_Gold;
-        private int m_UserNowChapterIndex;
-        private int m_UserGoChapterIndex = -1;
         private int m_CharacterID = NONE_ID;
         private int m_KnifeLightID = NONE_ID;
         /// <summary>
@@ -63,7 +60,7 @@ namespace com.puzzle.minigame.model
             {
                 return;
             }
-            m_Gold = (int)Math.Min(int.MaxValue, (long)m_Gold + value);
+            m_Gold += value;
             if (args != null)
             {
                 StatisticsTools.instance.OnGetCoin(args);
@@ -103,27 +100,19 @@ namespace com.puzzle.minigame.model
         /// <summary>
         /// 当前游戏关卡索引 (0 based)
         /// </summary>
-        public int UserNowChapterIndex
-        {
-            get { return m_UserNowChapterIndex; }
-            set { m_UserNowChapterIndex = Mathf.Max(0, value); }
-        }
+        public int UserNowChapterIndex { get; set; }
 
         /// <summary>
         /// 通关的最远关卡索引, -1 before any win.
         /// </summary>
-        public int UserGoChapterIndex
-        {
-            get { return m_UserGoChapterIndex; }
-            set { m_UserGoChapterIndex = Mathf.Max(-1, value); }
-        }
+        public int UserGoChapterIndex { get; set; } = -1;
 
         /// <summary>
         /// 当前关卡所在页
         /// </summary>
         public int UserNowPageIndex
         {
-            get { return Utils.ChapterIndex2PageIndex(m_UserNowChapterIndex); }
+            get { return Utils.ChapterIndex2PageIndex(UserNowChapterIndex); }
         }
 
         /// <summary>
@@ -161,7 +150,7 @@ namespace com.puzzle.minigame.model
         public int UpdateStar(int stars)
         {
             stars = Mathf.Clamp(stars, 0, MAX_STAR_PER_CHAPTER);
-            return GetUserChapterData().UpdateStars(m_UserNowChapterIndex, stars);
+            return GetUserChapterData().UpdateStars(UserNowChapterIndex, stars);
         }
 
         public UserChapterData GetUserChapterData()
@@ -179,7 +168,6 @@ namespace com.puzzle.minigame.model
         public void UserChapterDataInit(UserChapterData data)
         {
             m_UserChapterData = data ?? new UserChapterData();
-            m_UserChapterData.Repair();
         }
 
         #endregion
@@ -337,9 +325,7 @@ namespace com.puzzle.minigame.model
         }
 
         /// <summary>
-        /// 获得物品. countDown -1 gives the item for good; a time limit never shortens what is
-        /// already held: a permanent item stays permanent and a running limit is kept if it ends
-        /// later.
+        /// 获得物品. countDown -1 gives the item for good, otherwise for that many seconds from now.
         /// </summary>
         public void AddItem(ItemGetArgs args)
         {
@@ -353,24 +339,12 @@ namespace com.puzzle.minigame.model
                 data.state = new PlayerGameItemState();
             }
             var state = data.state;
-            int now = Utils.GetNowTimeStamp();
-            bool owned = state.itemNumber > 0;
-            int countDown = args.countDown < 0 ? -1 : args.countDown;
-            if (owned && state.countDown == -1)
-            {
-                countDown = -1;
-            }
-            else if (owned && countDown != -1)
-            {
-                int left = state.countDown - (now - state.getTime);
-                countDown = Mathf.Max(left, countDown);
-            }
             state.itemID = data.ID;
             state.itemNumber += args.number;
-            state.getTime = now;
-            state.countDown = countDown;
+            state.getTime = Utils.GetNowTimeStamp();
+            state.countDown = args.countDown;
             Debug.Log("[MyUserData] got item " + data.ID + " x" + args.number + " (" + args.itemType + ") from "
-                      + args.fromType + " in " + args.getView + (countDown == -1 ? string.Empty : " for " + countDown + "s"));
+                      + args.fromType + " in " + args.getView);
         }
 
         /// <summary>
@@ -466,12 +440,12 @@ namespace com.puzzle.minigame.model
             {
                 data = new MyUserDataBasic();
             }
-            m_Gold = Mathf.Max(0, data.gold);
+            m_Gold = data.gold;
             UserNowChapterIndex = data.userNowChapterIndex;
             UserGoChapterIndex = data.userGoChapterIndex;
             m_CharacterID = data.characterID;
             m_KnifeLightID = data.knifeLightID;
-            m_EquippingSkinIDs = data.equippingSkinIDs == null ? new List<int>() : data.equippingSkinIDs.Distinct().ToList();
+            m_EquippingSkinIDs = new List<int>(data.equippingSkinIDs ?? new List<int>());
             IsVip = data.isVip;
             IsRemoveAD = data.isRemoveAD;
             LastGetDailyGiftCoinTimeStamp = data.lastGetDailyGiftCoinTimeStamp;
@@ -485,8 +459,8 @@ namespace com.puzzle.minigame.model
             return new MyUserDataBasic
             {
                 gold = m_Gold,
-                userNowChapterIndex = m_UserNowChapterIndex,
-                userGoChapterIndex = m_UserGoChapterIndex,
+                userNowChapterIndex = UserNowChapterIndex,
+                userGoChapterIndex = UserGoChapterIndex,
                 characterID = m_CharacterID,
                 knifeLightID = m_KnifeLightID,
                 equippingSkinIDs = m_EquippingSkinIDs == null ? new List<int>() : new List<int>(m_EquippingSkinIDs),
@@ -513,10 +487,6 @@ namespace com.puzzle.minigame.model
         private void TakeAway(BasicGameItemsData item)
         {
             // Changed in place: the saved item list holds these same state objects.
-            if (item.state == null)
-            {
-                item.state = new PlayerGameItemState();
-            }
             item.state.itemID = item.ID;
             item.state.itemNumber = 0;
             item.state.getTime = 0;

@@ -29,7 +29,6 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public bool OnEnterGame(int chapterIndex)
         {
-            Repair();
             if (enteredChapters.Contains(chapterIndex))
             {
                 return false;
@@ -43,7 +42,6 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public void UnLockPage(int pageIndex)
         {
-            Repair();
             if (pageIndex < 0 || unlockedPages.Contains(pageIndex))
             {
                 return;
@@ -53,7 +51,6 @@ namespace com.puzzle.minigame.model
 
         public bool IsPageUnlocked(int pageIndex)
         {
-            Repair();
             return unlockedPages.Contains(pageIndex);
         }
 
@@ -62,7 +59,6 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public int GetStars(int chapterIndex)
         {
-            Repair();
             int stars;
             return chapterStars.TryGetValue(chapterIndex, out stars) ? stars : 0;
         }
@@ -72,7 +68,6 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public int UpdateStars(int chapterIndex, int stars)
         {
-            Repair();
             int best = GetStars(chapterIndex);
             if (stars > best)
             {
@@ -80,25 +75,6 @@ namespace com.puzzle.minigame.model
                 chapterStars[chapterIndex] = best;
             }
             return best;
-        }
-
-        /// <summary>
-        /// A file written by hand or by an older build may hold null lists.
-        /// </summary>
-        public void Repair()
-        {
-            if (chapterStars == null)
-            {
-                chapterStars = new Dictionary<int, int>();
-            }
-            if (enteredChapters == null)
-            {
-                enteredChapters = new List<int>();
-            }
-            if (unlockedPages == null)
-            {
-                unlockedPages = new List<int>();
-            }
         }
     }
 }

@@ -58,7 +58,8 @@ namespace com.puzzle.minigame.tools
                 yield return new WaitUntil(DependenciesReady);
             }
 
-            bool loaded = TryConvert(ReadLocalFile(), localFilePath);
+            string localText = File.Exists(localFilePath) ? File.ReadAllText(localFilePath) : null;
+            bool loaded = TryConvert(localText, localFilePath);
 
             if (!loaded && !string.IsNullOrEmpty(originFilePath))
             {
@@ -86,34 +87,13 @@ namespace com.puzzle.minigame.tools
 
         public void WriteFile()
         {
-            if (string.IsNullOrEmpty(localFilePath))
-            {
-                return;
-            }
             string json = Object2JsonData();
             // Read-only configs return empty text and are never written.
             if (string.IsNullOrEmpty(json))
             {
                 return;
             }
-            try
-            {
-                string folder = Path.GetDirectoryName(localFilePath);
-                if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
-                {
-                    Directory.CreateDirectory(folder);
-                }
-                // Written beside the save first, so an interrupted write never leaves a half file
-                // in place of the last good one.
-                string temp = localFilePath + ".tmp";
-                File.WriteAllText(temp, json);
-                File.Copy(temp, localFilePath, true);
-                File.Delete(temp);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("[" + GetType().Name + "] save failed: " + localFilePath + " " + e.Message);
-            }
+            File.WriteAllText(localFilePath, json);
         }
 
         private bool DependenciesReady()
@@ -126,23 +106,6 @@ namespace com.puzzle.minigame.tools
                 }
             }
             return true;
-        }
-
-        private string ReadLocalFile()
-        {
-            if (string.IsNullOrEmpty(localFilePath) || !File.Exists(localFilePath))
-            {
-                return null;
-            }
-            try
-            {
-                return File.ReadAllText(localFilePath);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("[" + GetType().Name + "] read failed: " + localFilePath + " " + e.Message);
-                return null;
-            }
         }
 
         private bool TryConvert(string json, string from)

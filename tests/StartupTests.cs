@@ -71,10 +71,11 @@ public class StartupTests
     }
 
     [Fact]
-    public void BrokenSavedUserDataFallsBackToTheShippedDefaults()
+    public void BrokenSavedUserDataFallsBackToTheShippedDefaultsOrToFreshProgress()
     {
         GameFixture.BackToMainMenu();
         MyUserDataBasic before = Data.GetData();
+        string progress = JsonTools.Serialize(Data.GetUserChapterData());
         try
         {
             Data.AddGold(777);
@@ -87,9 +88,17 @@ public class StartupTests
             MyUserDataBasic shipped = JsonTools.Deserialize<MyUserDataBasic>(File.ReadAllText(shippedFile));
             Assert.Equal(shipped.gold, Data.Gold);
             Assert.Equal(shipped.userNowChapterIndex, Data.UserNowChapterIndex);
+
+            // The chapter progress has no shipped copy: a broken save starts it afresh.
+            Data.UpdateStar(3);
+            CSVTools.instance.WriteFile();
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "UserChapterData.json"), "{\"chapterStars\": [");
+            GameFixture.Load(CSVTools.instance.GetLoader<ILoad>(CSVTools.Loader.UserChapterDataLoader));
+            Assert.Equal(0, Data.GetUserStars(Data.UserNowChapterIndex));
         }
         finally
         {
+            Data.UserChapterDataInit(JsonTools.Deserialize<UserChapterData>(progress));
             Data.Init(before);
             CSVTools.instance.WriteFile();
         }

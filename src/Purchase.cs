@@ -11,8 +11,6 @@ using System.Collections;
 
 using System.Collections.Generic;
 using com.puzzle.minigame.tools;
-using com.puzzle.minigame.views;
-using com.puzzle.minigame.framework.view;
 
 public class Purchase : MonoSingleton<Purchase>
 {
@@ -208,7 +206,5 @@ public class Purchase : MonoSingleton<Purchase>
             element.OnPurchaseCompletely();
         }
         GoldBtn.UpdateTexts();
-        // The main menu stays open under the shop: its Hot button shows the new VIP state.
-        BaseView<MainView>.instance.UpdateVIPButtonState();
     }
 }

@@ -179,15 +179,7 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public CharacterData Character
         {
-            get
-            {
-                var data = FindItem(m_CharacterID) as CharacterData;
-                if (data == null)
-                {
-                    data = BasicGameItemsData.GetDefault<CharacterData>(GameItemClassType.Character);
-                }
-                return data;
-            }
+            get { return FindItem(m_CharacterID) as CharacterData ?? BasicGameItemsData.GetDefault<CharacterData>(GameItemClassType.Character); }
             set { m_CharacterID = value == null ? NONE_ID : value.ID; }
         }
 
@@ -197,15 +189,7 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public KnifeLightData KnifeLight
         {
-            get
-            {
-                var data = FindItem(m_KnifeLightID) as KnifeLightData;
-                if (data == null)
-                {
-                    data = BasicGameItemsData.GetDefault<KnifeLightData>(GameItemClassType.KnifeLight);
-                }
-                return data;
-            }
+            get { return FindItem(m_KnifeLightID) as KnifeLightData ?? BasicGameItemsData.GetDefault<KnifeLightData>(GameItemClassType.KnifeLight); }
             set { m_KnifeLightID = value == null ? NONE_ID : value.ID; }
         }
 

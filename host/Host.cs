@@ -9,7 +9,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Does the engine's part: loads a scene (the prefabs under Assets/Resources/scenes/&lt;mode&gt;, in
 /// file-name order, as its root objects) and runs the frame loop on typed commands, one a line:
-/// click PATH (PATH#N: the N-th of several buttons of one name), wait SECONDS, drag X1 Y1 X2 Y2, key NAME [SECONDS], type PATH VALUE, contact A B, show, quit.
+/// click PATH [right] (PATH#N: the N-th of several buttons of one name), wait SECONDS, drag X1 Y1 X2 Y2, key NAME [SECONDS],
+/// wheel AMOUNT, type PATH VALUE, contact A B, show, quit.
 /// </summary>
 public static class Host
 {
@@ -60,8 +61,10 @@ public static class Host
         switch (words[0])
         {
             case "click":
-                GameObject target = Find(rest);
-                return null != target && EngineLoop.Click(target) ? null : "no active object " + rest;
+                bool right = rest.EndsWith(" right");
+                string path = right ? rest.Substring(0, rest.Length - " right".Length).Trim() : rest;
+                GameObject target = Find(path);
+                return null != target && EngineLoop.Click(target, right ? 1 : 0) ? null : "no active object " + path;
             case "wait":
                 EngineLoop.Run(Number(words[1]));
                 return null;
@@ -75,6 +78,10 @@ public static class Host
                 Input.SetKey(key, false);
                 EngineLoop.Frame();
                 return null;
+            case "wheel":
+                Input.SetScrollWheel(Number(words[1]));
+                EngineLoop.Frame();
+                return null;
             case "type":
                 GameObject field = GameObject.Find(words[1]);
                 string value = rest.Substring(words[1].Length).Trim();
@@ -82,21 +89,29 @@ public static class Host
                 {
                     return "no active object " + words[1];
                 }
-                if (null != field.GetComponent<InputField>())
+                // As the engine's event system does, an exception thrown by a change listener is logged and play goes on.
+                try
                 {
-                    field.GetComponent<InputField>().text = value;
+                    if (null != field.GetComponent<InputField>())
+                    {
+                        field.GetComponent<InputField>().text = value;
+                    }
+                    else if (null != field.GetComponent<Dropdown>())
+                    {
+                        field.GetComponent<Dropdown>().value = (int)Number(value);
+                    }
+                    else if (null != field.GetComponent<Slider>())
+                    {
+                        field.GetComponent<Slider>().value = Number(value);
+                    }
+                    else
+                    {
+                        return "no input field, dropdown or slider at " + words[1];
+                    }
                 }
-                else if (null != field.GetComponent<Dropdown>())
+                catch (Exception e)
                 {
-                    field.GetComponent<Dropdown>().value = (int)Number(value);
-                }
-                else if (null != field.GetComponent<Slider>())
-                {
-                    field.GetComponent<Slider>().value = Number(value);
-                }
-                else
-                {
-                    return "no input field, dropdown or slider at " + words[1];
+                    Console.WriteLine("Exception: " + e);
                 }
                 EngineLoop.Frame();
                 return null;

@@ -151,6 +151,28 @@ public class EditorTests : IDisposable
         Assert.All(stroke.points, p => Assert.Equal(1f, p.y, 1));
     }
 
+    [Fact]
+    public void APlacedItemIsDraggedTurnedScaledAndDeletedWithMouseAndKeys()
+    {
+        ClickPalette("EnvironmentPalette", "Plank");
+        Transform plank = GameObject.Find("Plank").transform;
+        Vector3 from = Camera.main.WorldToScreenPoint(plank.position);
+        Vector3 to = Camera.main.WorldToScreenPoint(plank.position + new Vector3(1, 2, 0));
+        Host.Drag(new Vector3(from.x, from.y), new Vector3(to.x, to.y));
+        Assert.Equal(1f, plank.position.x, 2);
+        Assert.Equal(2f, plank.position.y, 2);
+        Assert.EndsWith("[(1.0, 2.0)]", GameObject.Find("ItemInfoText").GetComponent<Text>().text);
+
+        Assert.Null(Host.Execute("key RightArrow 0.5")); // a degree a frame
+        Assert.Equal(330f, plank.rotation.eulerAngles.z, 0);
+        Assert.Null(Host.Execute("wheel 0.5"));
+        Assert.Equal(1.5f, plank.localScale.x, 2);
+        // An empty chapter id throws in the editor's listener: logged, and the next command still runs.
+        Assert.Null(Host.Execute("type ChapterIDInputField "));
+        Assert.Null(Host.Execute("click Plank right"));
+        Assert.Null(GameObject.Find("Plank"));
+    }
+
     /// <summary>
     /// Chapter 18 (new): a cat, a rope moved up 2 units by key (I), a fish hung on it (Attach, then the fish) and
     /// a box.

@@ -42,6 +42,7 @@ namespace UnityEngine
                 s_FrameComponents.RemoveAll(c => c.m_Destroyed);
                 RunStarts();
                 RunFixedUpdates();
+                RunMouseEvents();
                 RunMessage(m => m.Update);
                 RunCoroutines();
                 RunInvokes();

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Input: mouse, keys and axes as the host sets them; Down/Up last one frame.
+// Stand-in for UnityEngine's Input: mouse, keys and scroll wheel as the host sets them; Down/Up and the wheel last
+// one frame; the "Horizontal" and "Vertical" axes follow the held keys as Unity's default input settings map them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +12,7 @@ namespace UnityEngine
         private static readonly bool[] s_ButtonsUp = new bool[3];
         private static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        private static float s_ScrollWheel;
 
         public static Vector3 mousePosition
         {
@@ -43,9 +44,26 @@ namespace UnityEngine
             return s_KeysDown.Contains(key);
         }
 
+        /// <summary>"Horizontal" (left/right arrow, A/D) and "Vertical" (down/up arrow, S/W) from -1 to 1, and
+        /// "Mouse ScrollWheel"; 0 for any other name.</summary>
         public static float GetAxis(string axisName)
         {
-            return s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
+            switch (axisName)
+            {
+                case "Horizontal":
+                    return Held(KeyCode.RightArrow, KeyCode.D) - Held(KeyCode.LeftArrow, KeyCode.A);
+                case "Vertical":
+                    return Held(KeyCode.UpArrow, KeyCode.W) - Held(KeyCode.DownArrow, KeyCode.S);
+                case "Mouse ScrollWheel":
+                    return s_ScrollWheel;
+                default:
+                    return 0f;
+            }
+        }
+
+        private static float Held(KeyCode key, KeyCode alternative)
+        {
+            return GetKey(key) || GetKey(alternative) ? 1f : 0f;
         }
 
         #region Host setters
@@ -84,9 +102,9 @@ namespace UnityEngine
             }
         }
 
-        public static void SetAxis(string axisName, float value)
+        public static void SetScrollWheel(float amount)
         {
-            s_Axes[axisName] = value;
+            s_ScrollWheel = amount;
         }
 
         #endregion
@@ -99,6 +117,7 @@ namespace UnityEngine
                 s_ButtonsUp[i] = false;
             }
             s_KeysDown.Clear();
+            s_ScrollWheel = 0f;
         }
     }
 }

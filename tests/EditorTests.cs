@@ -20,7 +20,7 @@ using Xunit;
 /// </summary>
 public class EditorTests : IDisposable
 {
-    private const int NewChapter = 18;
+    private const int NewChapter = 20;
     private const string ShippedFolder = "/levelConfig";
     private static readonly string[] LevelFiles = { "BasicChapterConfig.csv", "ItemChapterConfig.csv", "GameHintConfig.csv" };
     private static bool s_EditorStarted;
@@ -174,7 +174,7 @@ public class EditorTests : IDisposable
     }
 
     /// <summary>
-    /// Chapter 18 (new): a cat, a rope moved up 2 units by key (I), a fish hung on it (Attach, then the fish) and
+    /// Chapter 20 (new): a cat, a rope moved up 2 units by key (I), a fish hung on it (Attach, then the fish) and
     /// a box.
     /// </summary>
     private static void BuildNewChapter()

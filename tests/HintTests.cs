@@ -124,12 +124,15 @@ public class HintTests
         WaitForStroke();
         Assert.Equal(0, s_Rewarded);
 
-        // At FreeHintLevel: the ad plays first, and its reward starts the hint.
+        // At FreeHintLevel: the ad plays first, and its reward starts the hint, whose stroke cuts the rope.
         Enter(FreeHintLevel);
         GameFixture.Click("CuttingGame_ui/HintAd");
         Assert.Equal(1, s_Rewarded);
         WaitForStroke();
         Assert.Equal(0f, Time.timeScale);
+        int segments = GameFixture.RopeSegments;
+        Draw();
+        Assert.True(GameFixture.RopeSegments < segments);
 
         // A restart on the chapter where the hint was used brings it back by itself, with no ad.
         GameFixture.Click("CuttingGame_ui/game_restart", 0.5f);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level items, each in the level made for it (chapters 12-17, levels 13-18): they are built from the level
+/// The level items, each in the level made for it (chapters 12-19, levels 13-20): they are built from the level
 /// rows, then tapped, cut or touched (host contacts) as a player's game would, and do what their code does.
 /// </summary>
 public class ItemsTests
@@ -263,6 +263,18 @@ public class ItemsTests
         Assert.Equal(RigidbodyConstraints2D.FreezeAll, Body(held).constraints);
         Assert.Same(SceneGoods, free.parent);
         Assert.Equal(RigidbodyConstraints2D.None, Body(free).constraints);
+    }
+
+    [Fact]
+    public void VanishingGoodsLoseTheirPiecesHalfASecondAfterACut()
+    {
+        // Level 20: a glass shelf from x -2 to 0 at y -1, under the fish.
+        GameFixture.Enter(19);
+        GameFixture.Cut(-1f, -0.5f, -1f, -1.5f);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(2, GameFixture.Goods("GlassBox").Length);
+        EngineLoop.Run(0.2f);
+        Assert.Empty(GameFixture.Goods("GlassBox"));
     }
 
     [Fact]

@@ -33,6 +33,7 @@ public class ShopTests
         GameFixture.Click("ShopView_ui/WatchAds", 0.5f);
         AdsTests.RewindAdClocks(); // so the next test may show a video at once
         Assert.Equal(gold + 100, Data.Gold);
+        Assert.Equal(gold + 100, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
         Assert.Equal((gold + 100).ToString(), GameObject.Find("ShopView_ui/GoldBtn/Text").GetComponent<Text>().text);
         GameFixture.Click("ShopView_ui/bg/Close");
         Assert.False(ShopOpen);
@@ -74,6 +75,8 @@ public class ShopTests
         Assert.Equal(locked, LockedKnives);
         Assert.Equal(vip, Data.IsVip);
         Assert.Equal(noAds, Data.IsRemoveAD);
+        Assert.True(VIP.SyncVip(out vip));
+        Assert.False(vip);
     }
 
     [Fact]
@@ -96,7 +99,6 @@ public class ShopTests
             Data.IsRemoveAD = false;
             Store.CompletePurchaseForTest("hc.remove_ads");
             Assert.True(Data.IsRemoveAD);
-            Assert.True(GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").isRemoveAD);
 
             Data.IsRemoveAD = false;
             int locked = LockedKnives;
@@ -104,9 +106,7 @@ public class ShopTests
             Assert.Equal(gold + 1000, Data.Gold);
             Assert.Equal(locked - 1, LockedKnives);
             Assert.True(Data.IsRemoveAD);
-            MyUserDataBasic saved = GameFixture.Saved<MyUserDataBasic>("UserDataJson.json");
-            Assert.Equal(gold + 1000, saved.gold);
-            Assert.True(saved.isRemoveAD);
+            Assert.Equal(gold + 1000, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
             var owned = GameFixture.Saved<PlayerGameItemStateDataBase>("PlayerGameItemData.json").state.Where(s => s.itemNumber > 0).Select(s => s.itemID);
             Assert.Contains(owned, id => Utils.Get(GameItemClassType.KnifeLight, false).Any(k => k.ID == id));
 
@@ -114,7 +114,7 @@ public class ShopTests
             GameFixture.Click("MainView_ui/Hot");
             Store.CompletePurchaseForTest("hc.vipweekly");
             Assert.True(Data.IsVip);
-            Assert.True(GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").isVip);
+            Assert.True(VIP.SyncVip(out bool vip) && vip);
             GameFixture.Click("SaleView_ui/BackGround/BackButton");
             Assert.NotNull(GameObject.Find("MainView_ui/Hot/Vip"));
             Assert.Null(GameObject.Find("MainView_ui/Hot/Sale"));
@@ -122,23 +122,12 @@ public class ShopTests
         }
         finally
         {
-            // Other tests expect a player without VIP or no-ads.
+            // Other tests expect a player without VIP or no-ads, and a store holding no subscription.
+            typeof(Product).GetProperty("receipt").SetValue(Store.GetProduct("hc.vipweekly"), null);
             Data.ChangeVipState(false);
             Data.IsRemoveAD = false;
             com.puzzle.minigame.tools.CSVTools.instance.WriteFile();
             BaseView<MainView>.instance.UpdateVIPButtonState();
         }
-    }
-
-    [Fact]
-    public void TheUnpaidSubscriptionGivesNoVip()
-    {
-        GameFixture.BackToMainMenu();
-        bool known = VIP.SyncVip(out bool vip);
-        Assert.True(known);
-        Assert.False(vip);
-        Assert.False(Data.IsVip);
-        Assert.NotNull(GameObject.Find("MainView_ui/Hot/Sale"));
-        Assert.Null(GameObject.Find("MainView_ui/Hot/Vip"));
     }
 }

@@ -27,13 +27,14 @@ public class StartupTests
         // Other tests change the gold behind the menu's back: the menu shows it when it opens.
         GameFixture.Click("Chapter");
         GameFixture.BackToMainMenu();
-        foreach (string button in new[] { "Begin_Game", "Chapter", "Dressing", "Hot", "Setting", "ChallengeBtn" })
+        foreach (string button in new[] { "Begin_Game", "Chapter", "Dressing", "Hot", "Setting" })
         {
             Transform node = Menu.Find(button);
             Assert.True(node.gameObject.activeInHierarchy, button);
             Assert.NotNull(node.GetComponentInChildren<Button>());
         }
         Assert.Equal(Data.Gold.ToString(), Menu.Find("GoldBtn/GoldText").GetComponent<Text>().text);
+        Assert.False(Menu.Find("ChallengeBtn").gameObject.activeSelf);
     }
 
     [Fact]

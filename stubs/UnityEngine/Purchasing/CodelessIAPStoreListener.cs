@@ -114,8 +114,7 @@ namespace UnityEngine.Purchasing
             {
                 throw new ArgumentException("No product '" + productId + "' in the IAP catalogue", "productId");
             }
-            product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + Guid.NewGuid().ToString("N")
-                              + "\",\"Payload\":\"" + productId.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
+            product.receipt = Receipt(product);
             Debug.Log("[IAP] purchase of " + productId + " completed");
             foreach (var button in MatchingButtons(productId))
             {
@@ -125,6 +124,25 @@ namespace UnityEngine.Purchasing
             {
                 listener.onPurchaseComplete.Invoke(product);
             }
+        }
+
+        // A receipt as the platform's store writes it: Google Play's payload holds the purchase's json, whose
+        // developerPayload tells the trial flags (Unity IAP 1.19 and later); on Apple's store the payload is the receipt.
+        private static string Receipt(Product product)
+        {
+            bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS;
+            string json = System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, object>
+            {
+                ["productId"] = product.definition.storeSpecificId,
+                ["developerPayload"] = "{\"is_free_trial\":false,\"has_introductory_price_trial\":false}"
+            });
+            string payload = apple ? json : System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" });
+            return System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string>
+            {
+                ["Store"] = apple ? AppleAppStore.Name : GooglePlay.Name,
+                ["TransactionID"] = Guid.NewGuid().ToString("N"),
+                ["Payload"] = payload
+            });
         }
 
         private List<IAPButton> MatchingButtons(string productID)

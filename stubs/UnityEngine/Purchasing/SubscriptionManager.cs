@@ -1,4 +1,5 @@
-// Stand-in for Unity IAP's SubscriptionManager, SubscriptionInfo and Result: the stand-in store has no billing, so no subscription is paid.
+// Stand-in for Unity IAP's SubscriptionManager, SubscriptionInfo and Result: a subscription is active while its
+// product holds a receipt, which the stand-in store gives only to a test's completed purchase.
 namespace UnityEngine.Purchasing
 {
     public enum Result
@@ -10,24 +11,31 @@ namespace UnityEngine.Purchasing
 
     public class SubscriptionManager
     {
+        private readonly Product m_Product;
+
         public SubscriptionManager(Product product, string introJson)
         {
+            m_Product = product;
         }
 
         public SubscriptionInfo getSubscriptionInfo()
         {
-            return new SubscriptionInfo();
+            return new SubscriptionInfo(m_Product);
         }
     }
 
     public class SubscriptionInfo
     {
-        /// <summary>
-        /// The stand-in store answers unpaid: no subscription is ever active.
-        /// </summary>
+        private readonly Product m_Product;
+
+        internal SubscriptionInfo(Product product)
+        {
+            m_Product = product;
+        }
+
         public Result isSubscribed()
         {
-            return Result.False;
+            return m_Product.receipt != null ? Result.True : Result.False;
         }
     }
 }

@@ -22,32 +22,18 @@ namespace com.puzzle.minigame.manager
         {
             _miniGameEvents = new Dictionary<string, Action>();
 
-            // Every view answers to its own class name.
+            // Each view answers to the name its callers send.
             AddViewEvent<MainView>(nameof(MainView), ads => ads.OnMainView());
             AddViewEvent<ChooseChapter>(nameof(ChooseChapter), ads => ads.OnChooseChapter());
-            AddViewEvent<CuttingGame>(nameof(CuttingGame), ads => ads.OnStartGame());
-            AddViewEvent<VictoryView>(nameof(VictoryView), ads => ads.OnVictory());
-            AddViewEvent<FailView>(nameof(FailView), null);
+            AddViewEvent<CuttingGame>("EnterGameCut", ads => ads.OnStartGame());
+            AddViewEvent<VictoryView>("Victory", ads => ads.OnVictory());
             AddViewEvent<PauseView>(nameof(PauseView), ads => ads.OnPause());
             AddViewEvent<SettingView>(nameof(SettingView), ads => ads.OnSetting());
             AddViewEvent<ShopView>(nameof(ShopView), ads => ads.OnShop());
             AddViewEvent<DressingView>(nameof(DressingView), ads => ads.OnDressing());
             AddViewEvent<SaleView>(nameof(SaleView), ads => ads.OnSaleView());
             AddViewEvent<LotteryView>(nameof(LotteryView), ads => ads.OnLottery());
-            AddViewEvent<DailyGiftView>(nameof(DailyGiftView), ads => ads.OnDailyGift());
             AddViewEvent<RateUsView>(nameof(RateUsView), null);
-
-            // The names the callers send that differ from the view's ("DailyGiftVeiw" as spelt).
-            _miniGameEvents["EnterGameCut"] = _miniGameEvents[nameof(CuttingGame)];
-            _miniGameEvents["Victory"] = _miniGameEvents[nameof(VictoryView)];
-            _miniGameEvents["DailyGiftVeiw"] = _miniGameEvents[nameof(DailyGiftView)];
-
-            // The challenge mode has no view: nothing opens, only the ad hook runs.
-            _miniGameEvents["ChallengeView"] = () =>
-            {
-                Debug.Log("[EventManager] ChallengeView has no view; nothing is opened");
-                CallAdHook(ads => ads.OnChallenge());
-            };
         }
 
         /// <summary>

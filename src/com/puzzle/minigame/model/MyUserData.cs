@@ -13,7 +13,8 @@ namespace com.puzzle.minigame.model
     /// <summary>
     /// 用户数据
     /// Gold, chapter progress, the pet, skins and knife light worn, VIP and no-ads flags and the
-    /// daily gift time. Saved as MyUserDataBasic by UserDataLoaderByJson and, for chapter progress,
+    /// daily gift time. Saved, but for the VIP and no-ads flags (they come from the store alone),
+    /// as MyUserDataBasic by UserDataLoaderByJson and, for chapter progress,
     /// as UserChapterData by UserChapterDataLoaderByJson (CSVTools.WriteFile writes both).
     /// Worn items are kept by ID and looked up in the item catalogue on each read, so they always
     /// are the catalogue's own objects.
@@ -29,14 +30,14 @@ namespace com.puzzle.minigame.model
 
         #region 数据
 
-        private int m_Gold;
-        private int m_CharacterID = NONE_ID;
-        private int m_KnifeLightID = NONE_ID;
+        private int _gold;
+        private int _characterID = NONE_ID;
+        private int _knifeLightID = NONE_ID;
         /// <summary>
         /// Null until user data is loaded (or a skin is first equipped).
         /// </summary>
-        private List<int> m_EquippingSkinIDs;
-        private UserChapterData m_UserChapterData;
+        private List<int> _equippingSkinIDs;
+        private UserChapterData _userChapterData;
 
         #endregion
 
@@ -47,7 +48,7 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public int Gold
         {
-            get { return m_Gold; }
+            get { return _gold; }
         }
 
         /// <summary>
@@ -60,14 +61,14 @@ namespace com.puzzle.minigame.model
             {
                 return;
             }
-            m_Gold += value;
+            _gold += value;
             if (args != null)
             {
                 StatisticsTools.instance.OnGetCoin(args);
             }
             if (text != null)
             {
-                text.text = m_Gold.ToString();
+                text.text = _gold.ToString();
             }
         }
 
@@ -77,18 +78,18 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public bool ReleaseGold(int cost, CoinPainForArgs args, Text text)
         {
-            if (cost < 0 || cost > m_Gold)
+            if (cost < 0 || cost > _gold)
             {
                 return false;
             }
-            m_Gold -= cost;
+            _gold -= cost;
             if (args != null)
             {
                 Debug.Log("[MyUserData] spent " + args.cost + " gold for " + args.painFor + " " + args.painForParam);
             }
             if (text != null)
             {
-                text.text = m_Gold.ToString();
+                text.text = _gold.ToString();
             }
             return true;
         }
@@ -155,11 +156,11 @@ namespace com.puzzle.minigame.model
 
         public UserChapterData GetUserChapterData()
         {
-            if (m_UserChapterData == null)
+            if (_userChapterData == null)
             {
-                m_UserChapterData = new UserChapterData();
+                _userChapterData = new UserChapterData();
             }
-            return m_UserChapterData;
+            return _userChapterData;
         }
 
         /// <summary>
@@ -167,7 +168,7 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public void UserChapterDataInit(UserChapterData data)
         {
-            m_UserChapterData = data ?? new UserChapterData();
+            _userChapterData = data ?? new UserChapterData();
         }
 
         #endregion
@@ -179,8 +180,8 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public CharacterData Character
         {
-            get { return FindItem(m_CharacterID) as CharacterData ?? BasicGameItemsData.GetDefault<CharacterData>(GameItemClassType.Character); }
-            set { m_CharacterID = value == null ? NONE_ID : value.ID; }
+            get { return FindItem(_characterID) as CharacterData ?? BasicGameItemsData.GetDefault<CharacterData>(GameItemClassType.Character); }
+            set { _characterID = value == null ? NONE_ID : value.ID; }
         }
 
         /// <summary>
@@ -189,8 +190,8 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public KnifeLightData KnifeLight
         {
-            get { return FindItem(m_KnifeLightID) as KnifeLightData ?? BasicGameItemsData.GetDefault<KnifeLightData>(GameItemClassType.KnifeLight); }
-            set { m_KnifeLightID = value == null ? NONE_ID : value.ID; }
+            get { return FindItem(_knifeLightID) as KnifeLightData ?? BasicGameItemsData.GetDefault<KnifeLightData>(GameItemClassType.KnifeLight); }
+            set { _knifeLightID = value == null ? NONE_ID : value.ID; }
         }
 
         /// <summary>
@@ -201,12 +202,12 @@ namespace com.puzzle.minigame.model
         {
             get
             {
-                if (m_EquippingSkinIDs == null)
+                if (_equippingSkinIDs == null)
                 {
                     return null;
                 }
                 var skins = new Dictionary<SkinSlot, SkinData>();
-                foreach (var id in m_EquippingSkinIDs)
+                foreach (var id in _equippingSkinIDs)
                 {
                     var skin = FindItem(id) as SkinData;
                     if (skin != null && skin.wear != null)
@@ -236,9 +237,9 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public void EquipSkin(int id)
         {
-            if (m_EquippingSkinIDs == null)
+            if (_equippingSkinIDs == null)
             {
-                m_EquippingSkinIDs = new List<int>();
+                _equippingSkinIDs = new List<int>();
             }
             var skin = GetBag(id) as SkinData;
             if (skin == null || skin.wear == null)
@@ -246,12 +247,12 @@ namespace com.puzzle.minigame.model
                 return;
             }
             SkinSlot slot = skin.wear.slot;
-            m_EquippingSkinIDs.RemoveAll(x =>
+            _equippingSkinIDs.RemoveAll(x =>
             {
                 var worn = FindItem(x) as SkinData;
                 return worn == null || worn.wear == null || worn.wear.slot == slot;
             });
-            m_EquippingSkinIDs.Add(id);
+            _equippingSkinIDs.Add(id);
         }
 
         /// <summary>
@@ -259,11 +260,11 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public void UnEquipSkin(int id)
         {
-            if (m_EquippingSkinIDs == null)
+            if (_equippingSkinIDs == null)
             {
                 return;
             }
-            m_EquippingSkinIDs.RemoveAll(x => x == id);
+            _equippingSkinIDs.RemoveAll(x => x == id);
         }
 
         /// <summary>
@@ -282,7 +283,7 @@ namespace com.puzzle.minigame.model
                 case GameItemClassType.KnifeLight:
                     return KnifeLight == data;
                 case GameItemClassType.Dress:
-                    return m_EquippingSkinIDs != null && m_EquippingSkinIDs.Contains(data.ID);
+                    return _equippingSkinIDs != null && _equippingSkinIDs.Contains(data.ID);
             }
             return false;
         }
@@ -424,14 +425,12 @@ namespace com.puzzle.minigame.model
             {
                 data = new MyUserDataBasic();
             }
-            m_Gold = data.gold;
+            _gold = data.gold;
             UserNowChapterIndex = data.userNowChapterIndex;
             UserGoChapterIndex = data.userGoChapterIndex;
-            m_CharacterID = data.characterID;
-            m_KnifeLightID = data.knifeLightID;
-            m_EquippingSkinIDs = new List<int>(data.equippingSkinIDs ?? new List<int>());
-            IsVip = data.isVip;
-            IsRemoveAD = data.isRemoveAD;
+            _characterID = data.characterID;
+            _knifeLightID = data.knifeLightID;
+            _equippingSkinIDs = new List<int>(data.equippingSkinIDs ?? new List<int>());
             LastGetDailyGiftCoinTimeStamp = data.lastGetDailyGiftCoinTimeStamp;
         }
 
@@ -442,14 +441,12 @@ namespace com.puzzle.minigame.model
         {
             return new MyUserDataBasic
             {
-                gold = m_Gold,
+                gold = _gold,
                 userNowChapterIndex = UserNowChapterIndex,
                 userGoChapterIndex = UserGoChapterIndex,
-                characterID = m_CharacterID,
-                knifeLightID = m_KnifeLightID,
-                equippingSkinIDs = m_EquippingSkinIDs == null ? new List<int>() : new List<int>(m_EquippingSkinIDs),
-                isVip = IsVip,
-                isRemoveAD = IsRemoveAD,
+                characterID = _characterID,
+                knifeLightID = _knifeLightID,
+                equippingSkinIDs = _equippingSkinIDs == null ? new List<int>() : new List<int>(_equippingSkinIDs),
                 lastGetDailyGiftCoinTimeStamp = LastGetDailyGiftCoinTimeStamp,
             };
         }
@@ -475,13 +472,13 @@ namespace com.puzzle.minigame.model
             item.state.itemNumber = 0;
             item.state.getTime = 0;
             item.state.countDown = -1;
-            if (item.ID == m_CharacterID)
+            if (item.ID == _characterID)
             {
-                m_CharacterID = NONE_ID;
+                _characterID = NONE_ID;
             }
-            if (item.ID == m_KnifeLightID)
+            if (item.ID == _knifeLightID)
             {
-                m_KnifeLightID = NONE_ID;
+                _knifeLightID = NONE_ID;
             }
             UnEquipSkin(item.ID);
         }

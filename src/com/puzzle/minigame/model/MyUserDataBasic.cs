@@ -38,10 +38,6 @@ namespace com.puzzle.minigame.model
         /// </summary>
         public List<int> equippingSkinIDs = new List<int>();
 
-        public bool isVip;
-
-        public bool isRemoveAD;
-
         /// <summary>
         /// 上次领取每日金币的时间戳 (Unix seconds)
         /// </summary>

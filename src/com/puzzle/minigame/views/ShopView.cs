@@ -143,6 +143,7 @@ namespace com.puzzle.minigame.views
             int coin = ConfigSettings.Configs.instance.shopSetting.ShopViewFreeCoin;
             Model<MyUserData>.Instance.AddGold(coin,
                 new CoinGetArgs(coin, FromType.Free, ViewType.ShopView));
+            MonoSingleton<tools.CSVTools>.instance.WriteFile();
 			GoldBtn.UpdateTexts();
 		}
         #region 适配

@@ -20,8 +20,6 @@ public static class Utils
     /// </summary>
     private const int PAGE_UNLOCK_STARS = 20;
 
-    private const int SECONDS_PER_DAY = 86400;
-
     #region 时间
 
     /// <summary>

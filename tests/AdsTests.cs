@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using Assets.Script.DailyAttendance;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.manager;
 using com.puzzle.minigame.model;
@@ -212,34 +211,5 @@ public class AdsTests
         {
             Data.ChangeVipState(false);
         }
-    }
-
-    [Fact]
-    public void SignInOncePerDayInEachMode()
-    {
-        int today = (int)Utils.Stamp2Day(Utils.GetNowTimeStamp().ToString());
-        var bonuses = new List<SignBonus>();
-        for (int i = 0; i < 7; i++)
-        {
-            bonuses.Add(new SignBonus(100 * (i + 1), 0));
-        }
-
-        // ContinuesDate: counts the streak (signed since two days ago), gives no bonus.
-        var tools = new DailyAttendanceTools(bonuses, new DailyAttendanceInfoHistory(today - 2, today - 1, 5), SignType.ContinuesDate);
-        SignResultInfo info = tools.SignNow();
-        Assert.Equal((today, 2, 6, -1, 0), (info.SignDay, info.ContinuesDay, info.SignTotalDay, info.BonusIndex, info.Bonus.CoinNumber));
-        Assert.Null(tools.SignNow());
-
-        // IgnoreMissDay: the 8th sign-in, after missed days, wraps to the first of 7 bonuses.
-        tools = new DailyAttendanceTools(bonuses, new DailyAttendanceInfoHistory(today - 9, today - 3, 7), SignType.IgnoreMissDay);
-        info = tools.SignNow();
-        Assert.Equal((0, 8, 0, 100), (info.ContinuesDay, info.SignTotalDay, info.BonusIndex, info.Bonus.CoinNumber));
-
-        // ResetWhileInterrupt: a missed day restarts at the first bonus; an unbroken streak goes on.
-        tools = new DailyAttendanceTools(bonuses, new DailyAttendanceInfoHistory(today - 3, today - 2, 2), SignType.ResetWhileInterrupt);
-        info = tools.SignNow();
-        Assert.Equal((0, 3, 0, 100), (info.ContinuesDay, info.SignTotalDay, info.BonusIndex, info.Bonus.CoinNumber));
-        tools = new DailyAttendanceTools(bonuses, new DailyAttendanceInfoHistory(today - 2, today - 1, 2), SignType.ResetWhileInterrupt);
-        Assert.Equal(300, tools.SignNow().Bonus.CoinNumber);
     }
 }

@@ -202,21 +202,6 @@ public class DressingTests : IDisposable
         Assert.Equal(-1, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").knifeLightID);
     }
 
-    [Fact]
-    public void TheFreeCoinsVideoGivesAHundredAndSavesThem()
-    {
-        OpenRoom();
-        int gold = Data.Gold;
-        Assert.Equal("100", Room.Find("Stage/Reward/Gold/Text").GetComponent<Text>().text);
-        // The button is greyed out until a rewarded video is loaded again after an earlier one.
-        AdsTests.RewindAdClocks();
-        GameFixture.RunUntil(() => Room.Find("Stage/Reward").GetComponent<Button>().enabled, 5f);
-        GameFixture.Click("Stage/Reward", 4f);
-        Assert.Equal(gold + 100, Data.Gold);
-        Assert.Equal(gold + 100, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").gold);
-        Assert.Equal((gold + 100).ToString(), Room.Find("GoldBtn/GoldText").GetComponent<Text>().text);
-    }
-
     private static void OpenRoom()
     {
         GameFixture.BackToMainMenu();

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using ChapterConfig;
 using com.puzzle.minigame.bases;
-using com.puzzle.minigame.manager;
 using com.puzzle.minigame.views;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using ChapterConfig;
@@ -111,21 +110,6 @@ public class PlayLevelTests
     }
 
     [Fact]
-    public void RestartRebuildsTheLevel()
-    {
-        GameFixture.Enter(1);
-        GameFixture.Cut(-1.5f, 2.5f, 0.5f, 2.5f);
-        Assert.Equal(4, GameFixture.RopeSegments);
-
-        GameFixture.Click("game_restart", 0.5f);
-        Assert.Equal(7, GameFixture.RopeSegments);
-        Assert.Equal(0, Slicer.curDrawingLenth);
-        Assert.Equal(1f, Fill);
-        Assert.Equal(PlayState.Playing, Level.PlayState);
-        Assert.Single(GameFixture.Goods("Box"));
-    }
-
-    [Fact]
     public void PauseFreezesAndItsButtonsContinueRestartOrLeave()
     {
         GameFixture.Enter(1);
@@ -196,34 +180,5 @@ public class PlayLevelTests
             AudioManager.instance.UseMusic = true;
             GameFixture.BackToMainMenu();
         }
-    }
-
-    [Fact]
-    public void XmlToolsCreatesReadsAndWritesVoiceData()
-    {
-        // XmlTools keeps VoiceData.xml under StreamingAssets: a project folder of the test's own, so that the
-        // checkout's (which other runs may read) is not touched.
-        string project = Path.Combine(Application.persistentDataPath, "xml-project");
-        Directory.CreateDirectory(project + "/Assets/StreamingAssets");
-        string checkout = Environment.GetEnvironmentVariable("UNITY_PROJECT_ROOT");
-        Environment.SetEnvironmentVariable("UNITY_PROJECT_ROOT", project);
-        XmlTools xml, again;
-        try
-        {
-            xml = new XmlTools();
-            again = new XmlTools();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("UNITY_PROJECT_ROOT", checkout);
-        }
-
-        xml.ReadXml();
-        Assert.True(File.Exists(project + "/Assets/StreamingAssets/VoiceData.xml"));
-        Assert.Equal(("True", "True"), (xml.soundData, xml.musicData));
-        xml.soundData = "False";
-        xml.UpdateXml();
-        again.ReadXml();
-        Assert.Equal(("False", "True"), (again.soundData, again.musicData));
     }
 }

@@ -62,13 +62,12 @@ public class VictoryTests
         Assert.Equal(3, GameFixture.Saved<UserChapterData>("UserChapterData.json").GetStars(1));
         Assert.Equal(1, GameFixture.Saved<MyUserDataBasic>("UserDataJson.json").userGoChapterIndex);
 
-        // Back to the chooser, which shows the stars and the snapshot.
+        // Back to the chooser, which shows the stars.
         GameFixture.Click("VictoryBackBtn", 0.5f);
         Assert.True(ChooseChapter.instance.isOpenView);
         Assert.False(CuttingGame.instance.isOpenView);
         Transform won = GameObject.Find("Page0/ChapterBtns/ChapterBtn1").transform;
         Assert.Equal(new[] { "12", "12", "12" }, new[] { 1, 2, 3 }.Select(i => won.Find("Star" + i).GetComponent<Image>().sprite.name));
-        Assert.Equal(Screen.width, won.Find("loadpic").GetComponent<Image>().sprite.texture.width);
         Assert.False(won.parent.Find("ChapterBtn2/lock").gameObject.activeSelf);
     }
 

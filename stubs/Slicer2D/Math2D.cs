@@ -240,8 +240,8 @@ public static class Math2D
 
     /// <summary>
     /// Clips subject by cutter (Weiler-Atherton walk): keepInside gives the parts of subject inside
-    /// cutter, otherwise the parts outside it (a cutter wholly inside leaves a keyhole-shaped
-    /// outline). Null when the walk does not close (touching or overlapping edges).
+    /// cutter, otherwise the parts outside it (a cutter wholly inside leaves the subject whole: no
+    /// run cuts a hole). Null when the walk does not close (touching or overlapping edges).
     /// </summary>
     internal static List<Polygon2D> Clip(Polygon2D subject, Polygon2D cutter, bool keepInside)
     {
@@ -306,9 +306,9 @@ public static class Math2D
                     result.Add(subjectCcw);
                 }
             }
-            else if (PointInPoly(b[0], subjectCcw))
+            else if (keepInside && PointInPoly(b[0], subjectCcw))
             {
-                result.Add(keepInside ? cutterCcw : Keyhole(a, b));
+                result.Add(cutterCcw);
             }
             else if (!keepInside)
             {
@@ -389,44 +389,5 @@ public static class Math2D
             }
         }
         return ring;
-    }
-
-    /// <summary>
-    /// The outline of outer with inner (wholly inside it) cut out, joined by a bridge between their
-    /// nearest vertices; the hole is walked the other way so the area comes out right.
-    /// </summary>
-    private static Polygon2D Keyhole(List<Vector2D> outer, List<Vector2D> inner)
-    {
-        int bestI = 0;
-        int bestJ = 0;
-        double best = double.MaxValue;
-        for (int i = 0; i < outer.Count; i++)
-        {
-            for (int j = 0; j < inner.Count; j++)
-            {
-                double d = Vector2D.Distance(outer[i], inner[j]);
-                if (d < best)
-                {
-                    best = d;
-                    bestI = i;
-                    bestJ = j;
-                }
-            }
-        }
-        Polygon2D result = new Polygon2D();
-        for (int i = 0; i <= bestI; i++)
-        {
-            result.AddPoint(outer[i].Copy());
-        }
-        for (int k = 0; k <= inner.Count; k++)
-        {
-            result.AddPoint(inner[((bestJ - k) % inner.Count + inner.Count) % inner.Count].Copy());
-        }
-        result.AddPoint(outer[bestI].Copy());
-        for (int i = bestI + 1; i < outer.Count; i++)
-        {
-            result.AddPoint(outer[i].Copy());
-        }
-        return result;
     }
 }

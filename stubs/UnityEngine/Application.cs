@@ -27,11 +27,6 @@ namespace UnityEngine
             get { return "com.puzzle.cut"; }
         }
 
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
         // Set by Quit(); the host reads it to stop.
         public static bool QuitRequested { get; private set; }
 

@@ -19,21 +19,6 @@ namespace UnityEngine
         public int pathCount
         {
             get { return m_Paths.Count; }
-            set
-            {
-                if (value < 0)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(value));
-                }
-                while (m_Paths.Count > value)
-                {
-                    m_Paths.RemoveAt(m_Paths.Count - 1);
-                }
-                while (m_Paths.Count < value)
-                {
-                    m_Paths.Add(new Vector2[0]);
-                }
-            }
         }
 
         public Vector2[] points

@@ -7,9 +7,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        /// <summary>Only the orthographic projection is modelled (the game is 2D).</summary>
-        public bool orthographic { get; set; } = true;
-
         /// <summary>Half the view's height in world units.</summary>
         public float orthographicSize { get; set; } = 5f;
 

@@ -131,7 +131,7 @@ namespace UnityEngine.Purchasing
         private static string Receipt(Product product)
         {
             bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS;
-            string json = System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, object>
+            string json = System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string>
             {
                 ["productId"] = product.definition.storeSpecificId,
                 ["developerPayload"] = "{\"is_free_trial\":false,\"has_introductory_price_trial\":false}"

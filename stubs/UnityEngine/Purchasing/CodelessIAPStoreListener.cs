@@ -126,22 +126,20 @@ namespace UnityEngine.Purchasing
             }
         }
 
-        // A receipt as the platform's store writes it: Google Play's payload holds the purchase's json, whose
-        // developerPayload tells the trial flags (Unity IAP 1.19 and later); on Apple's store the payload is the receipt.
+        // A receipt as Google Play writes it (the host plays Android): its payload holds the purchase's json, whose
+        // developerPayload tells the trial flags (Unity IAP 1.19 and later).
         private static string Receipt(Product product)
         {
-            bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS;
             string json = System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string>
             {
                 ["productId"] = product.definition.storeSpecificId,
                 ["developerPayload"] = "{\"is_free_trial\":false,\"has_introductory_price_trial\":false}"
             });
-            string payload = apple ? json : System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" });
             return System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string>
             {
-                ["Store"] = apple ? AppleAppStore.Name : GooglePlay.Name,
+                ["Store"] = GooglePlay.Name,
                 ["TransactionID"] = Guid.NewGuid().ToString("N"),
-                ["Payload"] = payload
+                ["Payload"] = System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" })
             });
         }
 

@@ -96,8 +96,7 @@ public class Bomb : MonoBehaviour
         {
             currentVector = slideVector.nullVector;
             Debug.Log("Click over && Drag over");
-            // The bomb goes off only on a release after the cursor has been over a collider named
-            // "bomb".
+            // The bomb goes off only on a release while the cursor is over this bomb.
             if (Bomb_click)
             {
                 BombFunction();
@@ -114,9 +113,10 @@ public class Bomb : MonoBehaviour
     {
         // A zero-direction ray returns only the collider right under the cursor.
         var hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+        Bomb_click = false;
         if (hit.collider != null)
         {
-            if (hit.collider.name == "bomb")
+            if (hit.collider.gameObject == gameObject)
             {
                 Bomb_click = true;
             }

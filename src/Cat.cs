@@ -213,9 +213,9 @@ public class Cat : MonoBehaviour
             if (BaseView<CuttingGame>.instance.GetTargetType == ChapterTargetType.Food)
             {
                 targetName = Model<MyUserData>.Instance.Character.targetResourcesNameList[0];
-                // TrimStart removes any leading run of 'T' and '_' characters, not the exact
-                // prefix: "T_Tuna" becomes "una".
-                targetName = targetName.TrimStart("T_".ToCharArray());
+                // Only the exact "T_" prefix is removed: "T_Tuna" becomes "Tuna".
+                if (targetName.StartsWith("T_"))
+                    targetName = targetName.Substring(2);
             }
             else
             {
@@ -329,8 +329,9 @@ public class Cat : MonoBehaviour
         GameObject target = null;
         if (skinParentNode.childCount == 0)
         {
-            // A new object created here is never parented, so it does not follow the cat.
+            // A new object created here is parented to the slot, so it follows the cat.
             target = new GameObject(data.Name);
+            target.transform.SetParent(skinParentNode);
         }
         else
         {
@@ -370,12 +371,10 @@ public class Cat : MonoBehaviour
 
     public void UpdateSkin()
     {
-        // With no equipped skins, equips skin 0 and returns; that call does not re-run UpdateSkin,
-        // so nothing is drawn this time.
+        // With no equipped skins, equips skin 0 and then wears it.
         if (null == Model<MyUserData>.Instance.EquippingSkins)
         {
             Model<MyUserData>.Instance.EquipSkin(0);
-            return;
         }
 
         foreach (var cell in Model<MyUserData>.Instance.EquippingSkins)

@@ -20,7 +20,7 @@ public class Fish : MonoBehaviour
     public static bool AllowIntoVictoryView = true;
 
     bool hasTriggerVictory = false;
-    Collision2D _curCollisionInfo;
+    GameObject _curCollisionGo;
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
@@ -30,7 +30,7 @@ public class Fish : MonoBehaviour
         if (AllowIntoVictoryView && !hasTriggerVictory)
         {
             hasTriggerVictory = true;
-            _curCollisionInfo = collision;
+            _curCollisionGo = collision.gameObject;
             // Buttons are disabled so nothing can interrupt the screenshot and wipe sequence.
             var allButtons = BaseView<CuttingGame>.instance.ViewRoot.GetComponentsInChildren<Button>();
             foreach (var btn in allButtons)
@@ -66,8 +66,8 @@ public class Fish : MonoBehaviour
     //播放Love的Vertorys动画
     private void PlayWinAnim()
     {
-        if (null == _curCollisionInfo) return;
-        var catGo = _curCollisionInfo.gameObject;
+        if (null == _curCollisionGo) return;
+        var catGo = _curCollisionGo;
         var fishGo = this.gameObject;
         Vector3 collGoPos = fishGo.transform.position;
         TryFreezeR2D(catGo);

@@ -60,7 +60,9 @@ public class GameItemManager : MonoBehaviour
     }
     private void OnDestroy()
     {
-        allActiveManager.Remove(this.type);
+        // Only the registered manager frees its type's slot.
+        if (allActiveManager.ContainsKey(this.type) && allActiveManager[this.type] == this)
+            allActiveManager.Remove(this.type);
     }
     void Start()
     {

@@ -309,6 +309,8 @@ public class GameItemOperation : MonoBehaviour
                     if (attachParent == null)
                     {
                         GameItemOperation _last = select;
+                        // An earlier link of the item is undone first: its line goes and its target is freed.
+                        _last.ClearAttach();
                         _last.itemInfo.attach = this.itemInfo;
                         _last.attachTarget = gameObject;
                         _last.UpdateColor();

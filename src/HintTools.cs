@@ -75,9 +75,8 @@ public class HintTools : MonoBehaviour
         }
 
         Sprite sprite = MonoSingleton<PoolManager>.instance.LoadSprite(iconPath, fileName);
-        // Checks the path string, not the loaded sprite, so a failed load still goes on with a
-        // null sprite.
-        if (null == iconPath)
+        // A failed load shows no finger.
+        if (null == sprite)
         {
             return;
         }
@@ -90,9 +89,9 @@ public class HintTools : MonoBehaviour
         endPercent = Mathf.Clamp(endPercent, 0, 1);
         if (startPercent < endPercent)
         {
-            // Rounding up sets the slice; with 10 points and 0.2 to 0.8 it takes points 2 to 7.
-            // When start is not below end the whole path is used.
-            startIndex = Mathf.CeilToInt(path.Length * startPercent);
+            // Start rounds down and end up, so the slice holds at least one point; with 10 points
+            // and 0.2 to 0.8 it takes points 2 to 7. When start is not below end the whole path is used.
+            startIndex = Mathf.FloorToInt(path.Length * startPercent);
             endIndex = Mathf.CeilToInt(path.Length * endPercent);
         }
 
@@ -110,8 +109,6 @@ public class HintTools : MonoBehaviour
         spriteRenderer.sprite = sprite;
         Model<LayerManager>.Instance.SetLayer(spriteRenderer, LayerGroup.UILayer, true);
         spriteRenderer.color = new Color(1, 1, 1, 0);
-        // If the range is empty, for example 10 points with 0.95 to 1.0 rounding to 10 and 10,
-        // this index fails.
         spriteFinger.transform.position = list[0];
         Sequence sequence = DOTween.Sequence();
         sequence.Append(spriteRenderer.DOFade(1, 0.2f));

@@ -37,8 +37,8 @@ public class Patrol : MonoBehaviour
     private void FixedUpdate()
     {
         if (null == this._r2D) return;
-        // This is the displacement over one physics step, not units per second.
-        this._velocity = this._r2D.position - this._lastPosition;
+        // The displacement over one physics step, divided by the step, gives units per second.
+        this._velocity = (this._r2D.position - this._lastPosition) / Time.fixedDeltaTime;
         this._lastPosition = this._r2D.position;
     }
 

@@ -40,9 +40,8 @@ public class Rocket : MonoBehaviour
     {
         if (fire_switch)
         {
-            // Translate takes local space by default, so the world up vector is turned again by
-            // the rotation.
-            transform.Translate(this.transform.up * Time.deltaTime * Rocket_Speed);
+            // Translate takes local space by default, so local up is the rocket's own up axis.
+            transform.Translate(Vector3.up * Time.deltaTime * Rocket_Speed);
         }
 
         Out_Scene();

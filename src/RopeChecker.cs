@@ -5,7 +5,7 @@ public class RopeChecker : LinkTarget
 {
     public void Init(Transform target)
     {
-        Debug.LogError("[RopeChecker]set target " + this.linkTarget);
+        Debug.Log("[RopeChecker]set target " + target);
         this.transform.position = target.position;
         this.linkTarget = target;
         // Each checker follows its own target and doesn't freeze the main object.

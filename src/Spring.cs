@@ -50,6 +50,8 @@ public class Spring : MonoBehaviour
 
     void Reset()
     {
+        // The editor sends Reset too, before Awake has found the parts.
+        if (null == spring_meddle) return;
         spring_meddle.transform.DOScale(Vector3.one, duration);
         spring_meddle.transform.DOLocalMove(Vector3.zero, duration);
         spring_top.transform.DOLocalMove(top_originPos, duration);

@@ -124,6 +124,19 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
+    public void AnItemAttachedAgainLetsGoOfItsFirstTarget()
+    {
+        BuildNewChapter();
+        GameFixture.Click("Rope");
+        GameFixture.Click("Attach");
+        GameFixture.Click("Box");
+        GameItemOperation rope = GameObject.Find("Rope").GetComponent<GameItemOperation>();
+        Assert.Equal("Box", rope.attachTarget.name);
+        Assert.Same(rope.gameObject, GameObject.Find("Box").GetComponent<GameItemOperation>().attachParent);
+        Assert.Null(GameObject.Find("fish").GetComponent<GameItemOperation>().attachParent);
+    }
+
+    [Fact]
     public void AStrokeCutInTestPlayBecomesTheChapterHintWhenPaused()
     {
         BuildNewChapter();

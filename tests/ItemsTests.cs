@@ -31,8 +31,8 @@ public class ItemsTests
     {
         // Level 13: the bomb at (-1.5, 0), a box at (-1.5, 2) reaching past the blast circle (radius 2).
         GameFixture.Enter(12);
-        // A press and release away from it leaves it.
-        GameFixture.Cut(0.5f, -1f, 2f, -1f);
+        // A press on it, released away from it, leaves it.
+        GameFixture.Cut(-1.5f, 0f, 3.5f, 0f);
         Assert.NotNull(GameObject.Find("SceneGoods/bomb"));
 
         GameFixture.Click("SceneGoods/bomb");
@@ -167,16 +167,16 @@ public class ItemsTests
         EngineLoop.Contact(platform.gameObject, rider.gameObject);
         EngineLoop.Run(0.5f);
         Assert.InRange(platform.position.y, -2.1f, -1.9f);
-        // The rider goes up with it, by the platform's step of the last physics step (1 unit/s; a frame may hold
-        // two steps).
-        Assert.InRange(rider.velocity.y, 0.5f / 60f, 2.5f / 60f);
+        // The rider goes up with it, at the platform's speed over the last physics step (1 unit/s; a frame may
+        // hold two steps).
+        Assert.InRange(rider.velocity.y, 0.5f, 2.5f);
         Assert.Equal(0f, rider.velocity.x);
 
         EngineLoop.Run(0.5f);
         Assert.Equal(-1.5f, platform.position.y, 2);
         EngineLoop.Run(1f);
         Assert.InRange(platform.position.y, -2.1f, -1.9f);
-        Assert.InRange(rider.velocity.y, -2.5f / 60f, -0.5f / 60f);
+        Assert.InRange(rider.velocity.y, -2.5f, -0.5f);
         EngineLoop.Run(0.5f);
         Assert.Equal(-2.5f, platform.position.y, 2);
         Assert.Equal(1f, platform.position.x);
@@ -185,16 +185,17 @@ public class ItemsTests
     [Fact]
     public void RocketFiresOnATapAndGoesOffScreen()
     {
-        // Level 17: the rocket at (1.5, -1), pointing up.
+        // Level 17: the rocket at (1.5, -1), turned to point left.
         GameFixture.Enter(16);
         Transform rocket = Single("Rocket");
+        rocket.rotation = Quaternion.Euler(0, 0, 90);
         EngineLoop.Run(0.5f);
-        Assert.Equal(-1f, rocket.position.y);
+        Assert.Equal(1.5f, rocket.position.x);
 
         GameFixture.Click("SceneGoods/Rocket", 0.5f);
-        Assert.InRange(rocket.position.y, 1.5f, 2.5f);
-        Assert.Equal(1.5f, rocket.position.x, 3);
-        // Past the top of the screen (5) it is gone.
+        Assert.InRange(rocket.position.x, -2f, -1f);
+        Assert.Equal(-1f, rocket.position.y, 3);
+        // Past the left of the screen it is gone.
         EngineLoop.Run(1.5f);
         Assert.Empty(GameFixture.Goods("Rocket"));
     }

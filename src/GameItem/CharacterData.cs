@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.model;
 using UnityEngine;
@@ -105,8 +106,8 @@ public class CharacterData : BasicGameItemsData
                     var show = go.transform.Find("Show");
 
                     // Enumerating a Transform yields only its children, so this skip never fires;
-                    // children are destroyed while iterating.
-                    foreach (Transform item in show)
+                    // a copy is enumerated, as destroying a child shifts the rest.
+                    foreach (Transform item in show.Cast<Transform>().ToArray())
                     {
                         if (item == show)
                             continue;

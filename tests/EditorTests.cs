@@ -6,6 +6,7 @@ using com.puzzle.minigame.bases;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.framework.view;
 using com.puzzle.minigame.model;
+using com.puzzle.minigame.tools;
 using com.puzzle.minigame.views;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -106,6 +107,8 @@ public class EditorTests : IDisposable
 
         Assert.Contains(File.ReadAllLines(Path.Combine(m_Copy, "ItemChapterConfig.csv")), l => l.StartsWith(NewChapter + ",Cat+3+UI+-5+"));
         Assert.Equal(NewChapter + 1, ChapterDataTools.totalChapterCount);
+        // Level 21 gets a page of its own in the chooser, before the Coming Soon page.
+        Assert.Equal(3, CSVTools.getTotalPageNumber);
         GameItemConfig.ItemInfo[] items = MonoSingleton<ChapterDataTools>.instance.Get(NewChapter).itemConfig.items;
         Assert.Equal(new[] { "Box", "Cat", "Rope" }, items.Select(i => i.itemName).OrderBy(n => n));
         GameItemConfig.ItemInfo rope = items.Single(i => i.itemName == "Rope");
@@ -146,6 +149,10 @@ public class EditorTests : IDisposable
         Assert.True(BaseView<CuttingGame>.instance.isOpenView);
         Assert.Null(GameObject.Find("MainCanvas"));
 
+        // The cat waits past the auto-hint delay: the bulb offers help, though editor mode has no reward button.
+        Transform bulb = GameObject.Find("CuttingGame_ui/bulb").transform;
+        GameFixture.RunUntil(() => bulb.localPosition == new Vector3(10, -390.5f), 25f);
+
         // A cut across the rope, halfway between the nail and the fish.
         Camera camera = Camera.main;
         Vector3 from = camera.WorldToScreenPoint(new Vector3(-2, 1, 0));
@@ -162,6 +169,15 @@ public class EditorTests : IDisposable
         Assert.Equal(-2f, stroke.points.First().x, 1);
         Assert.Equal(2f, stroke.points.Last().x, 1);
         Assert.All(stroke.points, p => Assert.Equal(1f, p.y, 1));
+    }
+
+    [Fact]
+    public void AnUnsavedChapterPlaysWithAHintButtonThatFindsNoStrokes()
+    {
+        BuildNewChapter();
+        GameFixture.Click("EnterGame", 0.5f);
+        Assert.True(BaseView<CuttingGame>.instance.isOpenView);
+        Assert.DoesNotContain("Exception", GameFixture.Logged(() => GameFixture.Click("HintAd", 0.5f)));
     }
 
     [Fact]

@@ -17,7 +17,7 @@ using Xunit;
 /// <summary>
 /// The game as the host starts it, once per test process: the game scene is loaded with Host.LoadScene("game") and
 /// frames run until the main menu is open. The views stay alive across tests (BaseView's named mutex allows one
-/// instance per view per process), so each test starts with BackToMainMenu.
+/// live instance per view), so each test starts with BackToMainMenu.
 /// </summary>
 internal static class GameFixture
 {

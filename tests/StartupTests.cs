@@ -1,7 +1,9 @@
 using System.IO;
 using ChapterConfig;
+using com.puzzle.minigame.bases;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.framework.view;
+using com.puzzle.minigame.manager;
 using com.puzzle.minigame.model;
 using com.puzzle.minigame.tools;
 using com.puzzle.minigame.views;
@@ -103,6 +105,26 @@ public class StartupTests
             Data.Init(before);
             CSVTools.instance.WriteFile();
         }
+    }
+
+    [Fact]
+    public void AViewIsMadeAgainAfterItGoesAndACopyLeavesTheLiveOne()
+    {
+        GameFixture.BackToMainMenu();
+        SettingView view = BaseView<SettingView>.instance;
+        // A second copy removes itself; the live view stays the one that events open.
+        GameObject copy = new GameObject("copy");
+        copy.AddComponent<SettingView>();
+        EngineLoop.Frame();
+        Assert.Same(view, BaseView<SettingView>.instance);
+        Object.Destroy(copy);
+
+        // Once the view's object goes (as on a scene change), the next event makes it again.
+        Object.Destroy(view.gameObject);
+        EngineLoop.Frame();
+        CSharpSingletion<EventManager>.Instance.TriggerMiniGameEvent("SettingView");
+        Assert.True(BaseView<SettingView>.instance.isOpenView);
+        BaseView<SettingView>.instance.CloseView();
     }
 
     [Fact]

@@ -8,8 +8,7 @@ using Xunit;
 
 internal static class TestSetup
 {
-    /// <summary>Points saving at a fresh temporary folder, once per test run. No test destroys a
-    /// view: a view can be made only once per process (BaseView's named mutex).</summary>
+    /// <summary>Points saving at a fresh temporary folder, once per test run.</summary>
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void Init()
     {

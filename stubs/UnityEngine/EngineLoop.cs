@@ -629,9 +629,9 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Host = host, Method = method, Due = Time.s_Time + delay, Rate = repeatRate });
         }
 
-        internal static void CancelInvokes(Component host)
+        internal static void CancelInvokes(Component host, string method = null)
         {
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.Host, host));
+            s_Invokes.RemoveAll(e => ReferenceEquals(e.Host, host) && (method == null || e.Method == method));
         }
 
         internal static bool IsInvoking(MonoBehaviour host, string method)

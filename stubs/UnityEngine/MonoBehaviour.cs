@@ -23,6 +23,11 @@ namespace UnityEngine
             EngineLoop.CancelInvokes(this);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvokes(this, methodName);
+        }
+
         public bool IsInvoking(string methodName)
         {
             return EngineLoop.IsInvoking(this, methodName);

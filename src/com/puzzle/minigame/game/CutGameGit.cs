@@ -38,9 +38,9 @@ namespace com.puzzle.minigame.game
 
             go.transform.SetParent(this.SceneGoods.transform);
 
-            // Every descendant is moved to the container's layer so the whole object renders with
-            // the game view.
-            var allChilds = go.GetComponentsInChildren<Transform>();
+            // Every descendant, inactive ones too, is moved to the container's layer so the whole
+            // object renders with the game view.
+            var allChilds = go.GetComponentsInChildren<Transform>(true);
             foreach (var child in allChilds)
             {
                 child.gameObject.layer = this._mSceneGoods.layer;

@@ -343,6 +343,7 @@ namespace com.puzzle.minigame.manager
         /// </summary>
         private void InitBanner()
         {
+            if (!enable) { return; }
             if (IsAdRemoved) { return; }
 
             // Runs once per session, even when no banner unit is found below.
@@ -365,9 +366,10 @@ namespace com.puzzle.minigame.manager
         public void RemoveBanner()
         {
             if (!enable) { return; }
-            // Assumes at least one configured network at index 0; with an empty list this indexing
-            // throws.
-            AdUnit unityAD = AdConfigLoaderByJson.adConfig.ads[0].units.FirstOrDefault(x => x.AdType == AdType.BANNER);
+            // The banner is looked up as InitBanner shows it: in the first network that has units.
+            AdNetwork network = AdConfigLoaderByJson.adConfig.ads.FirstOrDefault(x => x.units.Count > 0);
+            if (network == null) { return; }
+            AdUnit unityAD = network.units.FirstOrDefault(x => x.AdType == AdType.BANNER);
             if (unityAD != null)
             {
 
@@ -823,6 +825,7 @@ namespace com.puzzle.minigame.manager
 
         private bool ShowAD(AdType type, string[] names)
         {
+            if (!enable) { return false; }
             if (type == AdType.UNKNOWN) { return false; }
 
             AdUnit unityAD = null;

@@ -40,8 +40,8 @@ namespace com.puzzle.minigame.tools
         {
             get
             {
-                // Integer division drops a partial last page: 25 chapters gives 2 pages, not 3.
-                return ChapterConfig.ChapterDataTools.totalChapterCount / CHAPTER_PER_PAGE;
+                // Rounded up, so a partial last page counts: 25 chapters gives 3 pages, not 2.
+                return (ChapterConfig.ChapterDataTools.totalChapterCount + CHAPTER_PER_PAGE - 1) / CHAPTER_PER_PAGE;
             }
         }
 

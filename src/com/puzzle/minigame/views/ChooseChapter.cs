@@ -434,7 +434,7 @@ namespace com.puzzle.minigame.views
 
             //布局
             float width = content.GetComponent<RectTransform>().rect.width;
-            // Cells are 40% of the content width, twice across; 4 rows of cell height plus spacing
+            // Cells are 40% of the content width, twice across; 5 rows of cell height plus spacing
             // cover the 10 buttons.
             width *= 0.4f;
             grid.cellSize = new Vector2(width, width * 1.7f);
@@ -443,7 +443,7 @@ namespace com.puzzle.minigame.views
             float btn_height = (grid.cellSize.y + grid.spacing.y);
             Vector2 new_size = content.gameObject.GetComponent<RectTransform>().sizeDelta;
             {
-                new_size.y = btn_height * 4;
+                new_size.y = btn_height * 5;
                 content.gameObject.GetComponent<RectTransform>().sizeDelta = new_size;
                 // Moved down by half its new height so the grid's top edge starts at the anchor.
                 content.gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.zero + new Vector2(0, -content.gameObject.GetComponent<RectTransform>().sizeDelta.y / 2);
@@ -617,9 +617,9 @@ namespace com.puzzle.minigame.views
                 string[] photopath = new string[photoCount];
                 for (int i = 0; i < photoCount; i++)
                 {
-                    // The string is built left to right, so the page and slot numbers are joined
-                    // as text, not added: page 1 and slot 3 give "...Screen103.png".
-                    photopath[i] = Application.persistentDataPath + "/onMobileSavedScreen" + pageIndex * photoCount + i + ".png";
+                    // The chapter index is added before it joins the text: page 1 and slot 3 give
+                    // "...Screen13.png", as the snapshots are saved per chapter.
+                    photopath[i] = Application.persistentDataPath + "/onMobileSavedScreen" + (pageIndex * photoCount + i) + ".png";
                 }
                 WWW[] picpath = new WWW[photoCount];
                 for (int i_l = 0; i_l < photoCount; i_l++)
@@ -634,6 +634,7 @@ namespace com.puzzle.minigame.views
                         {
                             Texture2D localTv = picpath[i_l].texture;
                         }
+                        picpath[i_l].Dispose();
                     }
                 }
             }

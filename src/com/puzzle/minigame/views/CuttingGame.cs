@@ -371,8 +371,8 @@ namespace com.puzzle.minigame.views
                 {
                     // While the bulb's ad button is disabled the loop keeps polling rather than
                     // ending, so help can still be offered later. _reward is null in editor mode
-                    // or when HintAd has no RewardButton, and this line then throws.
-                    if (!_reward.button.enabled)
+                    // or when HintAd has no RewardButton: the bulb then gives the hint for free.
+                    if (null != _reward && !_reward.button.enabled)
                     {
                         continue;
                     }
@@ -396,12 +396,17 @@ namespace com.puzzle.minigame.views
                 // The bar shows the line length still left: 1 minus the fraction used, so 30% used
                 // shows 0.7.
                 _evaluateFillBar.fillAmount = 1 - Slicer2DController.instance.getDrawingLimitPercent;
-                // The IsInvoking guard makes sure the blinking starts only once; nothing here ever
-                // cancels it.
+                // The IsInvoking guard makes sure the blinking starts only once; it stops once line
+                // length is available again.
                 if (_evaluateFillBar.fillAmount <= 0 && !IsInvoking("RedBarShake"))
                 {
                     ViewRoot.transform.Find("Bar").Find("bar_red").gameObject.SetActive(true);
                     InvokeRepeating("RedBarShake", 0, 0.3f);
+                }
+                else if (_evaluateFillBar.fillAmount > 0 && IsInvoking("RedBarShake"))
+                {
+                    CancelInvoke("RedBarShake");
+                    ViewRoot.transform.Find("Bar").Find("bar_red").gameObject.SetActive(false);
                 }
             }
             int starScore = Utils.GetNowStar();
@@ -557,12 +562,12 @@ namespace com.puzzle.minigame.views
             ResetChapterConfig();
 
             var i = 0;
-            // The loop reads lines[0] before checking the count, so a chapter with an empty hint
-            // list throws here.
-            var iMax = _currentChapterData.hintConfig.lines.Count;
+            // A chapter without data (never saved in the editor) or with an empty hint list shows
+            // no hint and leaves hint mode.
+            var iMax = null == _currentChapterData ? 0 : _currentChapterData.hintConfig.lines.Count;
             var lastTime = 0f;
-            var lines = _currentChapterData.hintConfig.lines;
-            while (true)
+            var lines = null == _currentChapterData ? null : _currentChapterData.hintConfig.lines;
+            while (i < iMax)
             {
                 // Each hint line's timeLine is an absolute time from hint start, so the wait is
                 // the gap since the previous line. For example, timeLines 1.0 and 2.5 wait 1.0 s
@@ -645,11 +650,14 @@ namespace com.puzzle.minigame.views
             var vgg = item.GetComponent<VanishGameGoods>();
 
             var r2d = item.GetComponent<Rigidbody2D>();
+            //为没有Rigibody2D的物体加组件
+            if (null == r2d)
+            {
+                r2d = item.AddComponent<Rigidbody2D>();
+            }
             // Items tagged FixedItem and joint parents do not react to forces.
             if (item.tag == "FixedItem" || i.type == GameItemConfig.ItemType.JointParent)
             {
-                // r2d is read before the add-if-missing step further down, so a FixedItem or
-                // JointParent prefab without a Rigidbody2D throws here.
                 r2d.bodyType = RigidbodyType2D.Kinematic;
             }
             if (i.fixedPosition)
@@ -671,11 +679,6 @@ namespace com.puzzle.minigame.views
             if (i.patrolEnable)
             {
                 item.AddComponent<Patrol>().Init(i);
-            }
-            //为没有Rigibody2D的物体加组件
-            if (null == r2d)
-            {
-                r2d = item.AddComponent<Rigidbody2D>();
             }
 
             // Enemy and Player keep the mass from their prefab; other items scale mass with their

@@ -102,9 +102,9 @@ namespace com.puzzle.minigame.views
             }
             else
             {
-                // -1 means the countdown finished and -2 means the view closed; neither is above
-                // zero, so TimerOver runs at most once.
-                if (timer == -1)
+                // -1 means the countdown finished and -2 means the view closed; both skip
+                // TimerOver, so it runs at most once and never after closing.
+                if (timer == -1 || timer == -2)
                     return;
                 timer = -1;
                 curIntTimer = 0;

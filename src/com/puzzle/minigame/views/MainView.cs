@@ -118,7 +118,9 @@ namespace com.puzzle.minigame.views
         {
             transform.Find("MainView_ui").Find("QuitView").gameObject.SetActive(true);
             // The buttons are found by global name, so no other active YesButton or NoButton may
-            // exist.
+            // exist. A listener added by an earlier press is removed first, so each is added once.
+            GameObject.Find("YesButton").gameObject.GetComponent<Button>().onClick.RemoveListener(QuitFunction);
+            GameObject.Find("NoButton").gameObject.GetComponent<Button>().onClick.RemoveListener(ReturnMainFunction);
             GameObject.Find("YesButton").gameObject.GetComponent<Button>().onClick.AddListener(QuitFunction);
             GameObject.Find("NoButton").gameObject.GetComponent<Button>().onClick.AddListener(ReturnMainFunction);
         }

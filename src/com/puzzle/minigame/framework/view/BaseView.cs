@@ -49,8 +49,9 @@ namespace com.puzzle.minigame.framework.view
             // GameObject, the mutex and the prefab.
             S_name = name.Substring(26);
             // A named mutex can be seen by other processes; if another already owns it, no
-            // instance is made.
-            mutex = new Mutex(false, S_name, out _isSingle);
+            // instance is made and this handle is closed. The owning handle is kept until destroy.
+            Mutex _mutex = new Mutex(false, S_name, out _isSingle);
+            if (_isSingle) mutex = _mutex; else _mutex.Dispose();
             return _isSingle;
         }
 
@@ -168,11 +169,13 @@ namespace com.puzzle.minigame.framework.view
 
         private void OnDestroy()
         {
-            if (m_Instance != null)
+            // Only the live view clears the instance; a destroyed duplicate leaves it.
+            if (m_Instance == this)
             {
                 OnDestroyInstance();
-                // Clearing the instance lets the next access build the view again.
+                // Clearing the instance and closing the mutex lets the next access build the view again.
                 m_Instance = null;
+                mutex.Dispose();
             }
         }
 

@@ -83,10 +83,10 @@ public class Configs : MonoBehaviour
                     {
                         if (config[i] == this) continue;
 
+                        Debug.LogError("[Config] 删除重复的Config组件:" + config[i].gameObject.name);
                         // DestroyImmediate removes the whole GameObject, including any other
                         // components on it, not just the duplicate Configs.
                         DestroyImmediate(config[i].gameObject);
-                        Debug.LogError("[Config] 删除重复的Config组件:" + config[i].gameObject.name);
                     }
                 }
                 break;
@@ -155,7 +155,9 @@ public class Configs : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        // Only the live Configs clears the instance; a destroyed duplicate leaves it.
+        if (instance == this)
+            instance = null;
     }
 
     public string GetVersion

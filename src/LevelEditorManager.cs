@@ -216,12 +216,9 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
             }
             if (item.name == "game_restart")
             {
-                item.onClick.AddListener(() =>
-                {
-                    StartCoroutine(InitGame());
-                }
-                );
-
+                // Taken off first, so each restart keeps one listener instead of adding another.
+                item.onClick.RemoveListener(RestartGame);
+                item.onClick.AddListener(RestartGame);
             }
             else
             {
@@ -235,7 +232,9 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         btn.GetComponent<Button>().onClick.AddListener(() =>
         {
             data = lastDataForSaveHint;
-            MonoSingleton<LevelEditorManager>.instance.SaveEditWhenLeaveGame();
+            // A chapter never saved has no record to keep the hint in; Start makes new data.
+            if (null != data)
+                MonoSingleton<LevelEditorManager>.instance.SaveEditWhenLeaveGame();
             Debug.LogError("linelenth = " + Slicer2DController.instance.curDrawingLenth);
             SceneManager.LoadScene("EditorDraw");
             BaseView<CuttingGame>.instance.CloseView();
@@ -245,6 +244,10 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         );
         MonoSingleton<GameHintManager>.instance.startTime = Time.time;
         yield return null;
+    }
+    void RestartGame()
+    {
+        StartCoroutine(InitGame());
     }
     IEnumerator Start()
     {
@@ -282,7 +285,7 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
             StartCoroutine("StartGame");
         }
         );
-        AddInputFileListener("ChapterID", (s) => { data.basicConfig.chapterID = int.Parse(s); ; });
+        AddInputFileListener("ChapterID", (s) => { int id; if (int.TryParse(s, out id)) data.basicConfig.chapterID = id; });
         AddDropDownListener("ChallengeType", (i) => { data.basicConfig.challengeType = (ChapterConfig.BasicConfig.ChallengeType)i; });
         AddDropDownListener("ChapterModel", (i) => { data.basicConfig.chapterMode = (ChapterConfig.BasicConfig.ChapterMode)i; });
         AddDropDownListener("TargetType", (i) => { ChapterTargetType t = ((ChapterTargetType)i); data.basicConfig.targetType = t; });
@@ -294,7 +297,7 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         for (int i = 0; i < PLAYER_LIMIT_COUNT; ++i)
         {
             var n = i;
-            AddInputFileListener("PlayerLimitParameter" + n, (s) => { data.basicConfig.playerLimitParameter[n] = int.Parse(s); });
+            AddInputFileListener("PlayerLimitParameter" + n, (s) => { int p; if (int.TryParse(s, out p)) data.basicConfig.playerLimitParameter[n] = p; });
         }
         AddSliderListener(
             "ScreenHeight",
@@ -324,8 +327,8 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
             }
         }
         );
-        AddInputFileListener("SetPatrolEnd1", (s) => { if (null != GameItemOperation.select) { GameItemOperation.select.itemInfo.patrolTo = new Vector2(float.Parse(GameObject.Find("SetPatrolEnd1").GetComponent<InputField>().text), GameItemOperation.select.itemInfo.patrolTo.y); } });
-        AddInputFileListener("SetPatrolEnd2", (s) => { if (null != GameItemOperation.select) { GameItemOperation.select.itemInfo.patrolTo = new Vector2(GameItemOperation.select.itemInfo.patrolTo.x, float.Parse(GameObject.Find("SetPatrolEnd2").GetComponent<InputField>().text)); } });
+        AddInputFileListener("SetPatrolEnd1", (s) => { float x; if (null != GameItemOperation.select && float.TryParse(GameObject.Find("SetPatrolEnd1").GetComponent<InputField>().text, out x)) { GameItemOperation.select.itemInfo.patrolTo = new Vector2(x, GameItemOperation.select.itemInfo.patrolTo.y); } });
+        AddInputFileListener("SetPatrolEnd2", (s) => { float y; if (null != GameItemOperation.select && float.TryParse(GameObject.Find("SetPatrolEnd2").GetComponent<InputField>().text, out y)) { GameItemOperation.select.itemInfo.patrolTo = new Vector2(GameItemOperation.select.itemInfo.patrolTo.x, y); } });
         AddSliderListener(
             "PatrolSpeed",
             (f) =>
@@ -355,7 +358,7 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
                 GameItemOperation.select.itemInfo.patrolLoop = b;
             }
         });
-        AddInputFileListener("AngleSpeed", (s) => { if (null != GameItemOperation.select) { if (s == "-") { GameItemOperation.select.itemInfo.selfRotateSpeed = 0; } else { GameItemOperation.select.itemInfo.selfRotateSpeed = float.Parse(s); } } });
+        AddInputFileListener("AngleSpeed", (s) => { if (null != GameItemOperation.select) { if (s == "-") { GameItemOperation.select.itemInfo.selfRotateSpeed = 0; } else { float speed; if (float.TryParse(s, out speed)) GameItemOperation.select.itemInfo.selfRotateSpeed = speed; } } });
         AddToggleListener("FixedType", (b) =>
         {
             if (null != GameItemOperation.select)

@@ -5,9 +5,9 @@ using System.IO;
 public class XmlTools
 {
     /// <summary>
-    /// The settings file is kept under StreamingAssets.
+    /// The settings file is kept under persistentDataPath, which can be written on every platform.
     /// </summary>
-    private string XmlPath = Application.streamingAssetsPath + "/VoiceData.xml";
+    private string XmlPath = Application.persistentDataPath + "/VoiceData.xml";
 
     public string soundData;
     public string musicData;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ChapterConfig;
@@ -172,12 +173,47 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
-    public void AnUnsavedChapterPlaysWithAHintButtonThatFindsNoStrokes()
+    public void AnUnsavedChapterPlaysWithAHintButtonThatFindsNoStrokesAndPauseGoesBackToTheEditor()
     {
         BuildNewChapter();
         GameFixture.Click("EnterGame", 0.5f);
         Assert.True(BaseView<CuttingGame>.instance.isOpenView);
         Assert.DoesNotContain("Exception", GameFixture.Logged(() => GameFixture.Click("HintAd", 0.5f)));
+
+        GameFixture.Click("pause_btn", 0.5f);
+        Assert.False(BaseView<CuttingGame>.instance.isOpenView);
+        Assert.NotNull(GameObject.Find("MainCanvas"));
+        Assert.Null(MonoSingleton<ChapterDataTools>.instance.Get(NewChapter));
+    }
+
+    [Fact]
+    public void LevelFilesWithBlankLinesOrUnderADecimalCommaCultureLoadAndSaveAsShipped()
+    {
+        foreach (string file in LevelFiles)
+        {
+            File.AppendAllText(Path.Combine(m_Copy, file), "\r\n\r\n");
+        }
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            ReloadLevels();
+            Assert.Equal(NewChapter, ChapterDataTools.totalChapterCount);
+            // Level 13's cat stands at (1.5, -3.5).
+            GameItemConfig.ItemInfo cat = MonoSingleton<ChapterDataTools>.instance.Get(12).itemConfig.items.Single(i => i.itemName == "Cat");
+            Assert.Equal(new Vector2(1.5f, -3.5f), cat.position);
+
+            BuildNewChapter();
+            GameObject.Find("Box").transform.position = new Vector3(0.5f, -1.25f);
+            GameFixture.Click("SaveBtn", 0.5f);
+            GameItemConfig.ItemInfo[] items = MonoSingleton<ChapterDataTools>.instance.Get(NewChapter).itemConfig.items;
+            Assert.Equal(3, items.Length);
+            Assert.Equal(new Vector2(0.5f, -1.25f), items.Single(i => i.itemName == "Box").position);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -196,7 +232,7 @@ public class EditorTests : IDisposable
         Assert.Equal(330f, plank.rotation.eulerAngles.z, 0);
         Assert.Null(Host.Execute("wheel 0.5"));
         Assert.Equal(1.5f, plank.localScale.x, 2);
-        // An empty chapter id throws in the editor's listener: logged, and the next command still runs.
+        // An empty chapter id leaves the id as it was, and the next command runs.
         Assert.Null(Host.Execute("type ChapterIDInputField "));
         Assert.Null(Host.Execute("click Plank right"));
         Assert.Null(GameObject.Find("Plank"));

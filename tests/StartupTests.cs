@@ -108,7 +108,7 @@ public class StartupTests
     }
 
     [Fact]
-    public void AViewIsMadeAgainAfterItGoesAndACopyLeavesTheLiveOne()
+    public void AViewIsMadeAgainAfterItGoesAndACopyOfAViewOrOfTheSettingsLeavesTheLiveOne()
     {
         GameFixture.BackToMainMenu();
         SettingView view = BaseView<SettingView>.instance;
@@ -118,6 +118,10 @@ public class StartupTests
         EngineLoop.Frame();
         Assert.Same(view, BaseView<SettingView>.instance);
         Object.Destroy(copy);
+        // So does a copy of the settings (as in a scene that holds its own).
+        ConfigSettings.Configs settings = ConfigSettings.Configs.instance;
+        Object.DestroyImmediate(Object.Instantiate(Resources.LoadAll<GameObject>("prefabs/config")[0]));
+        Assert.Same(settings, ConfigSettings.Configs.instance);
 
         // Once the view's object goes (as on a scene change), the next event makes it again.
         Object.Destroy(view.gameObject);

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,7 +45,8 @@ namespace ChapterConfig
                 string[] keyArray = www.text.Split('\n');
                 for (int i = 0, iend = keyArray.Length; i < iend; i++)
                 {
-                    if (keyArray[i] == topicString + '\r' || keyArray[i].StartsWith("#"))
+                    // A blank line (a trailing newline, or the empty text of a failed request) holds no record.
+                    if (keyArray[i] == topicString + '\r' || keyArray[i].StartsWith("#") || string.IsNullOrWhiteSpace(keyArray[i]))
                     {
                         continue;
                     }
@@ -116,10 +118,9 @@ namespace ChapterConfig
                 info = 0;
                 return;
             }
-            if (Int32.TryParse(infosInTheBox[curInfoPtr], out info))
-            {
-                ++curInfoPtr;
-            }
+            // A malformed cell reads as 0 and is still passed, so later fields keep their columns.
+            // Numbers are read, and written below, in the invariant culture the files use.
+            Int32.TryParse(infosInTheBox[curInfoPtr++], NumberStyles.Integer, CultureInfo.InvariantCulture, out info);
         }
         protected void Parse(out float info)
         {
@@ -128,10 +129,7 @@ namespace ChapterConfig
                 info = 0;
                 return;
             }
-            if (float.TryParse(infosInTheBox[curInfoPtr], out info))
-            {
-                ++curInfoPtr;
-            }
+            float.TryParse(infosInTheBox[curInfoPtr++], NumberStyles.Float, CultureInfo.InvariantCulture, out info);
         }
         protected void Parse(out bool info)
         {
@@ -140,10 +138,7 @@ namespace ChapterConfig
                 info = false;
                 return;
             }
-            if (Boolean.TryParse(infosInTheBox[curInfoPtr], out info))
-            {
-                ++curInfoPtr;
-            }
+            Boolean.TryParse(infosInTheBox[curInfoPtr++], out info);
         }
         protected void Parse(out string info)
         {
@@ -188,10 +183,10 @@ namespace ChapterConfig
                 info.AppendFormat("{0};", data.playerLimitParameter[i]);
             }
             info.Append(',');
-            info.AppendFormat("{0},{1},", data.screenHeightScale, data.screenWidthScale);  //屏幕大小
+            info.AppendFormat(CultureInfo.InvariantCulture, "{0},{1},", data.screenHeightScale, data.screenWidthScale);  //屏幕大小
             info.Append(data.hasBoundary);
             info.Append(',');
-            info.Append(data.lineLimit);
+            info.Append(data.lineLimit.ToString(CultureInfo.InvariantCulture));
 
             return info.ToString();
         }
@@ -256,17 +251,17 @@ namespace ChapterConfig
         private string GenerateItemInfo(GameItemConfig.ItemInfo data)
         {
             StringBuilder info = new StringBuilder();
-            info.AppendFormat("{0}+{1}+{2}+{3}+{4}+{5}+{6}+{7}+{8}", data.itemName, (int)data.type,
+            info.AppendFormat(CultureInfo.InvariantCulture, "{0}+{1}+{2}+{3}+{4}+{5}+{6}+{7}+{8}", data.itemName, (int)data.type,
                 data.layerName, data.sortInLayer, data.position.x, data.position.y, data.angleZ,
                 data.localScale.x, data.localScale.y);
             info.Append('+');
             if (data.patrolEnable)
-                info.AppendFormat("{0}+{1}+{2}+{3}+{4}", data.patrolTo.x, data.patrolTo.y,
+                info.AppendFormat(CultureInfo.InvariantCulture, "{0}+{1}+{2}+{3}+{4}", data.patrolTo.x, data.patrolTo.y,
                     data.patrolCompleteTime, data.patrolDelay, data.patrolLoop);
             else
                 info.Append("NULL");
             info.Append('+');
-            info.Append(data.selfRotateSpeed);
+            info.Append(data.selfRotateSpeed.ToString(CultureInfo.InvariantCulture));
             info.Append("+" + data.fixedPosition);
             //此处放置递归结构
             if (data.attach != null)
@@ -346,7 +341,7 @@ namespace ChapterConfig
             groupItems.chapterID = Int32.Parse(streaming[0]);
             for (int i = 0, iend = streaming.Length - 1; i < iend; i++)
             {
-                if (streaming[i] == String.Empty)
+                if (streaming[i + 1] == String.Empty)
                 {
                     Debug.LogError("read empty box");
                     continue;
@@ -382,10 +377,10 @@ namespace ChapterConfig
             info.Append(data.chapterID);            //章节ID
             for (int i = 0, iend = data.lines.Count; i < iend; i++)
             {
-                info.AppendFormat("+{0}", data.lines[i].timeLine);
+                info.AppendFormat(CultureInfo.InvariantCulture, "+{0}", data.lines[i].timeLine);
                 for (int j = 0, jend = data.lines[i].points.Length; j < jend; j++)
                 {
-                    info.AppendFormat("+{0}+{1}", data.lines[i].points[j].x, data.lines[i].points[j].y);
+                    info.AppendFormat(CultureInfo.InvariantCulture, "+{0}+{1}", data.lines[i].points[j].x, data.lines[i].points[j].y);
                 }
                 info.Append(',');
             }
@@ -410,12 +405,12 @@ namespace ChapterConfig
             }
             else
             {
-                tmpl.timeLine = float.Parse(outerlebal[1]);
+                tmpl.timeLine = float.Parse(outerlebal[1], CultureInfo.InvariantCulture);
             }
             end = outerlebal.Length;
             for (; start < end; start += 2)
             {
-                points.Add(new Vector2(float.Parse(outerlebal[start]), float.Parse(outerlebal[start + 1])));
+                points.Add(new Vector2(float.Parse(outerlebal[start], CultureInfo.InvariantCulture), float.Parse(outerlebal[start + 1], CultureInfo.InvariantCulture)));
             }
             tmpl.points = points.ToArray();
             hint.lines.Add(tmpl);
@@ -434,12 +429,12 @@ namespace ChapterConfig
                 }
                 else
                 {
-                    tmpl.timeLine = float.Parse(others[0]);
+                    tmpl.timeLine = float.Parse(others[0], CultureInfo.InvariantCulture);
                 }
                 var endPtr = others.Length;
                 for (; startPtr < endPtr; startPtr += 2)
                 {
-                    points.Add(new Vector2(float.Parse(others[startPtr]), float.Parse(others[startPtr + 1])));
+                    points.Add(new Vector2(float.Parse(others[startPtr], CultureInfo.InvariantCulture), float.Parse(others[startPtr + 1], CultureInfo.InvariantCulture)));
                 }
                 tmpl.points = points.ToArray();
                 hint.lines.Add(tmpl);

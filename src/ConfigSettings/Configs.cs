@@ -65,8 +65,9 @@ namespace ConfigSettings
                         {
                             continue;
                         }
-                        DestroyImmediate(other.gameObject);
+                        // Logged before the object goes, as a destroyed one can no longer be read.
                         Debug.LogError("[Config] 删除重复的Config组件:" + other.gameObject.name);
+                        DestroyImmediate(other.gameObject);
                     }
                     break;
                 case CreateType.SaveOld:
@@ -201,8 +202,9 @@ namespace ConfigSettings
 
         private void OnDestroy()
         {
-            // Any destroyed Configs clears the static instance, including a duplicate.
-            instance = null;
+            // Only the live Configs clears the static instance; a destroyed duplicate leaves it.
+            if (instance == this)
+                instance = null;
         }
 
         #endregion 销毁

@@ -20,12 +20,11 @@ public class CuttingGameMask : MonoBehaviour
     private bool _isShown;
 
     /// <summary>
-    /// A new call while one is running returns after hiding both masks, so the running wipe loses
-    /// its mask; onComplete never fires for the dropped call.
+    /// A new call while one is running is dropped and leaves the running wipe as it is;
+    /// onComplete never fires for the dropped call.
     /// </summary>
     public void Play(Vector3 targetPos, bool froward = true, bool autoHide = true, Action onComplete = null)
     {
-        HideMask();
         var targetMask = froward ? EnterMask : ExitMask;
         if (null == ShowNode || null == targetMask)
         {
@@ -37,6 +36,7 @@ public class CuttingGameMask : MonoBehaviour
             return;
         }
 
+        HideMask();
         _isShown = true;
         Sprite sp = GetCurMask();
         if (null != sp)

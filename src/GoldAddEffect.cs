@@ -131,9 +131,9 @@ public class GoldAddEffect : MonoBehaviour
         // Coins are children of the balance text, so that text must be set before any coin is
         // made.
         gold_go.transform.SetParent(_contentText.transform);
-        // The world position is halved as well as offset; from at (100,40) with a zero offset puts
-        // the coin at (50,20).
-        gold_go.transform.position = (from.position + offset) * scaleFactor ;
+        // Only the offset is scaled, so the coin starts around the source: from at (100,40) with an
+        // offset of (1,1) puts the coin at (100.5,40.5).
+        gold_go.transform.position = from.position + offset * scaleFactor;
         gold_go.transform.localScale = new Vector3(scaleFactor, scaleFactor);
 
         SetTween(gold_go);

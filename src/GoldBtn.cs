@@ -119,6 +119,7 @@ public class GoldBtn : MonoBehaviour
 		instance.DOFade(0, duration);
 		instance.transform.DOMoveY(instance.transform.position.y - 0.3f, duration).OnComplete(() => {
 			instance.transform.position = startPosition;
+			Destroy(instance.gameObject);
 		});
 	}
 

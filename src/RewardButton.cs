@@ -79,6 +79,8 @@ public class RewardButton : MonoBehaviour
     {
         StopAllCoroutines();
         CancelInvoke();
+        // The grey material copy made in Start goes with the button.
+        Destroy(material);
 
         buttonsInScene.Remove(this);
     }

@@ -42,6 +42,7 @@ public class TestScreenShot : MonoBehaviour
         mainCam.targetTexture = null;
         RenderTexture.active = null;
         GameObject.Destroy(ScreenShot);
+        GameObject.Destroy(rt);
 
         // Writes to a fixed file name, replacing the previous shot.
         File.WriteAllBytes(path, bytes);  

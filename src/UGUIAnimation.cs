@@ -61,8 +61,8 @@ public partial class UGUIAnimation : MonoBehaviour, IEffectBase
 
     private void Start_ImageAnimation()
     {
-        // Only turns playback on when looping is off, and never turns it off.
-        play_switch |= only_one;
+        // Turns playback on, looping or not, and before Start has run too.
+        play_switch = true;
         if (play_switch)
         {
             isFinish = false;

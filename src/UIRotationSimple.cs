@@ -14,7 +14,7 @@ public class UIConstantRotation : MonoBehaviour
     {
         if (ignoreTimeScale)
         {
-            transform.Rotate(new Vector3(0, 0, 1 * 0.03f * _rotateSpeed));
+            transform.Rotate(new Vector3(0, 0, 1 * Time.unscaledDeltaTime * _rotateSpeed));
         }
         else
         {

@@ -27,7 +27,8 @@ public class UISwingRotation : UIRotationBase
         }
         if(_loop)
         {
-            Invoke("SwingRotation", _delayTime);
+            // The next run waits for this one to end, so two never turn the object at once.
+            Invoke("SwingRotation", sequence.Duration() + _delayTime);
         }
 
     }

@@ -120,6 +120,8 @@ public abstract class UITweenBase : MonoBehaviour,IEffectBase
     private void TryPlay()
     {
         ResetPlayState();
+        // Still started while the tween runs, so a second Play is refused instead of restarting it.
+        AlreadyStart = true;
         var tweenList = this.CreatePlayTween();
         var tween = this.TryPlay(tweenList);
         if (tween == null)
@@ -184,7 +186,8 @@ public abstract class UITweenBase : MonoBehaviour,IEffectBase
                 break;
 
             case LoopType.ResetToStartAndWaitEnd:
-                sequence.SetLoops(-1, DG.Tweening.LoopType.Incremental);
+                // Each cycle starts again from the start values, as ResetToStart does.
+                sequence.SetLoops(-1, DG.Tweening.LoopType.Restart);
                 break;
 
             case LoopType.NoLoop:

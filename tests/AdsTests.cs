@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using com.puzzle.minigame.framework.models;
 using com.puzzle.minigame.manager;
@@ -170,6 +171,11 @@ public class AdsTests
         Assert.Equal("GET 100 COINS", Find("GiftPopUp/PopUpMessage").GetComponent<Text>().text);
         Assert.True(EngineLoop.Click(Find("GiftPopUp/GetButton")));
         Assert.Equal(gold + 100, Data.Gold);
+        // Nine coins appear around the gift (within half a unit), then fly to the balance.
+        Vector3 gift = Find("GiftButton").transform.position;
+        Transform[] coins = Object.FindObjectsOfType<Image>().Where(i => i.name == "Effect").Select(i => i.transform).ToArray();
+        Assert.Equal(9, coins.Length);
+        Assert.All(coins, c => Assert.InRange(Vector2.Distance(c.position, gift), 0f, 0.75f));
         Assert.Null(Find("GiftPopUp"));
         // Saved: the claim's time stamp is read back from the player's file, as at the next start.
         int stamp = Data.LastGetDailyGiftCoinTimeStamp;

@@ -132,33 +132,31 @@ public class Bomb : MonoBehaviour
         // A lower circle detail for the cut polygon; it is put back to 25 at the end.
         Polygon2D.defaultCircleVerticesCount = 15;
         Polygon2D cutPolygon = Polygon2D.Create(Polygon2D.PolygonType.Circle, 2f);
-        Polygon2D OutPos = null;
-        Polygon2D inPos = null;
 
         // The outer circle, radius 2.5, holds the cut circle of radius 2 with room to spare.
-        OutPos = Polygon2D.Create(Polygon2D.PolygonType.Circle, 2.5f);
-        inPos = new Polygon2D();
-        foreach (Vector2D vec in OutPos.pointsList)
+        Polygon2D outerCircle = Polygon2D.Create(Polygon2D.PolygonType.Circle, 2.5f);
+        Polygon2D outerArea = new Polygon2D();
+        foreach (Vector2D vec in outerCircle.pointsList)
         {
-            inPos.AddPoint(new Vector2D(vec + bombPos));
+            outerArea.AddPoint(new Vector2D(vec + bombPos));
         }
 
-        Polygon2D cutPlolyToTran = new Polygon2D();
+        Polygon2D cutArea = new Polygon2D();
         foreach (Vector2D vec in cutPolygon.pointsList)
         {
-            cutPlolyToTran.AddPoint(new Vector2D(vec + bombPos));
+            cutArea.AddPoint(new Vector2D(vec + bombPos));
         }
 
         foreach (Slicer2D slicer in Slicer2D.GetList())
         {
-            Slice2D slice = slicer.PolygonSlice2(cutPlolyToTran);
+            Slice2D slice = slicer.PolygonSlice2(cutArea);
             if (slice.polygons.Count > 0)
             {
                 foreach (Polygon2D polygon in new List<Polygon2D>(slice.polygons))
                 {
                     // Pieces fully inside the blast circle are dropped, so they vanish rather than
                     // remain.
-                    if (inPos.PolyInPoly(polygon))
+                    if (outerArea.PolyInPoly(polygon))
                     {
                         slice.polygons.Remove(polygon);
                     }

@@ -41,32 +41,30 @@ public class MyBomb : IGameItem
         // Lowers the shared circle vertex count while building the blast shapes; it is set to 25
         // again at the end.
         Polygon2D.defaultCircleVerticesCount = 15;
-        Polygon2D pl = Polygon2D.Create(Polygon2D.PolygonType.Circle, r);
-        Polygon2D pl1 = null;
-        Polygon2D pl2 = null;
-        pl1 = Polygon2D.Create(Polygon2D.PolygonType.Circle, (r * 1.25f));
-        pl2 = new Polygon2D();
+        Polygon2D cutCircle = Polygon2D.Create(Polygon2D.PolygonType.Circle, r);
+        Polygon2D discardCircle = Polygon2D.Create(Polygon2D.PolygonType.Circle, (r * 1.25f));
+        Polygon2D discardArea = new Polygon2D();
 
-        foreach (Vector2D pnt in pl1.pointsList)
+        foreach (Vector2D pnt in discardCircle.pointsList)
         {
             // Circle points are centred on the origin, so each is moved to the bomb's position.
-            pl2.AddPoint(new Vector2D((Vector2D)(pnt + pos)));
+            discardArea.AddPoint(new Vector2D(pnt + pos));
         }
 
-        Polygon2D pla = new Polygon2D();
-        foreach (Vector2D pnt in pl.pointsList)
+        Polygon2D cutArea = new Polygon2D();
+        foreach (Vector2D pnt in cutCircle.pointsList)
         {
-            pla.AddPoint(new Vector2D((Vector2D)(pnt + pos)));
+            cutArea.AddPoint(new Vector2D(pnt + pos));
         }
 
         foreach (var item in Slicer2D.GetList())
         {
-            Slice2D res = item.PolygonSlice2(pla);
+            Slice2D res = item.PolygonSlice2(cutArea);
             if (res.polygons.Count > 0)
             {
-                foreach (Polygon2D p2d1 in new System.Collections.Generic.List<Polygon2D>(res.polygons))
-                    if (pl2.PolyInPoly(p2d1))
-                        res.polygons.Remove(p2d1);
+                foreach (Polygon2D piece in new System.Collections.Generic.List<Polygon2D>(res.polygons))
+                    if (discardArea.PolyInPoly(piece))
+                        res.polygons.Remove(piece);
                 if (res.polygons.Count > 0)
                 {
                     item.PerformResult(res.polygons, new Slice2D());

@@ -38,8 +38,8 @@ public class MyRope : MonoBehaviour
         ndJoint.autoConfigureDistance = false;
         ndJoint.distance = distance;
         this.nodes.Add(ndJoint);
-        var gb = gObject.GetComponent<Rigidbody2D>();
-        gb.drag = 1.0F;
+        var body = gObject.GetComponent<Rigidbody2D>();
+        body.drag = 1.0F;
         
         return ndJoint;
     }
@@ -78,8 +78,8 @@ public class MyRope : MonoBehaviour
             && (lineNode.connectedBody.GetComponent<AnchoredJoint2D>() != lineNode)
            )
         {
-            var boday = lineNode.connectedBody.GetComponent<AnchoredJoint2D>();
-            DestroyLineGroup(boday);
+            var nextJoint = lineNode.connectedBody.GetComponent<AnchoredJoint2D>();
+            DestroyLineGroup(nextJoint);
         }
 
         GameObject.Destroy(lineNode.gameObject);
@@ -181,21 +181,21 @@ public class MyRope : MonoBehaviour
         this.prev = anchorBody;
         this.ropeId = 1;
 
-        GameObject lGo = null;
+        GameObject lastNode = null;
         this.lastRope = null;
         // Segments are laid until the cursor is within 0.25 of the target. For a gap of 1.0, nodes
         // go at 0, 0.25 and 0.5, which gives 3 segments.
         while (Vector2D.Distance(position, new Vector2D(connectedBody.transform.position)) > MyRope.lineCheckDistance)
         {
-            lGo = this.CreateLineNode(position, MyRope.lineCheckDistance);
+            lastNode = this.CreateLineNode(position, MyRope.lineCheckDistance);
         }
 
         // If the anchor already sits within 0.25 of the target, no segments are made and nothing
         // links it to the connected body.
-        if (null != lGo)
+        if (null != lastNode)
         {
             // The last segment is tied to the connected body at half spacing.
-            this.CreateJoint(lGo, connectedBody.GetComponent<Rigidbody2D>(), MyRope.lineCheckDistance / 2.0F);
+            this.CreateJoint(lastNode, connectedBody.GetComponent<Rigidbody2D>(), MyRope.lineCheckDistance / 2.0F);
             if (nodes.Count > 0)
             {
                 // Segment mass is a tenth of the load, for example load 20 gives 2 per segment.
@@ -204,11 +204,11 @@ public class MyRope : MonoBehaviour
             }
         }
 
-        var ckEr = new GameObject("RopeChecker").AddComponent<RopeChecker>();
-        ckEr.transform.SetParent(GameObject.Find("SceneGoods").transform);
-        ckEr.Init(this.connectedBody.transform);
-        ckEr.useAnchor = false;
-        ckEr.changeParent = false;
+        var checker = new GameObject("RopeChecker").AddComponent<RopeChecker>();
+        checker.transform.SetParent(GameObject.Find("SceneGoods").transform);
+        checker.Init(this.connectedBody.transform);
+        checker.useAnchor = false;
+        checker.changeParent = false;
         
         this.RenderInit();
     }
@@ -244,12 +244,12 @@ public class MyRope : MonoBehaviour
             return;
         }
 
-        var polts = new List<Vector3>();
+        var points = new List<Vector3>();
         var breakLine = false;
 
         if (null != anchorBody)
         {
-            polts.Add(anchorBody.transform.position);
+            points.Add(anchorBody.transform.position);
         }
         else
         {
@@ -259,15 +259,15 @@ public class MyRope : MonoBehaviour
         {
             // Drawing stops at the first destroyed segment, so a cut rope shows only the part
             // still attached to the anchor.
-            foreach (var nit in nodes)
+            foreach (var node in nodes)
             {
-                if (null == nit)
+                if (null == node)
                 {
                     breakLine = true;
                     break;
                 }
                 
-                polts.Add(nit.transform.position);
+                points.Add(node.transform.position);
             }
         }
         
@@ -275,11 +275,11 @@ public class MyRope : MonoBehaviour
         // The end point is dropped when the chain is broken, so no line is drawn across the cut.
         if ((null != connectedBody) && !breakLine)
         {
-            polts.Add(connectedBody.transform.position);
+            points.Add(connectedBody.transform.position);
         }
 
-        this.lineRender.positionCount = polts.Count;
-        this.lineRender.SetPositions(polts.ToArray());
+        this.lineRender.positionCount = points.Count;
+        this.lineRender.SetPositions(points.ToArray());
     }
 
     private void FixedUpdate()

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Patrol : MonoBehaviour
 {
-    private ChapterConfig.GameItemConfig.ItemInfo _iop;
+    private ChapterConfig.GameItemConfig.ItemInfo _itemInfo;
     private Rigidbody2D _r2D;
     private Vector2 _lastPosition;
     private Vector2 _velocity;
@@ -13,9 +13,9 @@ public class Patrol : MonoBehaviour
     /// A Rigidbody2D on the object selects the physics-driven path; without one, the transform is
     /// tweened directly.
     /// </summary>
-    public void Init(ChapterConfig.GameItemConfig.ItemInfo i)
+    public void Init(ChapterConfig.GameItemConfig.ItemInfo itemInfo)
     {
-        _iop = i;
+        _itemInfo = itemInfo;
         _r2D = this.gameObject.GetComponent<Rigidbody2D>();
         if (null == _r2D)
         {
@@ -53,26 +53,26 @@ public class Patrol : MonoBehaviour
     {
         if (!collision.gameObject.GetComponent<IGameItem>()) return;
 
-        var sel = false;
-        foreach (var ca in collision.contacts)
+        var downwardContact = false;
+        foreach (var contact in collision.contacts)
         {
-            Debug.LogError(ca.normal);
+            Debug.LogError(contact.normal);
             // Only an exact (0,-1) normal counts; contacts at any angle are ignored for this item.
-            sel = (ca.normal == new Vector2(0, -1));
-            if (sel) break;
+            downwardContact = (contact.normal == new Vector2(0, -1));
+            if (downwardContact) break;
         }
 
-        if (!sel) return;
+        if (!downwardContact) return;
 
         // An IGameItem is assumed to carry a Rigidbody2D; without one this dereference throws.
-        var b = collision.gameObject.GetComponent<Rigidbody2D>();
+        var body = collision.gameObject.GetComponent<Rigidbody2D>();
         
-        var v = b.velocity;
+        var velocity = body.velocity;
         // Horizontal motion is kept and only the vertical component follows the platform, so items
         // ride it up and down.
-        v.y = this._velocity.y;
+        velocity.y = this._velocity.y;
         
-        b.velocity = v;
+        body.velocity = velocity;
     }
 
     private void OnCollisionExit2D(Collision2D collision)
@@ -94,29 +94,27 @@ public class Patrol : MonoBehaviour
         // The start is captured before any tween runs so the return leg goes back to the original
         // spot.
         var source = this._r2D.position;
-        var target = this._iop.patrolTo;
+        var target = this._itemInfo.patrolTo;
 
-        Tweener t1 = null, t2 = null;
-        t1 = this._r2D.DOMove(target, this._iop.patrolCompleteTime).SetEase(Ease.Linear).SetDelay(this._iop.patrolDelay);
-        t2 = this._r2D.DOMove(source, this._iop.patrolCompleteTime).SetEase(Ease.Linear).SetDelay(this._iop.patrolDelay);
+        Tweener toTarget = this._r2D.DOMove(target, this._itemInfo.patrolCompleteTime).SetEase(Ease.Linear).SetDelay(this._itemInfo.patrolDelay);
+        Tweener back = this._r2D.DOMove(source, this._itemInfo.patrolCompleteTime).SetEase(Ease.Linear).SetDelay(this._itemInfo.patrolDelay);
 
         var sq = DOTween.Sequence();
         // A loop count of -1 repeats forever; 1 plays out and back once.
-        sq.Append(t1).Append(t2).SetLoops(this._iop.patrolLoop ? -1 : 1);
+        sq.Append(toTarget).Append(back).SetLoops(this._itemInfo.patrolLoop ? -1 : 1);
     }
 
     void MoveDefault()
     {
-        Tweener t1 = null, t2 = null;
-        t1 = this.gameObject.transform.DOMove(this._iop.patrolTo, this._iop.patrolCompleteTime).SetEase(Ease.Linear)
-            .SetDelay(this._iop.patrolDelay);
+        Tweener toTarget = this.gameObject.transform.DOMove(this._itemInfo.patrolTo, this._itemInfo.patrolCompleteTime).SetEase(Ease.Linear)
+            .SetDelay(this._itemInfo.patrolDelay);
         // The current transform position is read here, before the first tween moves it, and
         // becomes the return target.
-        t2 = this
-            .gameObject.transform.DOMove(this.gameObject.transform.position, this._iop.patrolCompleteTime)
-            .SetEase(Ease.Linear).SetDelay(this._iop.patrolDelay);
+        Tweener back = this
+            .gameObject.transform.DOMove(this.gameObject.transform.position, this._itemInfo.patrolCompleteTime)
+            .SetEase(Ease.Linear).SetDelay(this._itemInfo.patrolDelay);
 
         var sq = DOTween.Sequence();
-        sq.Append(t1).Append(t2).SetLoops(this._iop.patrolLoop ? -1 : 1);
+        sq.Append(toTarget).Append(back).SetLoops(this._itemInfo.patrolLoop ? -1 : 1);
     }
 }

@@ -69,16 +69,16 @@ public class Fish : MonoBehaviour
         if (null == _curCollisionGo) return;
         var catGo = _curCollisionGo;
         var fishGo = this.gameObject;
-        Vector3 collGoPos = fishGo.transform.position;
+        Vector3 fishPos = fishGo.transform.position;
         TryFreezeR2D(catGo);
         TryFreezeR2D(fishGo);
         var effectGo = Resources.Load<GameObject>("effects/Prefabs/WIN_love");
         Vector3 yOffset = Vector2.up * 0.5f;
         if (null != effectGo)
         {
-            effectGo = GameObject.Instantiate(effectGo) as GameObject;
+            effectGo = GameObject.Instantiate(effectGo);
             MonoSingleton<CutGameGit>.instance.AddGoods(effectGo);
-            effectGo.transform.position = collGoPos + yOffset;
+            effectGo.transform.position = fishPos + yOffset;
             var particleL = effectGo.GetComponent<ParticleSystem>();
             if (null != particleL)
             {
@@ -90,8 +90,8 @@ public class Fish : MonoBehaviour
         // the win pose lines up.
         catGo.transform.rotation = Quaternion.identity;
         fishGo.transform.rotation = Quaternion.identity;
-        catGo.transform.position = collGoPos - new Vector3(0.3f, 0f, 0f);
-        fishGo.transform.position = collGoPos + new Vector3(0.3f, 0f, 0f);
+        catGo.transform.position = fishPos - new Vector3(0.3f, 0f, 0f);
+        fishGo.transform.position = fishPos + new Vector3(0.3f, 0f, 0f);
     }
 
     private IEnumerator Victory()

@@ -34,9 +34,9 @@ public class GameHintManager : MonoSingleton<GameHintManager>
         }
         // A slice with the same point set as the previous one is ignored, with point order not
         // counted, so a repeated callback is not recorded twice.
-        int c = lastSlicePoints.Except(slice.slice).Count();
-        int d = slice.slice.Except(lastSlicePoints).Count();
-        if (c == 0 && d == 0)
+        int onlyInLast = lastSlicePoints.Except(slice.slice).Count();
+        int onlyInNew = slice.slice.Except(lastSlicePoints).Count();
+        if (onlyInLast == 0 && onlyInNew == 0)
         {
             return;
         }

@@ -116,7 +116,7 @@ public class GameItemManager : MonoBehaviour
     {
         for (int i = 0, length = resources.Length; i < length; ++i)
         {
-            GameObject btn = Instantiate(btnPrefab) as GameObject;
+            GameObject btn = Instantiate(btnPrefab);
             btn.transform.SetParent(transform);
             btn.transform.position = Vector3.zero;
             btn.transform.localScale = Vector3.one;
@@ -138,7 +138,7 @@ public class GameItemManager : MonoBehaviour
     }
     public void CreateItem(GameObject go)
     {
-        GameObject newItem = Instantiate(go) as GameObject;
+        GameObject newItem = Instantiate(go);
         // Strips "(Clone)" from the source's name so the item name matches the prefab name.
         if (go.name.Contains("(Clone)"))
         {

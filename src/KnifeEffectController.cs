@@ -51,19 +51,19 @@ public class KnifeEffectController : MonoBehaviour
 
     public void UpdateKnife()
     {
-        GameObject kn;
+        GameObject knife;
         if (Model<MyUserData>.Instance.KnifeLight != null)
         {
-            kn = KnifeLightData.LoadPrefab(Model<MyUserData>.Instance.KnifeLight);
+            knife = KnifeLightData.LoadPrefab(Model<MyUserData>.Instance.KnifeLight);
         }
         else
         {
-            kn = KnifeLightData.LoadDefault();
+            knife = KnifeLightData.LoadDefault();
         }
 
-        if (null != kn)
+        if (null != knife)
         {
-            kn = GameObject.Instantiate(kn, transform);
+            knife = GameObject.Instantiate(knife, transform);
 
             // The old knife is destroyed at once so two never show together.
             if (null != _pointer && _pointer != gameObject)
@@ -71,14 +71,14 @@ public class KnifeEffectController : MonoBehaviour
                 DestroyImmediate(_pointer);
             }
 
-            _pointer = kn;
+            _pointer = knife;
 
             // Z offset keeps the knife in front of the game items.
-            kn.transform.localPosition = new Vector3(0, 0, sortLayerZ);
-            kn.transform.localScale = Vector2.one;
+            knife.transform.localPosition = new Vector3(0, 0, sortLayerZ);
+            knife.transform.localScale = Vector2.one;
             // Assumes the prefab's first child has the TrailRenderer.
-            _currentTrail = kn.transform.GetChild(0).GetComponent<TrailRenderer>();
-            ParticleSystem particle = kn.GetComponent<ParticleSystem>();
+            _currentTrail = knife.transform.GetChild(0).GetComponent<TrailRenderer>();
+            ParticleSystem particle = knife.GetComponent<ParticleSystem>();
             if (null != particle)
             {
                 particle.scalingMode = ParticleSystemScalingMode.Shape;

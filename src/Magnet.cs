@@ -120,12 +120,11 @@ public class Magnet : MonoBehaviour
                 switch (MagneticMode)
                 {
                     case MagneticType.BlackHole:
-                        float torque = MagTorque;
                         // A lerp factor of 1 replaces the velocity outright: the direction crossed
                         // with z 0.1 gives a sideways swirl, scaled by MagTorque.
                         obj.RigidBody2D.velocity = Vector3.Lerp(
                             obj.RigidBody2D.velocity,
-                            Vector3.Cross(obj.Forward, new Vector3(0, 0, 0.1f)) * torque, 1);
+                            Vector3.Cross(obj.Forward, new Vector3(0, 0, 0.1f)) * MagTorque, 1);
                         // Direction is recomputed after use, so each step swirls along the
                         // direction from the step before.
                         obj.Forward = (_magOriginPosition - obj.GameObject.transform.position).normalized;
@@ -155,8 +154,7 @@ public class Magnet : MonoBehaviour
         }
 
         // Linear scan; one entry per GameObject.
-        MagnetCheckObj ret = _goods.FirstOrDefault(x => x.GameObject.Equals(go));
-        return ret;
+        return _goods.FirstOrDefault(x => x.GameObject.Equals(go));
     }
 
     /// <summary>
@@ -213,6 +211,6 @@ public class Magnet : MonoBehaviour
         var obj = mObj.GameObject;
         obj.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
         obj.GetComponent<Rigidbody2D>().gravityScale = 0f;
-        obj.transform.transform.Translate(Vector3.zero);
+        obj.transform.Translate(Vector3.zero);
     }
 }

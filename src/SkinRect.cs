@@ -175,7 +175,7 @@ public class SkinRect : MonoBehaviour
     private void UpdateItemByLock()
     {
         GameItem.ItemJurisdictionBelone kind = _dressingData.LinkData.itemJurisdiction;
-        bool value = _dressingData.unlock;
+        bool unlocked = _dressingData.unlock;
 
         string cPath;
 
@@ -183,13 +183,13 @@ public class SkinRect : MonoBehaviour
         {
             // VIP cards only change their label; the locked and unlock nodes and the cost text
             // below apply to normal cards only.
-            SkinNode.Find("VIP/Get/Text").GetComponent<Text>().text = (value ? "PUT ON" : "GET");
+            SkinNode.Find("VIP/Get/Text").GetComponent<Text>().text = (unlocked ? "PUT ON" : "GET");
             return;
         }
 
         cPath = "Normal/Get/";
-        SkinNode.Find(cPath + "locked").gameObject.SetActive(!value);
-        SkinNode.Find(cPath + "unlock").gameObject.SetActive(value);
+        SkinNode.Find(cPath + "locked").gameObject.SetActive(!unlocked);
+        SkinNode.Find(cPath + "unlock").gameObject.SetActive(unlocked);
         SkinNode.Find(cPath + "locked/Text").GetComponent<Text>().text = _dressingData.ItemCost.ToString();
     }
 
@@ -273,8 +273,7 @@ public class SkinRect : MonoBehaviour
                 int minutes = totalMinutes % 60;
                 // Example: leftTime 3725 gives 62 minutes in total, hence 01:02:05.
                 int second = leftTime % 60 % 60;
-                string timeStr = string.Empty;
-                timeStr =
+                string timeStr =
                     (hour < 10 ? ("0" + hour) : hour.ToString()) + ":"
                     + (minutes < 10 ? ("0" + minutes) : minutes.ToString()) + ":"
                     + (second < 10 ? ("0" + second) : second.ToString());

@@ -4,17 +4,13 @@ public class Slicer2DInspectorTracker : MonoBehaviour
 {
     public double originalSize = 0;
 
-    public Slicer2DInspectorTracker()
-    {
-    }
-
     private void Start()
     {
         // Zero means unset. The world-space area of the first polygon is measured once and kept.
         if (originalSize == 0)
         {
-            Polygon2DList polygon = Polygon2DList.CreateFromGameObject(gameObject);
-            Polygon2D poly = polygon[0].ToWorldSpace(transform);
+            Polygon2DList polygons = Polygon2DList.CreateFromGameObject(gameObject);
+            Polygon2D poly = polygons[0].ToWorldSpace(transform);
 
             originalSize = poly.GetArea();
         }

@@ -91,12 +91,12 @@ public class VanishGameGoods : IGameItem
             if (gameObject.GetComponent<Rigidbody2D>())
             {
                 var newPoly = gameObject.GetComponent<Slicer2D>().GetPolygon().ToWorldSpace(gameObject.transform);
-                var newAreal = newPoly.GetArea();
+                var newArea = newPoly.GetArea();
 
                 gameObject.GetComponent<Rigidbody2D>().gravityScale = 1;
                 // Fragment mass is its share of the original area times the original mass, never
                 // below 0.1; half the area of mass 4 gives 2.
-                gameObject.GetComponent<Rigidbody2D>().mass = Mathf.Max(massMin, (float)(newAreal / originSize) * originMass);
+                gameObject.GetComponent<Rigidbody2D>().mass = Mathf.Max(massMin, (float)(newArea / originSize) * originMass);
                 // Unconstrained only if the fragment's own isMainObj is not set.
                 if (!gameObject.GetComponent<VanishGameGoods>().isMainObj)
                     gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;

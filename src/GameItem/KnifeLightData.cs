@@ -26,8 +26,7 @@ namespace GameItem
                 return LoadDefault();
             
             string path = "effects/Prefabs/Knife/";
-            var prefab = Resources.Load(path + data.resourcesName) as GameObject;
-            return prefab;
+            return Resources.Load(path + data.resourcesName) as GameObject;
         }
         public static Sprite LoadIcon(BasicGameItemsData basicData)
         {

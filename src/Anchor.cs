@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class Anchor : LinkTarget
 {
-
-    public Anchor()
-    {
-    }
-
     protected override void OnCheck(Transform obj)
     {
         base.OnCheck(obj);

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SliceEventBlade : MonoBehaviour
 {
-    public SliceEventBlade()
-    {
-    }
-
     private void Start()
     {
         Slicer2D slicer = GetComponent<Slicer2D>();

@@ -4,10 +4,6 @@ public class SliceEventChangeTexture : MonoBehaviour
 {
     public Sprite sprite;
 
-    public SliceEventChangeTexture()
-    {
-    }
-
     private void Start()
     {
         Slicer2D slicer = GetComponent<Slicer2D>();

@@ -4,11 +4,6 @@ public class SliceroidsAsteroids : MonoBehaviour
 {
     private float spawnTimer;
 
-    public SliceroidsAsteroids()
-    {
-        
-    }
-
     private void Start()
     {
         CreateAsteroid();
@@ -27,7 +22,7 @@ public class SliceroidsAsteroids : MonoBehaviour
 
         asteroid.name = "Aseteroid";
 
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
 
         // Spawns at a random x across the visible width, on the line y = orthographicSize.
         asteroid.transform.position = new Vector2(Random.Range(-Camera.main.orthographicSize * aspect, Camera.main.orthographicSize * aspect), Camera.main.orthographicSize);
@@ -38,8 +33,7 @@ public class SliceroidsAsteroids : MonoBehaviour
         {
             float len = Random.Range(50, 100);
 
-            // The factor converts degrees to radians.
-            poly.AddPoint(Mathf.Cos(angle * 0.017453292f) * len / 100.0f, Mathf.Sin(angle * 0.017453292f) * len / 100.0f);
+                poly.AddPoint(Mathf.Cos(angle * Mathf.Deg2Rad) * len / 100.0f, Mathf.Sin(angle * Mathf.Deg2Rad) * len / 100.0f);
         }
 
         Collider2D col = poly.CreateCollider(asteroid);

@@ -5,11 +5,6 @@ public class SliceroidsBullet : MonoBehaviour
     private float timer;
     private ColliderLineRenderer2D lineRenderer;
 
-    public SliceroidsBullet()
-    {
-
-    }
-
     private void Start()
     {
         lineRenderer = GetComponent<ColliderLineRenderer2D>();

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class SliceroidsGameManager : MonoBehaviour
 {
-    public SliceroidsGameManager()
-    {
-        
-    }
-
     private void Start()
     {
         // Gravity is global, so this affects every Physics2D body in the scene.

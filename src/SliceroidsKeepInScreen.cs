@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class SliceroidsKeepInScreen : MonoBehaviour
 {
-    public SliceroidsKeepInScreen()
-    {
-        
-    }
-
     private void Start()
     {
     }
@@ -18,7 +13,7 @@ public class SliceroidsKeepInScreen : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         Vector3 pos = transform.position;
 
         if (transform.position.x < Camera.main.transform.position.x - Camera.main.orthographicSize * aspect)

@@ -5,11 +5,6 @@ public class SliceroidsPlayerController : MonoBehaviour
     private Rigidbody2D body;
     public GameObject bullet;
 
-    public SliceroidsPlayerController()
-    {
-        
-    }
-
     private void Start()
     {
         body = GetComponent<Rigidbody2D>();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SpinBlade : MonoBehaviour
 {
-    public SpinBlade()
-    {
-    }
-
     private void Start()
     {
     }

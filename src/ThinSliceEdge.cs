@@ -10,10 +10,6 @@ public class ThinSliceEdge : MonoBehaviour
 
     private Polygon2D edges;
 
-    public ThinSliceEdge()
-    {
-    }
-
     private void OnEnable()
     {
         edgeList.Add(this);

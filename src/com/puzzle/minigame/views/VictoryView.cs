@@ -75,28 +75,28 @@ namespace com.puzzle.minigame.views
             // on every victory.
             if (BaseView<CuttingGame>.instance.FirstEnter)
             {
-                MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Victory, true, (double) BaseView<CuttingGame>.instance.CostTime);
+                MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Victory, true, BaseView<CuttingGame>.instance.CostTime);
             }
-            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Victory, (double) BaseView<CuttingGame>.instance.CostTime);
+            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Victory, BaseView<CuttingGame>.instance.CostTime);
             base.PopView();
             this.skinBonus = null;
             this.canLottery = true;
             this.showVideo = false;
             this.viewRoot = GameObject.Find("VictoryView_ui/Bg").transform;
             this.freeSpinBtn = this.viewRoot.Find("FreeSpin").GetComponent<Button>();
-            RewardButton component = this.freeSpinBtn.GetComponent<RewardButton>();
-            if (null != component)
+            RewardButton rewardButton = this.freeSpinBtn.GetComponent<RewardButton>();
+            if (null != rewardButton)
             {
                 // Called after the rewarded video. Setting showVideo makes a won skin count as
                 // FromType.Rewarded instead of FromType.Success.
-                component.callBackReward = delegate
+                rewardButton.callBackReward = delegate
                 {
                     this.canLottery = true;
                     this.showVideo = true;
                     this.StartLottery();
                     MonoSingleton<StatisticsTools>.instance.OnShowVideo(ViewType.Spin);
                 };
-                component.button.onClick.AddListener(delegate
+                rewardButton.button.onClick.AddListener(delegate
                 {
                     MonoSingleton<StatisticsTools>.instance.OnButtonClick(ButtonType.SpinLottery);
                 });
@@ -105,7 +105,7 @@ namespace com.puzzle.minigame.views
             this.viewRoot.Find("NextLevelBtn").GetComponent<Button>().onClick.AddListener(new UnityAction(this.NextPassFunction));
             this.viewRoot.Find("VictoryBackBtn").GetComponent<Button>().onClick.AddListener(new UnityAction(this.GoBackFunction));
             this.viewRoot.Find("RePlayBtn").GetComponent<Button>().onClick.AddListener(new UnityAction(this.GoRestartFunction));
-            int length = 3;
+            int length = MyUserData.MAX_STAR_PER_CHAPTER;
             this.stars = new GameObject[length];
             for (int i = 0; i < length; i++)
             {
@@ -132,8 +132,8 @@ namespace com.puzzle.minigame.views
             this.ChangeUserPets();
             // Fires the page-clear achievement when the next chapter belongs to the following
             // page, i.e. this was the page's last level.
-            int num3 = Utils.ChapterIndex2PageIndex(Model<MyUserData>.Instance.UserNowChapterIndex + 1);
-            if (num3 == (Model<MyUserData>.Instance.UserNowPageIndex + 1))
+            int nextPageIndex = Utils.ChapterIndex2PageIndex(Model<MyUserData>.Instance.UserNowChapterIndex + 1);
+            if (nextPageIndex == (Model<MyUserData>.Instance.UserNowPageIndex + 1))
             {
                 MonoSingleton<StatisticsTools>.instance.OnAchievement(new AchievementArgs(AchievementType.OnClearPageLastLevel, Model<MyUserData>.Instance.UserNowPageIndex));
             }
@@ -159,10 +159,10 @@ namespace com.puzzle.minigame.views
 
         private void SetStart(int count)
         {
-            bool flag = count == 3;
+            bool perfect = count == MyUserData.MAX_STAR_PER_CHAPTER;
             if (null != this.starText)
             {
-                if (flag)
+                if (perfect)
                 {
                     this.starText.text = "Perfect";
                 }
@@ -190,24 +190,24 @@ namespace com.puzzle.minigame.views
             MonoSingleton<AudioManager>.instance.PlayEffectMusic("Sfx_Click", true);
             if ((indexOfStar >= this.stars.Length) && (this.curStarToShow >= this.stars.Length))
             {
-                foreach (GameObject obj2 in this.stars)
+                foreach (GameObject star in this.stars)
                 {
-                    obj2.SetActive(false);
+                    star.SetActive(false);
                 }
                 this._crown.transform.localScale = Vector3.one;
                 this._crown.GetComponent<UGUIAnimation>().Play(true, null);
             }
             else
             {
-                GameObject gameObject = this.stars[indexOfStar];
-                if (null != gameObject)
+                GameObject star = this.stars[indexOfStar];
+                if (null != star)
                 {
                     // Unearned stars are left untouched.
                     if (indexOfStar < this.curStarToShow)
                     {
-                        UGUIAnimation animation = gameObject.GetComponent<UGUIAnimation>();
+                        UGUIAnimation animation = star.GetComponent<UGUIAnimation>();
                         animation.Play(true, () => this.PlayStarAnim(indexOfStar + 1));
-                        gameObject.transform.DOScale(1f, 0.6f);
+                        star.transform.DOScale(1f, 0.6f);
                     }
                 }
             }
@@ -221,10 +221,10 @@ namespace com.puzzle.minigame.views
         {
             if (indexOfStar < this.stars.Length)
             {
-                GameObject gameObject = this.stars[indexOfStar];
-                if (null != gameObject)
+                GameObject star = this.stars[indexOfStar];
+                if (null != star)
                 {
-                    gameObject.transform.localScale = Vector3.one;
+                    star.transform.localScale = Vector3.one;
                     // Rebinds action on each call so every tween's completion advances to the
                     // following index.
                     action = delegate {
@@ -232,13 +232,13 @@ namespace com.puzzle.minigame.views
                     };
                     if (indexOfStar < this.curStarToShow)
                     {
-                        gameObject.transform.DOPunchPosition(new Vector3(1f, 0f, 0f), 0.6f, 10, 1f, false);
-                        gameObject.transform.DOShakeScale(0.6f, 1f, 10, 90f).OnComplete(action);
+                        star.transform.DOPunchPosition(new Vector3(1f, 0f, 0f), 0.6f, 10, 1f, false);
+                        star.transform.DOShakeScale(0.6f, 1f, 10, 90f).OnComplete(action);
                     }
                     else
                     {
-                        gameObject.transform.DOPunchPosition(new Vector3(0.2f, 0.2f, 0.2f), 0.6f, 10, 1f, false);
-                        gameObject.transform.DOShakeScale(0.6f, 0.3f, 10, 90f).OnComplete(action);
+                        star.transform.DOPunchPosition(new Vector3(0.2f, 0.2f, 0.2f), 0.6f, 10, 1f, false);
+                        star.transform.DOShakeScale(0.6f, 0.3f, 10, 90f).OnComplete(action);
                     }
                 }
             }
@@ -329,18 +329,18 @@ namespace com.puzzle.minigame.views
 
         private void InitLottery()
         {
-            RectTransform component = this.viewRoot.Find("GetReward/RewardPanel").GetComponent<RectTransform>();
+            RectTransform rewardPanel = this.viewRoot.Find("GetReward/RewardPanel").GetComponent<RectTransform>();
             this.selectBonus = this.viewRoot.Find("GetReward/RewardPanel/Select").GetComponent<RectTransform>();
             this.bonusAnchor = new List<RectTransform>();
             // Hierarchy order matters: after removing Select, child i becomes slot i, and
             // CreateBonus gives slot 0 the skin and slot i the gold GetGold(i).
-            foreach (Transform transform in component)
+            foreach (Transform slot in rewardPanel)
             {
-                if (transform == this.selectBonus)
+                if (slot == this.selectBonus)
                 {
                     continue;
                 }
-                this.bonusAnchor.Add(transform as RectTransform);
+                this.bonusAnchor.Add(slot as RectTransform);
             }
             // Places the highlight on the first slot before any spin.
             this.CreateBonus();
@@ -380,31 +380,31 @@ namespace com.puzzle.minigame.views
         /// </summary>
         private int GetGold(int bonus = -1)
         {
-            int num;
-            int num2 = (bonus == -1) ? this.bonusLevel : bonus;
-            switch (num2)
+            int gold;
+            int tier = (bonus == -1) ? this.bonusLevel : bonus;
+            switch (tier)
             {
                 case 0:
-                    num = 0;
+                    gold = 0;
                     break;
 
                 case 1:
-                    num = 75;
+                    gold = 75;
                     break;
 
                 case 2:
-                    num = 100;
+                    gold = 100;
                     break;
 
                 case 3:
-                    num = 125;
+                    gold = 125;
                     break;
 
                 default:
-                    num = -1;
+                    gold = -1;
                     break;
             }
-            return num;
+            return gold;
         }
 
         private void CreateBonus()
@@ -412,20 +412,20 @@ namespace com.puzzle.minigame.views
             this.bonusLevel = -1;
             // Range(0, 13) yields 0..12, so the odds are 5/13 for 75 coins, 4/13 for 100, 3/13 for
             // 125 and 1/13 for the skin.
-            int num = UnityEngine.Random.Range(0, 13);
-            if ((num >= 0) && (num < 5))
+            int roll = UnityEngine.Random.Range(0, 13);
+            if ((roll >= 0) && (roll < 5))
             {
                 this.bonusLevel = 1;
             }
-            if ((num >= 5) && (num < 9))
+            if ((roll >= 5) && (roll < 9))
             {
                 this.bonusLevel = 2;
             }
-            if ((num >= 9) && (num < 12))
+            if ((roll >= 9) && (roll < 12))
             {
                 this.bonusLevel = 3;
             }
-            if ((num >= 12) && (num < 13))
+            if ((roll >= 12) && (roll < 13))
             {
                 this.bonusLevel = 0;
             }
@@ -450,85 +450,85 @@ namespace com.puzzle.minigame.views
             }
             Sprite sprite = MonoSingleton<com.puzzle.minigame.manager.PoolManager>.instance.LoadSprite("views/home", "ui-btn-coin@2x");
             Sprite skinSprite = GameItem.SkinData.LoadIcon(this.skinBonus);
-            Transform transform = this.viewRoot.Find("WinPopUp/MessageGround/SkinBackGround/SkinImage");
-            transform.GetComponent<Image>().sprite = skinSprite;
-            transform.GetComponent<Image>().SetNativeSize();
+            Transform skinImage = this.viewRoot.Find("WinPopUp/MessageGround/SkinBackGround/SkinImage");
+            skinImage.GetComponent<Image>().sprite = skinSprite;
+            skinImage.GetComponent<Image>().SetNativeSize();
             this.anchorSprite = new Dictionary<RectTransform, Sprite>();
             this.anchorGoldValue = new Dictionary<RectTransform, int>();
             int bonus = 0;
-            foreach (RectTransform transform2 in this.bonusAnchor)
+            foreach (RectTransform anchor in this.bonusAnchor)
             {
                 // Slot 0 gets the skin art; the gold slots use the coin background and move their
                 // icon and text up 8 units.
                 if (bonus == 0)
                 {
-                    this.anchorSprite.Add(transform2, skinSprite);
-                    transform2.GetComponent<Image>().sprite = this.skinBg;
-                    transform2.GetChild(0).GetComponent<Image>().sprite = skinSprite;
+                    this.anchorSprite.Add(anchor, skinSprite);
+                    anchor.GetComponent<Image>().sprite = this.skinBg;
+                    anchor.GetChild(0).GetComponent<Image>().sprite = skinSprite;
                 }
                 else
                 {
-                    this.anchorSprite.Add(transform2, sprite);
-                    transform2.GetComponent<Image>().sprite = this.noSkinBg;
-                    transform2.GetChild(0).GetComponent<Image>().sprite = sprite;
-                    Vector2 vector3 = new Vector2(0f, 8f);
-                    (transform2.Find("icon") as RectTransform).anchoredPosition += vector3;
-                    (transform2.Find("Text") as RectTransform).anchoredPosition += vector3;
+                    this.anchorSprite.Add(anchor, sprite);
+                    anchor.GetComponent<Image>().sprite = this.noSkinBg;
+                    anchor.GetChild(0).GetComponent<Image>().sprite = sprite;
+                    Vector2 iconRaise = new Vector2(0f, 8f);
+                    (anchor.Find("icon") as RectTransform).anchoredPosition += iconRaise;
+                    (anchor.Find("Text") as RectTransform).anchoredPosition += iconRaise;
                 }
-                transform2.GetChild(0).GetComponent<Image>().SetNativeSize();
-                int num4 = this.GetGold(bonus);
-                Text componentInChildren = transform2.GetComponentInChildren<Text>();
-                if (null != componentInChildren)
+                anchor.GetChild(0).GetComponent<Image>().SetNativeSize();
+                int gold = this.GetGold(bonus);
+                Text label = anchor.GetComponentInChildren<Text>();
+                if (null != label)
                 {
                     // The skin slot (0 coins) shows no label; gold slots read like "+75".
-                    if (num4 == 0)
+                    if (gold == 0)
                     {
-                        componentInChildren.text = string.Empty;
+                        label.text = string.Empty;
                     }
                     else
                     {
-                        componentInChildren.text = "+" + num4.ToString();
+                        label.text = "+" + gold.ToString();
                     }
                 }
-                componentInChildren.color = Color.black;
-                componentInChildren.fontSize = 20;
-                this.anchorGoldValue.Add(transform2, num4);
+                label.color = Color.black;
+                label.fontSize = 20;
+                this.anchorGoldValue.Add(anchor, gold);
                 bonus++;
             }
             // The prize is fixed to the slot object before shuffling, so it keeps its reward after
             // moving.
             this.lastBonusAnchor = this.bonusAnchor[this.bonusLevel];
-            List<object> list3 = new List<object>();
-            foreach (RectTransform transform3 in this.bonusAnchor)
+            List<object> anchors = new List<object>();
+            foreach (RectTransform anchor in this.bonusAnchor)
             {
-                list3.Add(transform3);
+                anchors.Add(anchor);
             }
             // Shuffle which slot object sits where, then give each the saved position of its new
             // index. The list order therefore still follows screen order, and the spin walks the
             // same path while the prizes are scattered.
-            object[] objArray2 = Utils.GetDisruptedItems<object>(list3.ToArray());
-            Vector2[] vectorArray = new Vector2[this.bonusAnchor.Count];
-            int num5 = 0;
+            object[] shuffled = Utils.GetDisruptedItems<object>(anchors.ToArray());
+            Vector2[] positions = new Vector2[this.bonusAnchor.Count];
+            int positionIndex = 0;
             int count = this.bonusAnchor.Count;
-            while (num5 < count)
+            while (positionIndex < count)
             {
-                vectorArray[num5] = this.bonusAnchor[num5].anchoredPosition;
-                num5++;
+                positions[positionIndex] = this.bonusAnchor[positionIndex].anchoredPosition;
+                positionIndex++;
             }
             this.bonusAnchor.Clear();
-            int num7 = 0;
-            int length = objArray2.Length;
-            while (num7 < length)
+            int shuffledIndex = 0;
+            int length = shuffled.Length;
+            while (shuffledIndex < length)
             {
-                this.bonusAnchor.Add(objArray2[num7] as RectTransform);
-                num7++;
+                this.bonusAnchor.Add(shuffled[shuffledIndex] as RectTransform);
+                shuffledIndex++;
             }
-            int num9 = 0;
-            int num10 = this.bonusAnchor.Count;
-            while (num9 < num10)
+            int anchorIndex = 0;
+            int anchorCount = this.bonusAnchor.Count;
+            while (anchorIndex < anchorCount)
             {
-                this.bonusAnchor[num9].anchoredPosition = vectorArray[num9];
-                num9++;
+                this.bonusAnchor[anchorIndex].anchoredPosition = positions[anchorIndex];
+                anchorIndex++;
             }
         }
 
@@ -540,13 +540,13 @@ namespace com.puzzle.minigame.views
         {
             // Only the highlight position is clamped to the last slot; the scale loop and return
             // still index with the raw value.
-            int num = Mathf.Min(this.bonusAnchor.Count - 1, index);
-            if (null == this.bonusAnchor[num])
+            int highlightIndex = Mathf.Min(this.bonusAnchor.Count - 1, index);
+            if (null == this.bonusAnchor[highlightIndex])
             {
                 this.CloseView();
                 return false;
             }
-            this.selectBonus.anchoredPosition = this.bonusAnchor[num].anchoredPosition;
+            this.selectBonus.anchoredPosition = this.bonusAnchor[highlightIndex].anchoredPosition;
             for (int i = 0; i < 4; i++)
             {
                 if (i == index)
@@ -563,23 +563,23 @@ namespace com.puzzle.minigame.views
 
         private void GetBonus()
         {
-            string str = string.Empty;
+            string reward = string.Empty;
             // bonusLevel 0 grants the skin and opens the popup; otherwise it adds coins, always
             // tagged FromType.Rewarded.
             if (this.GetGold(-1) == 0)
             {
-                str = " skin " + this.skinBonus.resourcesName;
+                reward = " skin " + this.skinBonus.resourcesName;
                 Model<MyUserData>.Instance.AddItem(new ItemGetArgs(1, this.skinBonus, this.showVideo ? FromType.Rewarded : FromType.Free, ViewType.Spin, this.skinCountDown));
                 this.ToggleWinPopUpView(true);
             }
             else
             {
                 int gold = this.GetGold(-1);
-                str = " gold " + gold.ToString();
+                reward = " gold " + gold.ToString();
                 Model<MyUserData>.Instance.AddGold(gold, new CoinGetArgs(gold, FromType.Rewarded, ViewType.Spin), null);
             }
             MonoSingleton<CSVTools>.instance.WriteFile();
-            Debug.LogError("[已保存]你获得了奖励:" + str);
+            Debug.LogError("[已保存]你获得了奖励:" + reward);
         }
 
         private void AddPopViewListener()
@@ -627,7 +627,7 @@ namespace com.puzzle.minigame.views
             int counter = 0;
             // The highlight advances every step (counter mod 4). It stops only when it sits on the
             // prize slot after the sequence has ended, so the spin lasts at least about 4.5s.
-            while (!(this.ScaleLotteryRectWhenSelect((int) Mathf.Repeat((float) counter++, 4f)) && finish))
+            while (!(this.ScaleLotteryRectWhenSelect((int) Mathf.Repeat(counter++, 4f)) && finish))
             {
                 yield return new WaitForSeconds(delay);
             }

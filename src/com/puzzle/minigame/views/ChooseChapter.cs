@@ -450,7 +450,7 @@ namespace com.puzzle.minigame.views
             }
 
             //实例化关卡按钮
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < CSVTools.CHAPTER_PER_PAGE; i++)
             {
                 var btn = Instantiate(chapterBtn);
                 btn.name = "ChapterBtn" + i;
@@ -468,7 +468,7 @@ namespace com.puzzle.minigame.views
         private void UpdateTopicText()
         {
             // Each page holds 10 levels, e.g. index 2 shows "Level 21-30".
-            levelField.text = "Level " + (CurSelectPageIndex * 10 + 1).ToString() + "-" + ((CurSelectPageIndex + 1) * 10).ToString();
+            levelField.text = "Level " + (CurSelectPageIndex * CSVTools.CHAPTER_PER_PAGE + 1).ToString() + "-" + ((CurSelectPageIndex + 1) * CSVTools.CHAPTER_PER_PAGE).ToString();
             pageText.text = "Chapter " + (CurSelectPageIndex + 1);
             starField.text = Model<MyUserData>.Instance.GetUserStarsInPage(CurSelectPageIndex) + "/" + Model<MyUserData>.Instance.GetPageMaxStar;
             // This reads UserNowPageIndex, not the page in view.
@@ -476,11 +476,11 @@ namespace com.puzzle.minigame.views
             viewRoot.Find("unclock_win/Topic").GetComponent<Text>().text = "Collect " + s + " Stars to Unlock";
             viewRoot.Find("unclock_win/Buy/Text").GetComponent<Text>().text = ConfigSettings.Configs.instance.shopSetting.UnlockChapterCoin.ToString();
             GoldBtn.UpdateTexts();
-            var temp = GameObject.Find("Choose_page");
-            if (null != temp)
+            var choosePage = GameObject.Find("Choose_page");
+            if (null != choosePage)
             {
-                GameObject left = temp.transform.Find("bg/ChapterLeftBtn").gameObject;
-                GameObject right = temp.transform.Find("bg/ChapterRightBtn").gameObject;
+                GameObject left = choosePage.transform.Find("bg/ChapterLeftBtn").gameObject;
+                GameObject right = choosePage.transform.Find("bg/ChapterRightBtn").gameObject;
                 if (null != left || right)
                 {
                     left.SetActive(CurSelectPageIndex != 0);
@@ -496,10 +496,10 @@ namespace com.puzzle.minigame.views
         {
 
             RectTransform page = pages[pages.Count / 2];
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < CSVTools.CHAPTER_PER_PAGE; i++)
             {
-                var temp = page.Find("ChapterBtns/ChapterBtn" + i);
-                UpdateChapterBtnText(temp as RectTransform, CurSelectPageIndex, i);
+                var button = page.Find("ChapterBtns/ChapterBtn" + i);
+                UpdateChapterBtnText(button as RectTransform, CurSelectPageIndex, i);
             }
             // On the last page the ComingSoon panel is reparented onto the centre page; a tween
             // finishing on any other page hides it.
@@ -516,7 +516,7 @@ namespace com.puzzle.minigame.views
         private void UpdateChapterBtnText(RectTransform button, int pageIndex, int indexInthisPage)
         {
             //index 章节索引
-            int btnIndex = indexInthisPage + pageIndex * 10;
+            int btnIndex = indexInthisPage + pageIndex * CSVTools.CHAPTER_PER_PAGE;
             if (Utils.CheckUnlockChapter(btnIndex))
             {
                 //1.关卡解锁显示
@@ -549,10 +549,10 @@ namespace com.puzzle.minigame.views
         }
         private void ResetChapterBtnsText(Transform parent)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < CSVTools.CHAPTER_PER_PAGE; i++)
             {
-                var temp = parent.Find("ChapterBtns/ChapterBtn" + i);
-                ResetBtnText(temp as RectTransform);
+                var button = parent.Find("ChapterBtns/ChapterBtn" + i);
+                ResetBtnText(button as RectTransform);
             }
         }
         private void ResetBtnText(RectTransform button)
@@ -603,7 +603,7 @@ namespace com.puzzle.minigame.views
 
             }
             //设置未通关的星星的图标
-            for (; i < 3; i++)
+            for (; i < MyUserData.MAX_STAR_PER_CHAPTER; i++)
             {
                 parent.Find("Star" + (i + 1)).GetComponent<Image>().sprite = noStarIcon;
             }
@@ -613,7 +613,7 @@ namespace com.puzzle.minigame.views
         {
             if (Model<MyUserData>.Instance.UserGoChapterIndex >= 0)
             {
-                int photoCount = 10;
+                int photoCount = CSVTools.CHAPTER_PER_PAGE;
                 string[] photopath = new string[photoCount];
                 for (int i = 0; i < photoCount; i++)
                 {

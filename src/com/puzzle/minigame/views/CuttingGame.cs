@@ -69,7 +69,7 @@ namespace com.puzzle.minigame.views
         float _startTime;
         float _endTime;
 
-        int curStar = 3;
+        int curStar = MyUserData.MAX_STAR_PER_CHAPTER;
         #region extentions
 
         public override void OnDestroyInstance()
@@ -140,14 +140,14 @@ namespace com.puzzle.minigame.views
                 MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Enter, true);
             }
             _inHintModel = false;
-            curStar = 3;
+            curStar = MyUserData.MAX_STAR_PER_CHAPTER;
             KnifeEffectController.instance.UpdateKnife();
 
             _viewRoot = ViewRoot.transform;
             InitBoundary();
             //star init
             List<Image> starlist = new List<Image>();
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= MyUserData.MAX_STAR_PER_CHAPTER; i++)
             {
                 starlist.Add(_viewRoot.Find("Bar/Star" + i).GetComponent<Image>());
             }
@@ -235,10 +235,10 @@ namespace com.puzzle.minigame.views
             //计算等级是否可以显示提示按钮
             if (Model<MyUserData>.Instance.UserNowChapterIndex < ConfigSettings.Configs.instance.gameSetting.FreeHintLevel)
             {
-                var iamgeSpirte = Resources.Load<Sprite>("views/UI_GAME_01/UI_game_hint@3x");
-                if (null != iamgeSpirte && null != reward.button && null != reward.button.image)
+                var hintSprite = Resources.Load<Sprite>("views/UI_GAME_01/UI_game_hint@3x");
+                if (null != hintSprite && null != reward.button && null != reward.button.image)
                 {
-                    reward.button.image.sprite = iamgeSpirte;
+                    reward.button.image.sprite = hintSprite;
                 }
                 reward.DisableReward();
                 return false;
@@ -252,9 +252,9 @@ namespace com.puzzle.minigame.views
 
         void InitGame()
         {
-            var guildType = this.NoviceGuide();
+            var guideType = this.NoviceGuide();
 
-            switch (guildType)
+            switch (guideType)
             {
                 case GuidType.FirstLevel:
                     ResetChapterConfig();
@@ -299,10 +299,10 @@ namespace com.puzzle.minigame.views
 
                 gameObject.transform.Find("CuttingGame_ui").Find("Bar").transform.localScale = new Vector3(0.86f, 0.86f, 1f);
 
-                Transform walllLeft = _viewRoot.Find("Boundary/wall/wall_left");
+                Transform wallLeft = _viewRoot.Find("Boundary/wall/wall_left");
                 Transform wallRight = _viewRoot.Find("Boundary/wall/wall_right");
                 Transform floor = _viewRoot.Find("Boundary/floor");
-                walllLeft.transform.localPosition = new Vector3(walllLeft.localPosition.x + 18f, walllLeft.transform.localPosition.y, 0);
+                wallLeft.transform.localPosition = new Vector3(wallLeft.localPosition.x + 18f, wallLeft.transform.localPosition.y, 0);
                 wallRight.transform.localPosition = new Vector3(wallRight.localPosition.x-18f, wallRight.transform.localPosition.y, 0);
                 floor.transform.localPosition = new Vector3(floor.localPosition.x, floor.transform.localPosition.y+130, 0);
                 floor.transform.localScale = new Vector3(floor.transform.localScale.x-1, floor.transform.localScale.y, 1);
@@ -432,7 +432,7 @@ namespace com.puzzle.minigame.views
         }
         void UpdateStars(int starScore)
         {
-            int max = 3;
+            int max = MyUserData.MAX_STAR_PER_CHAPTER;
             // Plays the loss animation on the first (3 - score) stars. For example, a score of 1
             // plays Star1 and Star2.
             int min = max - starScore;
@@ -886,14 +886,14 @@ namespace com.puzzle.minigame.views
                 ReEnterGame();
             }
 
-            var currnet = Model<MyUserData>.Instance.UserNowChapterIndex;
-            if (!_failTimes.ContainsKey(currnet))
+            var chapterIndex = Model<MyUserData>.Instance.UserNowChapterIndex;
+            if (!_failTimes.ContainsKey(chapterIndex))
             {
-                _failTimes.Add(currnet, 0);
+                _failTimes.Add(chapterIndex, 0);
             }
             // The count is kept per chapter for this view instance; the pre-increment sends 1 on
             // the first fail.
-            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Reset, _failTimes[currnet] += 1);
+            MonoSingleton<StatisticsTools>.instance.OnGameEvent(GameEvent.Reset, _failTimes[chapterIndex] += 1);
         }
 
 

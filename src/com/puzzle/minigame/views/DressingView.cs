@@ -348,7 +348,7 @@ namespace com.puzzle.minigame.views
 
             List<BasicGameItemsData> newList = new List<BasicGameItemsData>();
 
-            BasicGameItemsData tmp = null;
+            BasicGameItemsData equipped = null;
 
             foreach (var data in list)
             {
@@ -358,16 +358,16 @@ namespace com.puzzle.minigame.views
                     // The equipped item is kept out of the loop and put first; if several are
                     // equipped, only the last one seen goes to the front and the others are
                     // dropped.
-                    tmp = data;
+                    equipped = data;
                     continue;
                 }
 
                 newList.Add(data);
             }
 
-            if (null != tmp)
+            if (null != equipped)
             {
-                newList.Insert(0, tmp);
+                newList.Insert(0, equipped);
             }
 
 
@@ -460,8 +460,8 @@ namespace com.puzzle.minigame.views
                                 // first.
                                 if (null != _curKnife) GameObject.DestroyImmediate(_curKnife);
                                 if (null != _characterDoll) GameObject.DestroyImmediate(_characterDoll);
-                                KnifeLightData dd = (KnifeLightData)data;
-                                GameObject prefab = KnifeLightData.LoadPrefab(dd);
+                                KnifeLightData knife = (KnifeLightData)data;
+                                GameObject prefab = KnifeLightData.LoadPrefab(knife);
                                 _curKnife = new GameObject("knife_show");
                                 _curKnife.transform.SetParent(curKnifeNode);
                                 _curKnife.transform.localPosition = Vector3.zero;
@@ -478,7 +478,7 @@ namespace com.puzzle.minigame.views
                                 // Scales the knife preview for display on the UI layer.
                                 _curKnife.AddComponent<Test_8>().mul = 16f;
 
-                                Model<MyUserData>.Instance.KnifeLight = dd;
+                                Model<MyUserData>.Instance.KnifeLight = knife;
 
                                 KnifeEffectController.instance.UpdateKnife();
                                 break;

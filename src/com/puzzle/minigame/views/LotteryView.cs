@@ -464,14 +464,14 @@ namespace com.puzzle.minigame.views
         {
             IEnumerable itemDatasList = null;
             _bonusDatasList = new List<GameItem.BasicGameItemsData>();
-            List<Sprite> err = new List<Sprite>();
+            List<Sprite> icons = new List<Sprite>();
             switch (BaseView<DressingView>.instance.CurrentSelectType)
             {
                 case ItemType.Hat:
                     itemDatasList = Utils.GetLock(new SkinSlot[] { SkinSlot.hat });
                     foreach (BasicGameItemsData item in itemDatasList)
                     {
-                        err.Add((Sprite)(SkinData.LoadIcon(item)));
+                        icons.Add(SkinData.LoadIcon(item));
                         _bonusDatasList.Add(item);
                     }
                     break;
@@ -480,7 +480,7 @@ namespace com.puzzle.minigame.views
 
                     foreach (BasicGameItemsData item in itemDatasList)
                     {
-                        err.Add((Sprite)(SkinData.LoadIcon(item)));
+                        icons.Add(SkinData.LoadIcon(item));
                         _bonusDatasList.Add(item);
                     }
                     break;
@@ -491,7 +491,7 @@ namespace com.puzzle.minigame.views
                     {
                         if (item.itemJurisdiction == ItemJurisdictionBelone.Simple)
                         {
-                            err.Add((Sprite)CharacterData.LoadIcon(item));
+                            icons.Add(CharacterData.LoadIcon(item));
                             _bonusDatasList.Add(item);
                         }
                     }
@@ -500,17 +500,17 @@ namespace com.puzzle.minigame.views
                     itemDatasList = Utils.Get(GameItemClassType.KnifeLight, true);
                     foreach (KnifeLightData item in itemDatasList)
                     {
-                        err.Add((Sprite)(KnifeLightData.LoadIcon(item)));
+                        icons.Add(KnifeLightData.LoadIcon(item));
                         _bonusDatasList.Add(item);
                     }
                     break;
                 default: break;
             }
-            if (err.Count == 0)
+            if (icons.Count == 0)
             {
                 return null;
             }
-            bonusSprites = err.ToArray();
+            bonusSprites = icons.ToArray();
             return CreateBonus();
         }
 

@@ -64,8 +64,8 @@ namespace com.puzzle.minigame.views
             {
                 // DayLapse gets the current and stored timestamps as strings; any positive lapse
                 // triggers the prompt.
-                var TargetDate = Utils.DayLapse(timeStamp.ToString(), strDate);
-                if (TargetDate > 0f)
+                var dayLapse = Utils.DayLapse(timeStamp.ToString(), strDate);
+                if (dayLapse > 0f)
                 {
                     CSharpSingletion<EventManager>.Instance.TriggerMiniGameEvent(nameof(RateUsView));
                     // Marked before the user answers, so closing the prompt also counts as rated.

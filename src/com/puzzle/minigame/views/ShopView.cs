@@ -185,7 +185,7 @@ namespace com.puzzle.minigame.views
 			var views = FindObjectsOfType<IBaseView>();
 			foreach (var v in views)
 			{
-				(v as Component).gameObject.SendMessage("OnShopOpen", SendMessageOptions.DontRequireReceiver);
+				v.gameObject.SendMessage("OnShopOpen", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace com.puzzle.minigame.views
 			var views = FindObjectsOfType<IBaseView>();
 			foreach (var v in views)
 			{
-				(v as Component).gameObject.SendMessage("OnShopClose", SendMessageOptions.DontRequireReceiver);
+				v.gameObject.SendMessage("OnShopClose", SendMessageOptions.DontRequireReceiver);
 			}
 		}
     }

@@ -145,19 +145,19 @@ public class GiftButton : MonoBehaviour
             return;
         }
 
-        float tempTime = Utils.GetNowTimeStamp() - Model<MyUserData>.Instance.LastGetDailyGiftCoinTimeStamp;
+        float elapsed = Utils.GetNowTimeStamp() - Model<MyUserData>.Instance.LastGetDailyGiftCoinTimeStamp;
 
         // Seconds left before the gift is ready, never below 0; with a delay of 86400 and 86000
         // elapsed, 400 remain.
-        int counter = Mathf.Max(0, ConfigSettings.Configs.instance.shopSetting.DailyGiftSecondDelay - (int)tempTime);
-        canGetBonus = counter == 0;
+        int secondsLeft = Mathf.Max(0, ConfigSettings.Configs.instance.shopSetting.DailyGiftSecondDelay - (int)elapsed);
+        canGetBonus = secondsLeft == 0;
 
-        if (counter == 0)
+        if (secondsLeft == 0)
         {
         }
 
         ToggleGiftEnable(canGetBonus);
-        UpdateTextTime(counter);
+        UpdateTextTime(secondsLeft);
     }
 
     void UpdateTextTime(int second)

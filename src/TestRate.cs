@@ -18,7 +18,6 @@ public class TestRate : MonoBehaviour
     {
         System.DateTime second = new DateTime(1970, 1, 1, 15, 0, 0);
         System.DateTime firstEnterTime = new DateTime(1970, 1, 3, 3, 0, 0);
-        TimeSpan span = firstEnterTime - second;
         float offset = Utils.DayLapse(second, firstEnterTime, false);
         Debug.LogError(offset);
     }

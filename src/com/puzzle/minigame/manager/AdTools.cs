@@ -746,9 +746,7 @@ namespace com.puzzle.minigame.manager
         /// </summary>
         public bool OnFail()
         {
-            var isOk = false;
-
-            isOk = adRule.OnFail(AdType.INTERSTITIAL, ref Victory_Fail_PlayInter_Times);
+            var isOk = adRule.OnFail(AdType.INTERSTITIAL, ref Victory_Fail_PlayInter_Times);
             if (isOk)
             {
                 isOk = ShowAD(AdType.INTERSTITIAL, new AdName[] { AdName.Inter_fail, AdName.Inter_win });

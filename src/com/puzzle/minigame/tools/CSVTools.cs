@@ -82,7 +82,6 @@ namespace com.puzzle.minigame.tools
 
          public IEnumerator LoadData()
         {
-            float start = UnityEngine.Time.realtimeSinceStartup;
             // Item data waits for wear data to finish, since item state needs the wear info.
             AllLoader[Loader.ItemDataLoader].LoadUntilReady = new List<ILoad>() { AllLoader[Loader.WearDataLoader] };
             LoadingView.UpdateLoadingText("Loading Game Config");
@@ -110,8 +109,6 @@ namespace com.puzzle.minigame.tools
             LoadingView.UpdateLoadingText("Finish");
             // The global flag other code checks before it touches any loaded data.
             CSVTools.isReady = true;
-
-            float end = UnityEngine.Time.realtimeSinceStartup;
         }
         
         public void WriteFile()

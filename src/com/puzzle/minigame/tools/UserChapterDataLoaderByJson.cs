@@ -39,9 +39,8 @@ namespace com.puzzle.minigame.tools
 
         protected override string Object2JsonData()
         {
-            var m_userChapterData = Model<MyUserData>.Instance.GetUserChapterData();
             // Saves the chapter data the model holds now, including progress made since loading.
-            return JsonTools.Serialize(m_userChapterData);
+            return JsonTools.Serialize(Model<MyUserData>.Instance.GetUserChapterData());
         }
     }
 }

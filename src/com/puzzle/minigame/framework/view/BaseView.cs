@@ -126,15 +126,15 @@ namespace com.puzzle.minigame.framework.view
             }
         }
 
-        ResourceRequest _obj;
+        ResourceRequest _prefabRequest;
 
         private void InitPrefab()
         {
             string resName = "prefabs/views/" + S_name;
-            _obj = Resources.LoadAsync(resName, typeof(GameObject));
+            _prefabRequest = Resources.LoadAsync(resName, typeof(GameObject));
             // The asset is read straight after the async request, so the load is effectively used
             // synchronously.
-            ViewRoot = Instantiate(_obj.asset) as GameObject;
+            ViewRoot = Instantiate(_prefabRequest.asset) as GameObject;
             if (ViewRoot != null)
             {
                 ViewRoot.name = this.name + "_ui";
@@ -160,7 +160,7 @@ namespace com.puzzle.minigame.framework.view
             */
             GameObject.DestroyImmediate(ViewRoot);
             // Dropping the request reference lets the unload below free the prefab asset.
-            _obj = null;
+            _prefabRequest = null;
             Resources.UnloadUnusedAssets();
         }
         #endregion

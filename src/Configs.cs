@@ -117,9 +117,8 @@ public class Configs : MonoBehaviour
             GameObject[] configGo = Resources.LoadAll<GameObject>("prefabs/config");
             if (configGo.Length > 0)
             {
-                GameObject temp = configGo[0];
-                GameObject prefab = GameObject.Instantiate(temp) as GameObject;
-                config = prefab.GetComponent<Configs>();
+                GameObject configObject = GameObject.Instantiate(configGo[0]);
+                config = configObject.GetComponent<Configs>();
             }
         }
         // 运行时加载Config

@@ -88,7 +88,7 @@ public class GameItemOperation : MonoBehaviour
         }
         if (null != selectPrefab)
         {
-            _select = GameObject.Instantiate(selectPrefab) as GameObject;
+            _select = GameObject.Instantiate(selectPrefab);
             _select.transform.SetParent(transform);
             _select.transform.localPosition = Vector3.zero;
             // Divides by the item's scale so the selection ring keeps a fixed world size. For
@@ -168,7 +168,7 @@ public class GameItemOperation : MonoBehaviour
 
     public GameObject Copy()
     {
-        GameObject newItem = Instantiate(gameObject) as GameObject;
+        GameObject newItem = Instantiate(gameObject);
         GameItemOperation operation = newItem.GetComponent<GameItemOperation>();
         // The copy starts with no links, so it shares no line or attach partner with the source.
         operation.attachTarget = null;

@@ -44,18 +44,18 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
     }
     private void AddDropDownListener(string findContent, UnityAction<int> callBack)
     {
-        Dropdown iptFile = GameObject.Find(findContent).GetComponentInChildren<Dropdown>();
-        iptFile.onValueChanged.AddListener(callBack);
+        Dropdown dropdown = GameObject.Find(findContent).GetComponentInChildren<Dropdown>();
+        dropdown.onValueChanged.AddListener(callBack);
     }
     private void AddSliderListener(string findContent, UnityAction<float> callBack)
     {
-        Slider iptFile = GameObject.Find(findContent).GetComponentInChildren<Slider>();
-        iptFile.onValueChanged.AddListener(callBack);
+        Slider slider = GameObject.Find(findContent).GetComponentInChildren<Slider>();
+        slider.onValueChanged.AddListener(callBack);
     }
     private void AddToggleListener(string findContent, UnityAction<bool> callBack)
     {
-        Toggle iptFile = GameObject.Find(findContent).GetComponentInChildren<Toggle>();
-        iptFile.onValueChanged.AddListener(callBack);
+        Toggle toggle = GameObject.Find(findContent).GetComponentInChildren<Toggle>();
+        toggle.onValueChanged.AddListener(callBack);
     }
 
     #endregion
@@ -288,7 +288,7 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         AddInputFileListener("ChapterID", (s) => { int id; if (int.TryParse(s, out id)) data.basicConfig.chapterID = id; });
         AddDropDownListener("ChallengeType", (i) => { data.basicConfig.challengeType = (ChapterConfig.BasicConfig.ChallengeType)i; });
         AddDropDownListener("ChapterModel", (i) => { data.basicConfig.chapterMode = (ChapterConfig.BasicConfig.ChapterMode)i; });
-        AddDropDownListener("TargetType", (i) => { ChapterTargetType t = ((ChapterTargetType)i); data.basicConfig.targetType = t; });
+        AddDropDownListener("TargetType", (i) => { data.basicConfig.targetType = (ChapterTargetType)i; });
         for (int i = 0; i < PLAYER_LIMIT_COUNT; ++i)
         {
             var n = i;
@@ -386,12 +386,12 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
     {
         string typePath = Utils.GetTypePath(i.type);
         GameObject itemPrefab = Resources.Load("prefabs/goods/" + typePath + "/" + i.itemName) as GameObject;
-        string itmeName = itemPrefab.name;
-        itemPrefab = GameObject.Instantiate(itemPrefab) as GameObject;
+        string itemName = itemPrefab.name;
+        itemPrefab = GameObject.Instantiate(itemPrefab);
         itemPrefab.transform.position = i.position;
         itemPrefab.transform.localScale = i.localScale;
         itemPrefab.transform.rotation = Quaternion.Euler(new Vector3(0, 0, i.angleZ));
-        itemPrefab.gameObject.name = itmeName;
+        itemPrefab.gameObject.name = itemName;
         var iop = itemPrefab.GetComponent<GameItemOperation>();
         if (null == iop)
         {
@@ -492,8 +492,8 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         GameObject.Find("PatrolLoopToggle").GetComponent<Toggle>().isOn = true;
         GameObject.Find("AngleSpeedText").GetComponent<InputField>().text = "0";
         GameObject.Find("FixedTypeToggle").GetComponent<Toggle>().isOn = false;
-        GameObject.Find("SetLayerSlider").GetComponent<Slider>().value = -5;
-        GameObject.Find("SetLayerSlider").GetComponentInChildren<Text>().text = (-5).ToString();
+        GameObject.Find("SetLayerSlider").GetComponent<Slider>().value = GameItemManager.DEFAULT_ORDER_LAYER;
+        GameObject.Find("SetLayerSlider").GetComponentInChildren<Text>().text = GameItemManager.DEFAULT_ORDER_LAYER.ToString();
     }
     #endregion
     #region Update
@@ -656,12 +656,12 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
             editorHintText.RemoveAt(0);
         }
         editorHintText.Add(info);
-        string r = string.Empty;
+        string hints = string.Empty;
         foreach (var item in editorHintText)
         {
-            r = r + item + "\n";
+            hints = hints + item + "\n";
         }
-        txt.text = r.TrimEnd('\n');
+        txt.text = hints.TrimEnd('\n');
         txt.DOFade(1, fadeInOut).OnComplete(() =>
         {
             txt.DOFade(0, fadeInOut).SetDelay(duration).OnComplete(() =>
@@ -679,8 +679,8 @@ public class LevelEditorManager : MonoSingleton<LevelEditorManager>
         {
             return;
         }
-        GameObject obj = GameObject.Find("ExitApplication").transform.Find("Window").gameObject;
-        obj.SetActive(!obj.activeSelf);
+        GameObject window = GameObject.Find("ExitApplication").transform.Find("Window").gameObject;
+        window.SetActive(!window.activeSelf);
     }
 
     public void QuitApplication() { Application.Quit(); }

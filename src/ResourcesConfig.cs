@@ -105,8 +105,8 @@ public class ResourcesConfig : MonoSingleton<ResourcesConfig>
             yield return www;
             if (string.IsNullOrEmpty(www.error))
             {
-                string[] spreatLine = new string[] { "\r\n" };
-                string[] lines = www.text.Split(spreatLine, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] lineSeparator = new string[] { "\r\n" };
+                string[] lines = www.text.Split(lineSeparator, System.StringSplitOptions.RemoveEmptyEntries);
                 string[] sp = new string[] { "," };
                 foreach (string line in lines)
                 {

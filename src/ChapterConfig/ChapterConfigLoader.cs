@@ -195,9 +195,9 @@ namespace ChapterConfig
         {
             var newData = new BasicConfig();
             Parse(out newData.chapterID);
-            int r_ct; Parse(out r_ct); newData.challengeType = (BasicConfig.ChallengeType)r_ct;
-            int t_t; Parse(out t_t); newData.targetType = (ChapterTargetType)t_t;
-            int c_m; Parse(out c_m); newData.chapterMode = (BasicConfig.ChapterMode)c_m;
+            int challengeType; Parse(out challengeType); newData.challengeType = (BasicConfig.ChallengeType)challengeType;
+            int targetType; Parse(out targetType); newData.targetType = (ChapterTargetType)targetType;
+            int chapterMode; Parse(out chapterMode); newData.chapterMode = (BasicConfig.ChapterMode)chapterMode;
             //读取限制集合
             List<BasicConfig.PlayerLimit> l = new List<BasicConfig.PlayerLimit>();
             string[] sp = streaming[curInfoPtr++].Split(';');
@@ -305,8 +305,8 @@ namespace ChapterConfig
             var certainItemData = new GameItemConfig.ItemInfo();
             curInfoPtr = 0;
             Parse(out certainItemData.itemName);
-            int tmpT;
-            Parse(out tmpT); certainItemData.type = (GameItemConfig.ItemType)tmpT;
+            int itemType;
+            Parse(out itemType); certainItemData.type = (GameItemConfig.ItemType)itemType;
             Parse(out certainItemData.layerName);
             Parse(out certainItemData.sortInLayer);
             Parse(out certainItemData.position.x); Parse(out certainItemData.position.y);

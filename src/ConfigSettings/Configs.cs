@@ -91,9 +91,8 @@ namespace ConfigSettings
                 GameObject[] gos = Resources.LoadAll<GameObject>("prefabs/config");
                 if (gos.Length > 0)
                 {
-                    GameObject org = gos[0];
-                    GameObject goC = Instantiate(org);
-                    config = goC.GetComponent<Configs>();
+                    GameObject configObject = Instantiate(gos[0]);
+                    config = configObject.GetComponent<Configs>();
                 }
             }
 

@@ -5,7 +5,7 @@ public class Adaptation : MonoBehaviour
     public static int screenPer = 1; 
     public static void StartApaptation()
     {
-        float screenProp = (float)Screen.height/(float)Screen.width;
+        float screenProp = (float)Screen.height/Screen.width;
         Camera[] cameras = Camera.allCameras;
         if (screenProp > 1.8)
         {

@@ -6,8 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class ButtonNotOpen : MonoBehaviour {
 
-    public ButtonNotOpen() { }
-	
 	public void Awake()
     {
         var img = GetComponent<Image>();

@@ -23,8 +23,6 @@ public class GoldAddEffect : MonoBehaviour
     float _toValue;
     bool _isReady = false;
 
-    public GoldAddEffect() { }
-
     /// <summary>
     /// Retries InitDefault until the icon and both ends are known, since PoolManager may not be
     /// ready at Awake.

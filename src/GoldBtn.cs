@@ -101,19 +101,18 @@ public class GoldBtn : MonoBehaviour
 
 	public void ShowGoldTextEffect(float value, int duration)
 	{
-		var goldBtn = this;
-		if (null == goldBtn)
+		if (null == this)
 		{
 			return;
 		}
 		
 		var text = "-" + value;
-		var instance = Instantiate(goldBtn.textCompoent);
+		var instance = Instantiate(textCompoent);
 		instance.text = text;
 		
-		instance.transform.SetParent(goldBtn.textCompoent.transform.parent);
-		instance.transform.localScale = goldBtn.textCompoent.transform.localScale;
-		instance.transform.localPosition = goldBtn.textCompoent.transform.localPosition;
+		instance.transform.SetParent(textCompoent.transform.parent);
+		instance.transform.localScale = textCompoent.transform.localScale;
+		instance.transform.localPosition = textCompoent.transform.localPosition;
 		Vector2 startPosition = instance.transform.position;
 		instance.color = Color.black;
 		instance.DOFade(0, duration);

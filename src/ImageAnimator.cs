@@ -10,11 +10,11 @@ public class ImageAnimator : MonoBehaviour {
 	public Sprite[] Sprites;
 	//播放速度
 	public float speed;
-	private Image spriterenderer;
+	private Image image;
 
 	// Use this for initialization
 	void Start () {
-        spriterenderer = GetComponent<Image>();
+        image = GetComponent<Image>();
     }
 	
 	// Update is called once per frame
@@ -22,6 +22,6 @@ public class ImageAnimator : MonoBehaviour {
     {
         // An empty Sprites array fails here, as in CatAnimator.
         int i = (int)(Time.time * speed) % Sprites.Length;
-        spriterenderer.sprite = Sprites[i];
+        image.sprite = Sprites[i];
     }
 }

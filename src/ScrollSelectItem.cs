@@ -95,11 +95,10 @@ public class ScrollSelectItem : MonoBehaviour
 
         _nodeList = new List<SkinRect>();
         SkinRect.ResetProgress();
-        RectTransform parent = _content;
         GameObject skinRectPrefab = Resources.Load<GameObject>("prefabs/views/DressingViewNeed/SkinRect");
         for (int i = 0, len = curArgs.ItemNumber; i < len; i++)
         {
-            GameObject go = Instantiate(skinRectPrefab, parent);
+            GameObject go = Instantiate(skinRectPrefab, _content);
             SkinRect node = go.gameObject.AddComponent<SkinRect>();
             // Ids start at -1 so item 0 sits in the middle card; for 3 cards: -1, 0, 1.
             node.Id = i - 1;//初始值就是id组成部分，-1 0 1 for 3 

@@ -42,11 +42,11 @@ public class TweenButton : Button
     {
         Vector3 originScale = Vector3.one;
         transform.localScale = originScale;
-        Vector3 bigScale = new Vector3(0.9f, 0.9f, 0.9f);
+        Vector3 pressedScale = new Vector3(0.9f, 0.9f, 0.9f);
         float backTime = 0.1f;
-        float resetTime = 0.1f;
+        float pressTime = 0.1f;
         sequence = DOTween.Sequence();
-        sequence.Append(transform.DOScale(bigScale, resetTime));
+        sequence.Append(transform.DOScale(pressedScale, pressTime));
         sequence.Append(transform.DOScale(originScale, backTime));
         sequence.SetLoops(1, LoopType.Yoyo);
         sequence.SetUpdate(ignoreTimescale);

@@ -30,9 +30,9 @@ public partial class UGUIAnimation
             }
             else
             {
-                if (total_frame > 0 && spriterenderer != null)
+                if (total_frame > 0 && image != null)
                 {
-                    spriterenderer.sprite = Sprites[total_frame - 1];
+                    image.sprite = Sprites[total_frame - 1];
                 }
                 timer = 0f;
                 play_switch = false;
@@ -45,9 +45,9 @@ public partial class UGUIAnimation
             }
         }
 
-        if (spriterenderer != null)
+        if (image != null)
         {
-            spriterenderer.sprite = Sprites[frame];
+            image.sprite = Sprites[frame];
         }
     }
 }

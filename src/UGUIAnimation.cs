@@ -9,7 +9,7 @@ public partial class UGUIAnimation : MonoBehaviour, IEffectBase
     public float speed;
 
     private float timer;
-    private Image spriterenderer;
+    private Image image;
 
     private bool play_switch;
     private int total_frame;
@@ -29,7 +29,7 @@ public partial class UGUIAnimation : MonoBehaviour, IEffectBase
     // Use this for initialization
     void Start()
     {
-        spriterenderer = GetComponent<Image>();
+        image = GetComponent<Image>();
         total_frame = Sprites.Length;
         only_one = !play_loop;
     }

@@ -64,7 +64,7 @@ public class UIRotationSimple : UITweenBase
 
     protected override List<Tweener> CreatePlayTween()
     {
-        return Angle.Select(i => transform.DORotate(i,Duration,Mode)).ToList();
+        return Angle.Select(angle => transform.DORotate(angle,Duration,Mode)).ToList();
     }
 
     protected override void ResetToStart()

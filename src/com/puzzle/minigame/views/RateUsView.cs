@@ -23,8 +23,6 @@ namespace com.puzzle.minigame.views
         private Sprite _heightLightStarIcon;
         private Sprite _defaultStarIcon;
 
-        public RateUsView() { }
-
         public override void OnDestroyInstance()
         {
         }

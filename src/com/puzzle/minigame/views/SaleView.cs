@@ -13,8 +13,6 @@ namespace com.puzzle.minigame.views
     /// </summary>
     public class SaleView : BaseView<SaleView>
     {
-        public SaleView() { }
-
         #region override
         public override void OnDestroyInstance()
         {

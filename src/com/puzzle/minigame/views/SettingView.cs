@@ -13,8 +13,6 @@ namespace com.puzzle.minigame.views
     /// </summary>
     public class SettingView : BaseView<SettingView>
     {
-        public SettingView() { }
-
         #region override
         public override void OnDestroyInstance()
         {

@@ -15,8 +15,6 @@ namespace com.puzzle.minigame.views
     /// </summary>
     public class ShopView : BaseView<ShopView>
     {
-        public ShopView() { }
-
         #region override
         public override void OnDestroyInstance()
         {

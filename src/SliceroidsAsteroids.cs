@@ -33,7 +33,8 @@ public class SliceroidsAsteroids : MonoBehaviour
         {
             float len = Random.Range(50, 100);
 
-                poly.AddPoint(Mathf.Cos(angle * Mathf.Deg2Rad) * len / 100.0f, Mathf.Sin(angle * Mathf.Deg2Rad) * len / 100.0f);
+            // The factor converts degrees to radians.
+            poly.AddPoint(Mathf.Cos(angle * 0.017453292f) * len / 100.0f, Mathf.Sin(angle * 0.017453292f) * len / 100.0f);
         }
 
         Collider2D col = poly.CreateCollider(asteroid);
